@@ -1,0 +1,57 @@
+using System;
+using System.Reflection;
+
+namespace BBx.Protocol
+{
+    internal static class Utilities
+    {
+        public static T TransformSerializableMessage<T>(T serializableMessage)
+        {
+            if (serializableMessage == null)
+            {
+                throw new ArgumentNullException("serializableMessage");
+            }
+            return (T)TransformSerializableMessage((object)serializableMessage);
+        }
+        private static object TransformSerializableMessage(object serializableMessage)
+        {
+            if (serializableMessage == null)
+            {
+                return null;
+            }
+            Type type = serializableMessage.GetType();
+            Type realType = type;
+            if (realType.IsPrimitive || realType.IsEnum || type == typeof(string))
+            {
+                return serializableMessage;
+            }
+            if (realType.IsArray)
+            {
+                Type itemType = type.GetElementType();
+                Array array = serializableMessage as Array;
+                Array array2 = Array.CreateInstance(itemType, array.Length);
+                for (int j = 0; j < array.Length; j++)
+                {
+                    array2.SetValue(TransformSerializableMessage(array.GetValue(j)), j);
+                }
+                return array2;
+            }
+            if (realType.IsClass || realType.IsValueType)
+            {
+                object destination = Activator.CreateInstance(serializableMessage.GetType());
+                FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                for (int i = 0; i < fields.Length; i++)
+                {
+                    FieldInfo fieldInfo = fields[i];
+                    object obj = fieldInfo.GetValue(serializableMessage);
+                    if (obj != null)
+                    {
+                        fieldInfo.SetValue(destination, TransformSerializableMessage(obj));
+                    }
+                }
+                return destination;
+            }
+            return serializableMessage;
+        }
+    }
+}

@@ -1,0 +1,62 @@
+/// <summary>
+/// Machine information context.
+/// </summary>
+internal sealed class MachineDetailsReporter : ReporterBase
+{
+    /// <summary>
+    /// Creates a new instance.
+    /// </summary>
+    /// <param name="c">Report to populate.</param>
+    public MachineDetailsReporter(PropertyCollection c)
+        : base(c)
+    {
+    }
+
+    /// <summary>
+    /// Populates the report.
+    /// </summary>
+    public override void WriteReport()
+    {
+        // Populate 'Machine' settings.
+        var a = new[]
+                    {
+                        "Model", "Manufacturer", "Name", "Domain", "SystemType", "NumberOfProcessors",
+                        "NumberOfLogicalProcessors", "TotalPhysicalMemory"
+                    };
+
+        // With AddNonEmpty, the Machine key is presumably left out when the query yields nothing.
+        Report.AddNonEmpty("Machine", QueryInventory(a, "Win32_ComputerSystem"));
+    }
+}
+
+/// <summary>
+/// Network information context.
+/// </summary>
+internal sealed class NetworkDetailsReporter : ReporterBase
+{
+    /// <summary>
+    /// Creates a new instance.
+    /// </summary>
+    /// <param name="c">Report to populate.</param>
+    public NetworkDetailsReporter(PropertyCollection c)
+        : base(c)
+    {
+    }
+
+    /// <summary>
+    /// Populates the report.
+    /// </summary>
+    public override void WriteReport()
+    {
+        // Populate 'Ethernet' settings.
+        var a = new[]
+                    {
+                        "Caption", "Description", "MACAddress", "ServiceName", "SettingID", "GUID", "PNPDeviceID", "ProductName",
+                        "IPAddress", "IPSubnet", "DefaultIPGateway", "DNSHostName", "DHCPEnabled", "IPEnabled"
+                    };
+
+        // One entry is written per adapter configuration, and AddNonEmpty presumably drops blank
+        // fields such as IPAddress on disabled adapters.
+        Report.AddNonEmpty("Ethernet", QueryInventory(a, "Win32_NetworkAdapterConfiguration"));
+    }
+}

@@ -1,0 +1,9 @@
+using Torsavex.Licensing;
+
+internal sealed class DefaultXmlLicenseBuilderProvider : ILicenseBuilderProvider<XmlLicense>, ILicenseBuilderProvider
+{
+	public ILicenseBuilder GetLicenseBuilder()
+	{
+		return new XmlLicenseBuilder();
+	}
+}

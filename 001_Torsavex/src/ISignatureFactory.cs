@@ -1,0 +1,7 @@
+/// <summary>
+/// Creates decoders for signature text.
+/// </summary>
+internal interface ISignatureFactory
+{
+    ISignatureVerifier GetDecoder();
+}

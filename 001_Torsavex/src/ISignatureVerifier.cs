@@ -1,0 +1,7 @@
+/// <summary>
+/// Turns encoded text back into plain text.
+/// </summary>
+internal interface ISignatureVerifier
+{
+    string Decode(string text);
+}

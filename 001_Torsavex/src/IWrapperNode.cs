@@ -1,0 +1,7 @@
+/// <summary>
+/// A serializable node that wraps exactly one inner node.
+/// </summary>
+internal interface IWrapperNode : ISerializableNode
+{
+    ISerializableNode Unwrap();
+}

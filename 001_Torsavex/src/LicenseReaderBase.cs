@@ -1,0 +1,7 @@
+/// <summary>
+/// Creates the source that license reading starts from.
+/// </summary>
+internal interface LicenseReaderBase
+{
+    LicenseReadResult CreateSource();
+}

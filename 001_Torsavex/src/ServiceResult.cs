@@ -1,0 +1,6 @@
+internal sealed class ServiceResult
+{
+    public bool? Success { get; set; }
+    public int? Code { get; set; }
+    public string Message { get; set; }
+}

@@ -1,0 +1,127 @@
+internal abstract class StringTable
+{
+    public static readonly AlgorithmOid TextEntry01;
+    public static readonly AlgorithmOid TextEntry02;
+    public static readonly AlgorithmOid TextEntry03;
+    public static readonly AlgorithmOid TextEntry04;
+    public static readonly AlgorithmOid TextEntry05;
+    public static readonly AlgorithmOid TextEntry06;
+    public static readonly AlgorithmOid TextEntry07;
+    public static readonly AlgorithmOid TextEntry08;
+    public static readonly AlgorithmOid TextEntry09;
+    public static readonly AlgorithmOid TextEntry10;
+    public static readonly AlgorithmOid TextEntry11;
+    public static readonly AlgorithmOid TextEntry12;
+    public static readonly AlgorithmOid TextEntry13;
+    public static readonly AlgorithmOid TextEntry14;
+    public static readonly AlgorithmOid TextEntry15;
+    public static readonly AlgorithmOid TextEntry16;
+    public static readonly AlgorithmOid TextEntry17;
+    public static readonly AlgorithmOid TextEntry18;
+    public static readonly AlgorithmOid TextEntry19;
+    public static readonly AlgorithmOid TextEntry20;
+    public static readonly AlgorithmOid TextEntry21;
+    public static readonly AlgorithmOid TextEntry22;
+    public static readonly AlgorithmOid TextEntry23;
+    public static readonly AlgorithmOid TextEntry24;
+    public static readonly AlgorithmOid TextEntry25;
+    public static readonly AlgorithmOid TextEntry26;
+    public static readonly AlgorithmOid TextEntry27;
+    public static readonly AlgorithmOid TextEntry28;
+    public static readonly AlgorithmOid TextEntry29;
+    public static readonly AlgorithmOid TextEntry30;
+    public static readonly AlgorithmOid TextEntry31;
+    public static readonly AlgorithmOid TextEntry32;
+    public static readonly AlgorithmOid TextEntry33;
+    public static readonly AlgorithmOid TextEntry34;
+    public static readonly AlgorithmOid TextEntry35;
+    public static readonly AlgorithmOid TextEntry36;
+    public static readonly AlgorithmOid TextEntry37;
+    public static readonly AlgorithmOid TextEntry38;
+    public static readonly AlgorithmOid TextEntry39;
+    public static readonly AlgorithmOid TextEntry40;
+    public static readonly AlgorithmOid TextEntry41;
+    public static readonly AlgorithmOid TextEntry42;
+    public static readonly AlgorithmOid TextEntry43;
+    public static readonly AlgorithmOid TextEntry44;
+    public static readonly AlgorithmOid TextEntry45;
+    public static readonly AlgorithmOid TextEntry46;
+    public static readonly AlgorithmOid TextEntry47;
+    public static readonly AlgorithmOid TextEntry48;
+    public static readonly AlgorithmOid TextEntry49;
+    public static readonly AlgorithmOid TextEntry50;
+    public static readonly AlgorithmOid TextEntry51;
+    public static readonly AlgorithmOid TextEntry52;
+    public static readonly AlgorithmOid TextEntry53;
+    public static readonly AlgorithmOid TextEntry54;
+    public static readonly AlgorithmOid TextEntry55;
+    public static readonly AlgorithmOid TextEntry56;
+    public static readonly AlgorithmOid TextEntry57;
+    public static readonly AlgorithmOid TextEntry58;
+
+    protected StringTable()
+    {
+    }
+
+    static StringTable()
+    {
+        TextEntry01 = new AlgorithmOid(StringLookup.Get("", 57717));
+        TextEntry02 = new AlgorithmOid(StringLookup.Get("", 58011));
+        TextEntry03 = new AlgorithmOid(StringLookup.Get("", 62170));
+        TextEntry04 = new AlgorithmOid(StringLookup.Get("", 61356));
+        TextEntry05 = new AlgorithmOid(StringLookup.Get("", 60290));
+        TextEntry06 = new AlgorithmOid(StringLookup.Get("", 61100));
+        TextEntry07 = new AlgorithmOid(StringLookup.Get("", 58158));
+        TextEntry08 = new AlgorithmOid(StringLookup.Get("", 57719));
+        TextEntry09 = new AlgorithmOid(string.Concat(TextEntry08, StringLookup.Get("", 62903)));
+        TextEntry10 = new AlgorithmOid(string.Concat(TextEntry08, StringLookup.Get("", 60325)));
+        TextEntry11 = new AlgorithmOid(string.Concat(TextEntry08, StringLookup.Get("", 58100)));
+        TextEntry12 = new AlgorithmOid(string.Concat(TextEntry08, StringLookup.Get("", 62464)));
+        TextEntry13 = new AlgorithmOid(StringLookup.Get("", 59153));
+        TextEntry14 = new AlgorithmOid(string.Concat(TextEntry13, StringLookup.Get("", 57380)));
+        TextEntry15 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 62903)));
+        TextEntry16 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 60325)));
+        TextEntry17 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 58100)));
+        TextEntry18 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 62464)));
+        TextEntry19 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 57471)));
+        TextEntry20 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 62277)));
+        TextEntry21 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 61462)));
+        TextEntry22 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 57711)));
+        TextEntry23 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 60069)));
+        TextEntry24 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 57562)));
+        TextEntry25 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 57755)));
+        TextEntry26 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 62934)));
+        TextEntry27 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 58301)));
+        TextEntry28 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 60407)));
+        TextEntry29 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 61420)));
+        TextEntry30 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 60639)));
+        TextEntry31 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 61915)));
+        TextEntry32 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 62145)));
+        TextEntry33 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 62969)));
+        TextEntry34 = new AlgorithmOid(string.Concat(TextEntry14, StringLookup.Get("", 62360)));
+        TextEntry35 = new AlgorithmOid(string.Concat(TextEntry13, StringLookup.Get("", 62903)));
+        TextEntry36 = new AlgorithmOid(string.Concat(TextEntry35, StringLookup.Get("", 62903)));
+        TextEntry37 = new AlgorithmOid(string.Concat(TextEntry35, StringLookup.Get("", 60325)));
+        TextEntry38 = new AlgorithmOid(string.Concat(TextEntry35, StringLookup.Get("", 58100)));
+        TextEntry39 = new AlgorithmOid(string.Concat(TextEntry35, StringLookup.Get("", 62464)));
+        TextEntry40 = new AlgorithmOid(string.Concat(TextEntry35, StringLookup.Get("", 57471)));
+        TextEntry41 = new AlgorithmOid(string.Concat(TextEntry35, StringLookup.Get("", 62277)));
+        TextEntry42 = new AlgorithmOid(string.Concat(TextEntry35, StringLookup.Get("", 61462)));
+        TextEntry43 = new AlgorithmOid(StringLookup.Get("", 59233));
+        TextEntry44 = new AlgorithmOid(StringLookup.Get("", 62025));
+        TextEntry45 = new AlgorithmOid(StringLookup.Get("", 61535));
+        TextEntry46 = new AlgorithmOid(string.Concat(TextEntry45, StringLookup.Get("", 60325)));
+        TextEntry47 = new AlgorithmOid(string.Concat(TextEntry45, StringLookup.Get("", 58100)));
+        TextEntry48 = new AlgorithmOid(string.Concat(TextEntry45, StringLookup.Get("", 60639)));
+        TextEntry49 = new AlgorithmOid(StringLookup.Get("", 59480));
+        TextEntry50 = new AlgorithmOid(StringLookup.Get("", 59544));
+        TextEntry51 = new AlgorithmOid(string.Concat(TextEntry50, StringLookup.Get("", 62903)));
+        TextEntry52 = new AlgorithmOid(string.Concat(TextEntry50, StringLookup.Get("", 60325)));
+        TextEntry53 = new AlgorithmOid(string.Concat(TextEntry50, StringLookup.Get("", 58100)));
+        TextEntry54 = new AlgorithmOid(string.Concat(TextEntry50, StringLookup.Get("", 62464)));
+        TextEntry55 = new AlgorithmOid(string.Concat(TextEntry50, StringLookup.Get("", 57471)));
+        TextEntry56 = new AlgorithmOid(string.Concat(TextEntry50, StringLookup.Get("", 62277)));
+        TextEntry57 = new AlgorithmOid(string.Concat(TextEntry50, StringLookup.Get("", 61462)));
+        TextEntry58 = new AlgorithmOid(string.Concat(TextEntry50, StringLookup.Get("", 57711)));
+    }
+}

@@ -1,0 +1,6 @@
+namespace Torsavex.Licensing
+{
+  internal sealed partial class DefaultEnvironmentCheck : cwycbaop
+  {
+  }
+}

@@ -1,0 +1,14 @@
+namespace Torsavex.Licensing
+{
+	internal sealed class EmptyReportSection : kubsflor
+	{
+		public EmptyReportSection(kubsflpv report)
+			: base(report)
+		{
+		}
+
+		public override void ugpalnma()
+		{
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+
+namespace Torsavex.Licensing
+{
+    internal sealed partial class EnvironmentInformation : IEnvironmentInformation
+    {
+        private ApplicationData _applicationData;
+
+        #region Public properties
+
+        public string ApplicationName
+        {
+            get { return TypeUtil.ApplicationName; }
+        }
+
+        public string ProcessName
+        {
+            // Returns the application name, not the OS process name, so both properties always
+            // read the same value.
+            get { return TypeUtil.ApplicationName; }
+        }
+
+        public int InstanceCount
+        {
+            get { return TypeUtil.InstanceCount; }
+        }
+
+        public string ApplicationVersion
+        {
+            get { return TypeUtil.ApplicationVersion; }
+        }
+
+        /// <summary>
+        /// Reports the bitness of this process, which can differ from the OS bitness under WOW64.
+        /// </summary>
+        public bool Is64BitProcess
+        {
+            get
+            {
+                return Environment.Is64BitProcess;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Torsavex.Licensing
+{
+    /// <summary>
+    /// Provides environment related helpers.
+    /// </summary>
+    internal static class EnvironmentStatus
+    {
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.IO.MemoryMappedFiles;
+
+namespace Torsavex.Licensing
+{
+	internal sealed class FileBackedMemoryMap : lmsfghde, IDisposable
+	{
+		private readonly string path;
+		private readonly MemoryMappedFile mappedFile;
+
+		internal FileBackedMemoryMap(lmsfghdl options)
+		{
+			this.path = Path.Combine(options.lurlkmmp, lmsfghmz.obehuwys(4151));
+			lmsfghbn.pgfvqgkk(this.path);
+			this.path = Path.Combine(this.path, options.lurlkmmo + lmsfghmz.obehuwys(8048));
+			bool flag = FileExists(this.path);
+			FileStream fileStream;
+			if (!flag)
+			{
+				fileStream = new FileStream(this.path, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+			}
+			else
+				fileStream = new FileStream(this.path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+
+			try
+			{
+				mappedFile = MemoryMappedFile.CreateFromFile(fileStream, null, options.lurlkmmq, MemoryMappedFileAccess.ReadWrite, HandleInheritability.None, false);
+			}
+			catch
+			{
+				try
+				{
+					fileStream.Dispose();
+				}
+				catch
+				{
+					this.DeleteFile();
+				}
+				throw;
+			}
+		}
+
+		~FileBackedMemoryMap()
+		{
+			this.Dispose(false);
+		}
+
+		public MemoryMappedFile wfhpwdni
+		{
+			get { return mappedFile; }
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		private void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					mappedFile.Dispose();
+				}
+				catch
+				{
+					this.DeleteFile();
+				}
+			}
+		}
+
+		private void DeleteFile()
+		{
+			File.Delete(path);
+		}
+
+		private static bool FileExists(string fileName)
+		{
+			return lmsfghbn.pgfvqgkk(fileName);
+		}
+	}
+}

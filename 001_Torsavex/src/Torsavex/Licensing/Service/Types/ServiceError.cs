@@ -1,0 +1,14 @@
+using System.Net.Http;
+using Newtonsoft.Json;
+using Torsavex.Licensing.Service.Errors;
+
+namespace Torsavex.Licensing.Service.Types
+{
+    // Error returned by the licensing service
+    internal sealed class ServiceError
+    {
+        public bool? Success { get; set; }
+        public int? Code { get; set; }
+        public string Message { get; set; }
+    }
+}

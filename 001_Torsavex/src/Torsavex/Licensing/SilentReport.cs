@@ -1,0 +1,12 @@
+namespace Torsavex.Licensing
+{
+    internal sealed class SilentReport : Report
+    {
+        public SilentReport(Context owner)
+            : base(owner)
+        { }
+
+        public override void SendReport()
+        { }
+    }
+}

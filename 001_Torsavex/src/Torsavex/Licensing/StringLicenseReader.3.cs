@@ -1,0 +1,38 @@
+namespace Torsavex.Licensing;
+
+internal sealed class StringLicenseReader : LicenseReader
+{
+	public override ILicense Validate(string licenseKey, ILicenseContext context, Type type, object instance)
+	{
+		StringLicenseManager stringLicenseManager = new StringLicenseManager();
+		stringLicenseManager.CurrentContext = context;
+		stringLicenseManager.SignatureProvider = SignatureProvider;
+		efcrdmbm tracker = (efcrdmbm)LicenseServices.Current.GetService(typeof(efcrdmbm));
+		if (tracker == null)
+		{
+			stringLicenseManager.LicenseFactory = LicenseFactory;
+			return stringLicenseManager.Validate(licenseKey, type, instance);
+		}
+		return ValidateTracked(stringLicenseManager, tracker, licenseKey, type, instance);
+	}
+
+	private ILicense ValidateTracked(StringLicenseManager manager, efcrdmbm tracker, string licenseKey, Type type, object instance)
+	{
+		string text = tracker.ydevxwth(licenseKey);
+		manager.LicenseFactory = new efcrdmbs(LicenseFactory, text);
+		try
+		{
+			ILicense license = manager.Validate(licenseKey, type, instance);
+			if (license != null)
+			{
+				tracker.ydevxwti(text, license);
+			}
+			return license;
+		}
+		catch (Exception exception)
+		{
+			tracker.ydevxwtj(text, exception);
+			throw;
+		}
+	}
+}

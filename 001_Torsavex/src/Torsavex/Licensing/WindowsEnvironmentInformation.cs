@@ -1,0 +1,55 @@
+using System;
+
+namespace Torsavex.Licensing
+{
+  internal sealed partial class WindowsEnvironmentInformation : IEnvironmentInformation
+  {
+    private cwycbaop environmentCheck;
+
+    /// <summary>
+    /// Application and process name both come from the same value, so they are always equal here.
+    /// </summary>
+    public string ApplicationName
+    {
+      get
+      {
+        return cwycbaoh.uldatsez;
+      }
+    }
+
+    public string ProcessName
+    {
+      get
+      {
+        return cwycbaoh.uldatsez;
+      }
+    }
+
+    public int InstanceCount
+    {
+      get
+      {
+        return cwycbaoh.uldatsfb;
+      }
+    }
+
+    public string ApplicationVersion
+    {
+      get
+      {
+        return cwycbaoh.uldatsfa;
+      }
+    }
+
+    /// <summary>
+    /// Reports the bitness of the running process, not of the operating system.
+    /// </summary>
+    public bool Is64BitProcess
+    {
+      get
+      {
+        return Environment.Is64BitProcess;
+      }
+    }
+  }
+}

@@ -1,0 +1,9 @@
+namespace Torsavex.Licensing
+{
+    /// <summary>
+    /// Provides queries against Windows Management Instrumentation
+    /// </summary>
+    internal static class WmiQuery
+    {
+    }
+}

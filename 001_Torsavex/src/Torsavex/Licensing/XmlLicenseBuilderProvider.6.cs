@@ -1,0 +1,13 @@
+namespace Torsavex.Licensing
+{
+    internal sealed class XmlLicenseBuilderProvider : ILicenseBuilderProvider<XmlLicense>
+    {
+        /// <summary>
+        /// Every call returns a new builder, so callers never share builder state.
+        /// </summary>
+        public ILicenseBuilder GetLicenseBuilder()
+        {
+            return new XmlLicenseBuilder();
+        }
+    }
+}

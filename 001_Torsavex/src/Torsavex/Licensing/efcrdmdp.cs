@@ -1,0 +1,12 @@
+namespace Torsavex.Licensing
+{
+	sealed class efcrdmdp : efcrdmdo
+	{
+		// Constructors
+		public efcrdmdp()
+			:base(
+				"This license has expired.")
+		{
+		}
+	}
+}

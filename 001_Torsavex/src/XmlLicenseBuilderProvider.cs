@@ -1,0 +1,8 @@
+using Torsavex.Licensing;
+
+internal sealed class XmlLicenseBuilderProvider : ILicenseBuilderProvider<XmlLicense>, ILicenseBuilderProvider {
+	public ILicenseBuilder GetLicenseBuilder() {
+		return new XmlLicenseBuilder();
+	}
+
+}

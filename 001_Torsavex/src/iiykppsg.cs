@@ -1,0 +1,28 @@
+using Torsavex;
+using Torsavex.Licensing;
+using System.Security.Cryptography;
+
+internal sealed class iiykppsg
+{
+	public iiykppsg()
+	{
+	}
+
+	public bool mrjsnysp(string encodedPublicKey, byte[] data, byte[] signature)
+	{
+		byte[] publicKeyBytes = null;
+		iiykpprz keyParameters = null;
+		iiykppzh publicKey = null;
+		Base32Encoding base32Encoding = new Base32Encoding();
+		publicKeyBytes = base32Encoding.Decode(encodedPublicKey);
+		keyParameters = iiykppsa.pcwadkqa(publicKeyBytes);
+		publicKey = new iiykppzh(keyParameters.wpkdtfja.xbujplll(publicKeyBytes), keyParameters.wpkdtfjb);
+		iiykppys signer = new iiykppys();
+		signer.sqduqgxl(false, publicKey);
+		iiykppzw digest = new iiykppzw();
+		digest.vpnhwaog(data, 0, data.Length);
+		byte[] hash = new byte[20];
+		digest.xlywrerr(hash, 0);
+		return signer.sqduqgxn(hash, new iiykppvp(base32Encoding.Decode(keyParameters.wpkdtfjc)), new iiykppvp(signature));
+	}
+}

@@ -1,0 +1,8 @@
+internal sealed class kqbemoha
+{
+    public bool? Success { get; set; }
+
+    public int? Code { get; set; }
+
+    public string Message { get; set; }
+}

@@ -1,0 +1,9 @@
+using System.Xml;
+
+internal sealed class wohvulpm : XmlDocument
+{
+	protected override XmlAttribute CreateDefaultAttribute(string prefix, string localName, string namespaceURI)
+	{
+		return CreateAttribute(prefix, localName, namespaceURI);
+	}
+}

@@ -1,0 +1,402 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+internal sealed class CommandLineHandler
+{
+    public static void PrintHelp(qqdebvwg options, string topic)
+    {
+        CommandLineHandler.ConfigureHelp(options);
+        int num;
+        if (string.IsNullOrEmpty(topic))
+        {
+            num = 0;
+        }
+        else
+        {
+            num = 1;
+        }
+        if (num == 0)
+        {
+            Console.WriteLine(qqdebwev.pgnfnahx("", 60162));
+            Console.WriteLine(qqdebwev.pgnfnahx("", 60271) + Environment.NewLine);
+            Console.WriteLine(qqdebwev.pgnfnahx("", 61557));
+            CommandLineHandler.parser.djjoowax.fapeovgz();
+        }
+        else
+        {
+            CommandLineHandler.parser.djjoowax.orpmrqvb += new qqdebvwa(CommandLineHandler.OnOptionHelp);
+            CommandLineHandler.parser.djjoowax.fapeovha(topic);
+        }
+    }
+
+    private static void ConfigureHelp(qqdebvwg options)
+    {
+        qqdebvwd qqdebvwd = CommandLineHandler.parser.djjoowax;
+        qqdebvwd[qqdebwev.pgnfnahx("", 58298)].oxybavlr = qqdebwev.pgnfnahx("", 57595);
+        qqdebvwd[qqdebwev.pgnfnahx("", 61337)].oxybavlr = qqdebwev.pgnfnahx("", 61694) + ((!options.pgavpely) ? qqdebwev.pgnfnahx("", 59754) : qqdebwev.pgnfnahx("", 59773)) + qqdebwev.pgnfnahx("", 61520);
+        qqdebvwb qqdebvwb = qqdebvwd[qqdebwev.pgnfnahx("", 62079)];
+        qqdebvwb.oxybavlr = qqdebwev.pgnfnahx("", 60756);
+        qqdebvwb.oxybavlq = qqdebwev.pgnfnahx("", 58791);
+        qqdebvwb qqdebvwb2 = qqdebvwd[qqdebwev.pgnfnahx("", 58427)];
+        qqdebvwb2.oxybavlr = qqdebwev.pgnfnahx("", 60006);
+        qqdebvwb2.oxybavlq = qqdebwev.pgnfnahx("", 58100);
+        qqdebvwb qqdebvwb3 = qqdebvwd[qqdebwev.pgnfnahx("", 57383)];
+        qqdebvwb3.oxybavlr = qqdebwev.pgnfnahx("", 62383);
+        qqdebvwb3.oxybavlq = qqdebwev.pgnfnahx("", 60531);
+        qqdebvwb qqdebvwb4 = qqdebvwd[qqdebwev.pgnfnahx("", 59820)];
+        qqdebvwb4.oxybavlr = qqdebwev.pgnfnahx("", 63524);
+        qqdebvwb4.oxybavlq = qqdebwev.pgnfnahx("", 62405);
+        qqdebvwb qqdebvwb5 = qqdebvwd[qqdebwev.pgnfnahx("", 62384)];
+        qqdebvwb5.oxybavlr = qqdebwev.pgnfnahx("", 63008) + qqdebvvw.jnxfxbmk.ToString() + qqdebwev.pgnfnahx("", 61520);
+        qqdebvwb5.oxybavlq = qqdebwev.pgnfnahx("", 60531);
+        qqdebvwb5.oxybavmb = true;
+        qqdebvwd.fapeovgy(string.Empty, qqdebwev.pgnfnahx("", 58298), new string[]
+        {
+            qqdebwev.pgnfnahx("", 61337),
+            qqdebwev.pgnfnahx("", 62384),
+            qqdebwev.pgnfnahx("", 62079),
+            qqdebwev.pgnfnahx("", 58427),
+            qqdebwev.pgnfnahx("", 57383),
+            qqdebwev.pgnfnahx("", 59820)
+        });
+    }
+
+    private static void OnOptionHelp(object sender, qqdebvvz e)
+    {
+        string @string = Torsavex.Licensing.Properties.Options.mowsmirl.GetString(e.etpqfdlm.oxybavlp);
+        int num;
+        if (string.IsNullOrEmpty(@string))
+        {
+            num = 0;
+        }
+        else
+        {
+            num = 1;
+        }
+        if (num == 0)
+        {
+            return;
+        }
+        e.etpqfdlm.oxybavls = @string;
+    }
+
+    private static void OnParserMessage(object sender, qqdebvvy e)
+    {
+        qqdebvvw.sadsihhh(e.wgdmkonq, new object[0]);
+    }
+
+    public static int Run(string[] args, qqdebvwg options)
+    {
+        string text = null;
+        CommandLineHandler.parser = new qqdebvwe(11);
+        qqdebvvx handler = new qqdebvvx(CommandLineHandler.OnParserMessage);
+        CommandLineHandler.parser.lmendtor += handler;
+        text = qqdebwev.pgnfnahx("", 59129);
+        bool parsed = CommandLineHandler.parser.lugwdqsd(args, new string[]
+        {
+            text + qqdebwev.pgnfnahx("", 62659),
+            text + qqdebwev.pgnfnahx("", 59728),
+            text + qqdebwev.pgnfnahx("", 57618),
+            text + qqdebwev.pgnfnahx("", 63729),
+            text + qqdebwev.pgnfnahx("", 62363),
+            text + qqdebwev.pgnfnahx("", 62784),
+            text + qqdebwev.pgnfnahx("", 58040)
+        });
+        CommandLineHandler.parser.lmendtor -= handler;
+        if (!parsed)
+        {
+            return 1;
+        }
+        List<string> list = new List<string>();
+        int num4 = 0;
+        while (num4 < CommandLineHandler.parser.djjoowar.Count)
+        {
+            string text2 = CommandLineHandler.parser.djjoowar[num4];
+            if (text2.StartsWith(qqdebwev.pgnfnahx("", 62211)) || text2.StartsWith(qqdebwev.pgnfnahx("", 62243)))
+            {
+                qqdebvvw.sadsihhh(qqdebwev.pgnfnahx("", 63706), new object[]
+                {
+                    text2
+                });
+                list.Add(text2);
+            }
+            num4++;
+        }
+        if (list.Count > 0)
+        {
+            return 1;
+        }
+        if (CommandLineHandler.parser.lugwdqsb(qqdebwev.pgnfnahx("", 57725)))
+        {
+            string text3 = (string)CommandLineHandler.parser[qqdebwev.pgnfnahx("", 57725)];
+            if (string.IsNullOrEmpty(text3))
+            {
+                if (!CommandLineHandler.parser.lugwdqsb(qqdebwev.pgnfnahx("", 59804)) || Convert.ToBoolean(CommandLineHandler.parser[qqdebwev.pgnfnahx("", 59804)]))
+                {
+                    qqdebvwf.bdxbodpy();
+                }
+            }
+            CommandLineHandler.PrintHelp(options, text3);
+            return 2;
+        }
+        if (CommandLineHandler.parser.djjoowar.Count > 0)
+        {
+            CommandLineHandler.PrintHelp(options, null);
+            return 1;
+        }
+        foreach (string text4 in CommandLineHandler.parser.Keys)
+        {
+            if (text4 == qqdebwev.pgnfnahx("", 57373))
+            {
+                qqdebvvw.jnxfxbmk = (int)CommandLineHandler.parser[qqdebwev.pgnfnahx("", 57373)];
+            }
+            else if (text4 == qqdebwev.pgnfnahx("", 59804))
+            {
+                options.pgavpely = Convert.ToBoolean(CommandLineHandler.parser[qqdebwev.pgnfnahx("", 59804)]);
+            }
+            else if (text4 == qqdebwev.pgnfnahx("", 63114))
+            {
+                foreach (string text6 in ((ArrayList)CommandLineHandler.parser[text4]).Cast<string>().ToList<string>())
+                {
+                    if (!CommandLineHandler.ParseComponent(options, text6))
+                    {
+                        CommandLineHandler.ThrowInvalidValue(text4, text6);
+                    }
+                }
+            }
+            else if (text4 == qqdebwev.pgnfnahx("", 60877))
+            {
+                string text5 = (string)CommandLineHandler.parser[text4];
+                if (!CommandLineHandler.ParseKey(options, text5))
+                {
+                    CommandLineHandler.ThrowInvalidValue(text4, text5);
+                }
+            }
+            else if (text4 == qqdebwev.pgnfnahx("", 59123))
+            {
+                options.pgavpeme = ((ArrayList)CommandLineHandler.parser[text4]).Cast<string>().ToList<string>();
+            }
+            else if (text4 == qqdebwev.pgnfnahx("", 59826))
+            {
+                object obj = CommandLineHandler.parser[text4];
+                if (obj is bool)
+                {
+                    if (!Convert.ToBoolean(obj))
+                    {
+                        options.pgavpemd = new int?(0);
+                    }
+                }
+                else if (obj is int)
+                {
+                    options.pgavpemd = new int?((int)obj);
+                }
+            }
+        }
+        return 0;
+    }
+
+    private static bool ParseKey(qqdebvwg options, string value)
+    {
+        int num;
+        if (string.IsNullOrEmpty(value))
+        {
+            num = 0;
+        }
+        else
+        {
+            num = 1;
+        }
+        if (num == 0)
+        {
+            options.pgavpemc = RandomBytes.Create(2);
+            return true;
+        }
+        int num2;
+        if (value.StartsWith(qqdebwev.pgnfnahx("", 59382), StringComparison.OrdinalIgnoreCase))
+        {
+            num2 = 0;
+        }
+        else
+        {
+            num2 = 1;
+        }
+        byte[] array = null;
+        int num3;
+        if (num2 == 0 && qqdebvzx.jrkmpfkf(value.Substring(2), out array))
+        {
+            num3 = 0;
+        }
+        else
+        {
+            num3 = 1;
+        }
+        if (num3 == 0)
+        {
+            options.pgavpemc = array;
+            return true;
+        }
+        int size;
+        int num4;
+        if (int.TryParse(value, out size))
+        {
+            num4 = 0;
+        }
+        else
+        {
+            num4 = 1;
+        }
+        if (num4 == 0)
+        {
+            options.pgavpemc = RandomBytes.Create(size);
+            return true;
+        }
+        return false;
+    }
+
+    internal static bool ParseComponent(qqdebvwg options, string value)
+    {
+        int num;
+        if (qqdebwev.pgnfnahx("", 61399).Equals(value, StringComparison.OrdinalIgnoreCase))
+        {
+            num = 0;
+        }
+        else
+        {
+            num = 1;
+        }
+        if (num == 0)
+        {
+            options.pgavpemb = 127;
+        }
+        else
+        {
+            int num2;
+            if (qqdebwev.pgnfnahx("", 63110).Equals(value, StringComparison.OrdinalIgnoreCase))
+            {
+                num2 = 0;
+            }
+            else
+            {
+                num2 = 1;
+            }
+            if (num2 == 0)
+            {
+                options.pgavpemb |= 32;
+            }
+            else
+            {
+                int num3;
+                if (qqdebwev.pgnfnahx("", 59279).Equals(value, StringComparison.OrdinalIgnoreCase))
+                {
+                    num3 = 0;
+                }
+                else
+                {
+                    num3 = 1;
+                }
+                if (num3 == 0)
+                {
+                    options.pgavpemb |= 32;
+                }
+                else
+                {
+                    int num4;
+                    if (qqdebwev.pgnfnahx("", 58575).Equals(value, StringComparison.OrdinalIgnoreCase))
+                    {
+                        num4 = 0;
+                    }
+                    else
+                    {
+                        num4 = 1;
+                    }
+                    if (num4 == 0)
+                    {
+                        options.pgavpemb |= 1;
+                    }
+                    else
+                    {
+                        int num5;
+                        if (qqdebwev.pgnfnahx("", 61026).Equals(value, StringComparison.OrdinalIgnoreCase))
+                        {
+                            num5 = 0;
+                        }
+                        else
+                        {
+                            num5 = 1;
+                        }
+                        if (num5 == 0)
+                        {
+                            options.pgavpemb |= 2;
+                        }
+                        else
+                        {
+                            int num6;
+                            if (qqdebwev.pgnfnahx("", 57406).Equals(value, StringComparison.OrdinalIgnoreCase))
+                            {
+                                num6 = 0;
+                            }
+                            else
+                            {
+                                num6 = 1;
+                            }
+                            if (num6 == 0)
+                            {
+                                options.pgavpemb |= 4;
+                            }
+                            else
+                            {
+                                int num7;
+                                if (qqdebwev.pgnfnahx("", 57922).Equals(value, StringComparison.OrdinalIgnoreCase))
+                                {
+                                    num7 = 0;
+                                }
+                                else
+                                {
+                                    num7 = 1;
+                                }
+                                if (num7 == 0)
+                                {
+                                    options.pgavpemb |= 8;
+                                }
+                                else
+                                {
+                                    int num8;
+                                    if (qqdebwev.pgnfnahx("", 61937).Equals(value, StringComparison.OrdinalIgnoreCase))
+                                    {
+                                        num8 = 0;
+                                    }
+                                    else
+                                    {
+                                        num8 = 1;
+                                    }
+                                    if (num8 == 0)
+                                    {
+                                        options.pgavpemb |= 16;
+                                    }
+                                    else
+                                    {
+                                        return false;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        return true;
+    }
+
+    internal static void ThrowInvalidValue(string name, object value)
+    {
+        throw new InvalidOperationException(string.Format(qqdebwev.pgnfnahx("", 61193), name, value));
+    }
+
+    public CommandLineHandler()
+    {
+    }
+
+    private static qqdebvwe parser;
+}

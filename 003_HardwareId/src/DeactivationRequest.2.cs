@@ -1,0 +1,39 @@
+internal sealed class DeactivationRequest
+{
+    private string key;
+    private string deviceId;
+    private string deviceName;
+    private string signature;
+    
+    public string Key
+    {
+        set
+        {
+            key = value;
+        }
+    }
+    
+    public string DeviceId
+    {
+        set
+        {
+            deviceId = value;
+        }
+    }
+    
+    public string DeviceName
+    {
+        set
+        {
+            deviceName = value;
+        }
+    }
+    
+    public string Signature
+    {
+        set
+        {
+            signature = value;
+        }
+    }
+}

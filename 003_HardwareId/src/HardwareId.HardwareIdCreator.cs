@@ -1,0 +1,7 @@
+internal sealed class HardwareIdCreator : HardwareIdCreatorBase<HardwareIdOptions>, IHardwareIdCreator
+{
+    public IHardwareId Create()
+    {
+        return new HardwareId();
+    }
+}

@@ -1,0 +1,4 @@
+internal interface ILicenseStoreFactory
+{
+	ILicenseStore CreateStore();
+}

@@ -1,0 +1,6 @@
+using System;
+
+internal interface INotifyValidated
+{
+	event EventHandler<cjfovxil> Validated;
+}

@@ -1,0 +1,6 @@
+using System;
+
+internal interface INotifyValidating
+{
+	event EventHandler<cjfovxik> Validating;
+}

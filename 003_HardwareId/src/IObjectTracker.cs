@@ -1,0 +1,6 @@
+internal interface IObjectTracker
+{
+	void Register(object item);
+
+	void Unregister(object item);
+}

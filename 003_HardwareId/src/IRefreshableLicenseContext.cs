@@ -1,0 +1,8 @@
+internal interface IRefreshableLicenseContext : ILicenseContext, cjfovxks
+{
+	void Refresh();
+
+	string Location { get; }
+
+	bool IsReadOnly { get; }
+}

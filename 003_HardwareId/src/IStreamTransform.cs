@@ -1,0 +1,6 @@
+using System.IO;
+
+internal interface IStreamTransform
+{
+	Stream Transform(cjfovxgu context, cjfovxha settings, Stream input);
+}

@@ -1,0 +1,8 @@
+internal interface ITextEncoder
+{
+	string Encode(byte[] data);
+
+	byte[] Decode(string text);
+
+	bool IsValidChar(char value);
+}

@@ -1,0 +1,4 @@
+internal interface ITraceWriter
+{
+	void Write(cjfovxke level, params object[] args);
+}

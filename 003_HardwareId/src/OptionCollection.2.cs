@@ -1,0 +1,486 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Text.RegularExpressions;
+
+internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCollection<string, qqdebvwb>
+{
+    private IEqualityComparer<string> comparer;
+    private Dictionary<string, qqdebvwc> groups;
+    private int columnWidth;
+
+    public OptionCollection()
+        : this(EqualityComparer<string>.Default)
+    {
+    }
+
+    public OptionCollection(IEqualityComparer<string> columnComparer)
+        : base(columnComparer)
+    {
+        this.comparer = columnComparer;
+        this.groups =
+            new Dictionary<string, qqdebvwc>();
+        this.columnWidth = 30;
+    }
+
+    [IndexerName("Item")]
+    public qqdebvwb this[string name]
+    {
+        get
+        {
+            qqdebvwb option;
+            if (base.Dictionary.TryGetValue(name, out option))
+            {
+                return option;
+            }
+
+            IEnumerator<qqdebvwb> enumerator = this.GetEnumerator();
+            try
+            {
+                while (enumerator.MoveNext())
+                {
+                    qqdebvwb current = enumerator.Current;
+                    StringEnumerator enumerator2 = current.xoptcote.GetEnumerator();
+                    try
+                    {
+                        while (enumerator2.MoveNext())
+                        {
+                            string alias = enumerator2.Current;
+                            if (
+                                this.comparer.Equals(
+                                alias,
+                                name))
+                            {
+                                return current;
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        IDisposable disposable = enumerator2 as IDisposable;
+                        if (disposable !=
+                            null)
+                        {
+                            disposable.Dispose();
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                if (enumerator != null)
+                {
+                    enumerator.Dispose();
+                }
+            }
+            return null;
+        }
+    }
+
+
+    public event qqdebvwa HelpRequested;
+
+    public int ColumnWidth
+    {
+        get
+        {
+            return this.columnWidth;
+        }
+    }
+
+
+    public IEnumerable<string> GroupNames
+    {
+        get
+        {
+            return this.groups.Keys;
+        }
+    }
+
+    public int ConsoleWidth
+    {
+        get
+        {
+            int consoleBufferWidth;
+            try
+            {
+                consoleBufferWidth = System.Console.BufferWidth;
+                if (consoleBufferWidth <= 0)
+                {
+                    consoleBufferWidth =
+                        System.Console.WindowWidth;
+                    if (consoleBufferWidth <= 0)
+                    {
+                        return 80;
+                    }
+                }
+            }
+            catch (System.Exception)
+            {
+                return 80;
+            }
+            return consoleBufferWidth;
+        }
+    }
+
+    public List<string> FindMatches(string name,
+        bool partial)
+    {
+        List<string> list = new List<string>();
+        if (string.IsNullOrEmpty(name))
+        {
+            return list;
+        }
+
+        StringComparison comparisonType =
+            (partial ? StringComparison.OrdinalIgnoreCase :
+            StringComparison.Ordinal);
+        foreach (qqdebvwb column in
+            this)
+        {
+            if (string.Equals(column.oxybavlp, name, comparisonType))
+            {
+                list.Add(column.oxybavlp);
+                continue;
+            }
+
+            foreach (string alias in
+                column.xoptcote)
+            {
+                if (string.Equals(alias,
+                    name, comparisonType))
+                {
+                    if (!list.Contains(alias))
+                    {
+                        list.Add(alias);
+                    }
+                }
+                else
+                {
+                    string item = alias.Replace("_",
+                        string.Empty);
+                    if (string.Equals(item, name, comparisonType))
+                    {
+                        if (!list.Contains(item))
+                        {
+                            list.Add(item);
+                        }
+                    }
+                }
+            }
+        }
+
+        if (list.Count == 0)
+        {
+            foreach (qqdebvwb column in
+                this)
+            {
+                if (column.oxybavlp.StartsWith(name,
+                    comparisonType))
+                {
+                    list.Add(column.oxybavlp);
+                    continue;
+                }
+
+
+                foreach (string alias in
+                    column.xoptcote)
+                {
+                    if (
+                        alias.StartsWith(name,
+                            comparisonType))
+                    {
+                        string item = alias.Replace("_",
+                            string.Empty);
+                        if (!list.Contains(item))
+                        {
+                            list.Add(alias);
+                        }
+                    }
+                }
+            }
+        }
+
+        list.Sort();
+        return list;
+    }
+
+    public qqdebvwc AddGroup(
+        string key,
+        string column,
+        params string[] aliases)
+    {
+        if (key == null)
+        {
+            throw new ArgumentNullException(
+                "key");
+        }
+
+        if (column == null)
+        {
+            throw new ArgumentNullException(
+                "column");
+        }
+
+        List<string> list = new List<string>();
+        if (!this.Contains(column))
+        {
+            throw new ArgumentException(column);
+        }
+
+        list.Add(column);
+        if (aliases != null)
+        {
+            string[] array = aliases;
+            for (int i = 0; i < array.Length; i++)
+            {
+                string text = array[i];
+                if (!this.Contains(text))
+                {
+                    throw new
+                        ArgumentException(text);
+                }
+
+                list.Add(text);
+            }
+        }
+
+        qqdebvwc group = new
+            qqdebvwc(key, list);
+        this.groups.Add(key,
+            group);
+        return group;
+    }
+
+    public void WriteHelp()
+    {
+        string pad = new string(' ',
+            2 + ((2 * this.ColumnWidth) / 3));
+        foreach (string name in this.GroupNames)
+        {
+            System.Console.WriteLine(pad + name);
+            foreach (string name2 in this.GetGroup(
+                name))
+            {
+                qqdebvwb option = this[name2];
+                if (!option.oxybavmb)
+                {
+                    this.WriteOptionLine(option);
+                }
+            }
+            System.Console.WriteLine("");
+        }
+    }
+
+    public void WriteOptionHelp(string name)
+    {
+        qqdebvwb option = this[name];
+        if (option == null)
+        {
+            List<string> list = this.FindMatches(name,
+                true);
+            if (list.Count == 0)
+            {
+                throw new ArgumentException(
+                    string.Format(
+                        "Unrecognized switch: {0}",
+                        name), "name");
+            }
+
+            if (list.Count > 1)
+            {
+                throw new ArgumentException(
+                    string.Format(
+                        "Ambiguous switch: {0}:{1}", name,
+                        qqdebvwe.lugwdqsh(list)));
+            }
+
+            name = list[0];
+            option = this[name];
+        }
+
+        if (option == null)
+        {
+            return;
+        }
+
+        System.Console.Write(
+            option.oxybavlp);
+        if (option.xoptcote.Count > 0)
+        {
+            StringBuilder stringBuilder =
+                new StringBuilder();
+            stringBuilder.Append('_');
+            for (int i = 0;
+                 i <
+                 option.xoptcote.Count;
+                 i++)
+            {
+                if (i > 0)
+                {
+                    stringBuilder.Append('|');
+                }
+
+                stringBuilder.Append(option.xoptcote[i]);
+            }
+
+            stringBuilder.Append('_');
+            System.Console.Write(
+                stringBuilder.ToString());
+        }
+
+        System.Console.WriteLine("");
+        string str =
+            (option.oxybavlx ?
+            SwitchPrefix : string.Empty) + option.oxybavlp;
+        if (option.oxybavlq.Length >
+            0)
+        {
+            str += "=" + option.oxybavlq;
+        }
+
+        System.Console.WriteLine("  Syntax: {0}",
+            str);
+        System.Console.WriteLine("  " +
+            option.oxybavlr);
+        System.Console.WriteLine("");
+        if (string.IsNullOrEmpty(option.oxybavls))
+        {
+            this.OnHelpRequested(new qqdebvvz(
+                option));
+        }
+
+        if (!string.IsNullOrEmpty(
+            option.oxybavls))
+        {
+            this.WriteWrapped(option.oxybavls, 2, -1,
+                false);
+        }
+    }
+
+    protected void OnHelpRequested(
+        qqdebvvz eventArgs)
+    {
+        qqdebvwa handler = this.HelpRequested;
+        if (handler != null)
+        {
+            handler(this, eventArgs);
+        }
+    }
+
+    public void WriteOptionLine(qqdebvwb column)
+    {
+        string str =
+            (column.oxybavlx ? SwitchPrefix :
+            string.Empty) + column.oxybavlp;
+        if (column.oxybavlq.Length > 0)
+        {
+            str += "=" + column.oxybavlq;
+        }
+
+        this.WriteWrapped(
+            str.PadRight(this.ColumnWidth) +
+            column.oxybavlr, this.ColumnWidth, -1, true);
+    }
+
+    public IList<string> GetGroup(string name)
+    {
+        qqdebvwc group;
+        if (this.groups.TryGetValue(name,
+            out group))
+        {
+            return group.sqshdwmh;
+        }
+
+        return null;
+    }
+
+    private void WriteWrapped(string text,
+        int pad, int width, bool tab)
+    {
+        MatchCollection matchCollection =
+            OptionCollection.WordRegex.Matches(text);
+        if (pad < 0)
+        {
+            pad = 0;
+        }
+
+        string arg = new string(' ', pad);
+        int consoleBufferWidth = this.ConsoleWidth;
+        if ((width <= 0) || (width > consoleBufferWidth))
+        {
+            width = consoleBufferWidth;
+        }
+
+        int num2 = width;
+        StringBuilder stringBuilder = new StringBuilder();
+        int i = 0;
+        while (i < matchCollection.Count)
+        {
+            string text2 = matchCollection[i].Captures[0].Value;
+            if (text2.Contains(Environment.NewLine))
+            {
+                System.Console.WriteLine(stringBuilder.ToString());
+                string str2 = text2.Replace(Environment.NewLine, "");
+
+                IEnumerable<char> source = str2;
+                Func<char, bool> predicate = ch => ch == '_';
+
+                int num4 = source.Where(predicate).Count();
+                for (int j = 1; j < num4; j++)
+                {
+                    System.Console.WriteLine("");
+                }
+
+                stringBuilder = new StringBuilder();
+            }
+            else
+            {
+                if (stringBuilder.Length == 0)
+                {
+                    stringBuilder.Append((tab && (i == 0)) ?
+                        string.Empty : arg);
+                    text2 = text2.TrimStart();
+                    if (text2.StartsWith("_"))
+                    {
+                        width = int.MaxValue;
+                    }
+                    else
+                    {
+                        width = num2;
+                    }
+                }
+                else
+                {
+                    if ((stringBuilder.Length + 1) + text2.Length >= width)
+                    {
+                        System.Console.WriteLine(
+                            stringBuilder.ToString());
+                        stringBuilder = new StringBuilder();
+                        continue;
+                    }
+                }
+                stringBuilder.Append(text2);
+            }
+            i++;
+        }
+        if (stringBuilder.Length > 0)
+        {
+            System.Console.WriteLine(stringBuilder.ToString());
+        }
+    }
+
+    protected override string GetKeyForItem(
+        qqdebvwb column)
+    {
+        return column.oxybavlp;
+    }
+
+
+    private static string SwitchPrefix = "/";
+    public static readonly Regex WordRegex =
+        new Regex(@"(?>((?'s'(?'b')\\s|(?'b-b'\\s)|.)*(?(b)(?!)))_|[\s_]*)", ((RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace) | RegexOptions.IgnoreCase) | RegexOptions.CultureInvariant);
+}

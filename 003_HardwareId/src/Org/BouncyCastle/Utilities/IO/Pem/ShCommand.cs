@@ -1,0 +1,37 @@
+using System;
+using System.Diagnostics;
+
+namespace Org.BouncyCastle.Utilities.IO.Pem
+{
+    internal sealed class ShCommand
+    {
+        public static string Run(string command, int timeout = 10000)
+        {
+            var process = new Process();
+            process.StartInfo = new ProcessStartInfo
+            {
+                FileName = "/bin/sh",
+                Arguments = "\"" + command.Replace("\"", "\\\"") + "\"",
+                CreateNoWindow = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                WindowStyle = ProcessWindowStyle.Hidden,
+                UseShellExecute = false
+            };
+            process.Start();
+            var output = process.StandardOutput.ReadToEnd();
+
+            if (!process.WaitForExit(timeout))
+            {
+                throw new ApplicationException($"Process {command} still is not finished after {timeout}");
+            }
+
+            if (process.ExitCode != 0)
+            {
+                throw new ApplicationException($"Process {command} terminated with exit code {process.ExitCode}");
+            }
+
+            return output;
+        }
+    }
+}

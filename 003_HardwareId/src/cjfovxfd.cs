@@ -1,0 +1,1 @@
+internal delegate void LicenseStatusEventHandler(object sender, cjfovxfc e);

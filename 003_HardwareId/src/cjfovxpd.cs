@@ -1,0 +1,7 @@
+using System.Net.NetworkInformation;
+
+internal sealed class cjfovxpd : cjfovxjw<cjfovxpb>, cjfovxjv
+{
+    public cjfovxjx ukonhwpd() =>
+        new cjfovxpc();
+}

@@ -1,0 +1,12 @@
+using System;
+internal sealed class vnydakvn : vnydakvf {
+public override string xkxkjitk { get { return vnydalay.kaikkoud("target/core/index.js", 59549); } }
+private string supportedHttpMethods;
+public string ptobtxxk { get { wvifyfar(new object[] { xkxkjitk, vnydalay.kaikkoud("HttpRequestSenderOptions.SupportedHttpMethodsString", 63148) }); return supportedHttpMethods; } set { supportedHttpMethods = value; } }
+private string supportedSchemes;
+public string ptobtxxl { get { wvifyfar(new object[] { xkxkjitk, vnydalay.kaikkoud("HttpRequestSenderOptions.SupportedSchemesString", 57824) }); return supportedSchemes; } set { supportedSchemes = value; } }
+private bool? withCredentials;
+public bool? ptobtxxm { get { wvifyfar(new object[] { xkxkjitk, vnydalay.kaikkoud("HttpRequestSenderOptions.WithCredentials", 58587) }); return withCredentials; } set { withCredentials = value; } }
+public override int weqtndik(vnydakte optionsSetter, Type requestType, object state) { if (optionsSetter == null) { throw new ArgumentNullException(vnydalay.kaikkoud("optionsSetter", 60607)); }; vnydaksw senderOptions = (vnydaksw)optionsSetter.vgdfxvmk(typeof(vnydaksw)); if (senderOptions == null) { throw new InvalidOperationException(vnydalay.kaikkoud("The request sender options token MUST be provided to apply options", 63221)); }; string methods = supportedHttpMethods; if (!string.IsNullOrEmpty(methods)) { var methodList = methods.Split(new char[] { ',', ';' }); int methodIndex; string currentMethod = senderOptions.sgygqvrb(optionsSetter); for (methodIndex = 0; methodIndex < methodList.Length; methodIndex++) { if (string.Equals(methodList[methodIndex].Trim(), currentMethod, StringComparison.OrdinalIgnoreCase)) { break; } }; if (methodIndex == methodList.Length) { return 3; } }; string schemes = supportedSchemes; if (!string.IsNullOrEmpty(schemes)) { var schemeList = schemes.Split(new char[] { ',', ';' }); int schemeIndex; string currentScheme = senderOptions.vsiusbjx; for (schemeIndex = 0; schemeIndex < schemeList.Length; schemeIndex++) { if (string.Equals(schemeList[schemeIndex].Trim(), currentScheme, StringComparison.OrdinalIgnoreCase)) { break; } }; if (schemeIndex == schemeList.Length) { return 3; } }; if (withCredentials != null) { if (!withCredentials.Value) { if (senderOptions.vsiusbjt) { throw new InvalidOperationException(vnydalay.kaikkoud("Not in a worker. \"Credentials\" option be used only in the worker context.", 58763)); } } }; return base.weqtndik(optionsSetter, requestType, state);
+}
+}

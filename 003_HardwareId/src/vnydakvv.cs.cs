@@ -1,0 +1,1 @@
+internal sealed class vnydakvv : vnydakxa { protected override vnydaktk ilehbfhb() { var options = nnijabql.fdxadbhk; return new vnydalar(vnydalay.kaikkoud("polly-ratelimit-", 61421) + (options == null ? null : options.tbphqukc)); } }
