@@ -1,4 +1,5 @@
 using System;
+using Shashlik.Utils;
 
 /// <summary>
 /// Computes a 128-bit hash of one buffer; hl holds bytes 0-7 of the result and hh bytes 8-15, each
@@ -82,8 +83,8 @@ internal sealed class HashedGuidGenerator
         for (var i = 0; i < nblocks; ++i)
         {
             var i8 = offset + (i * 2) * 8;
-            var k1 = data.ReadUInt64(i8);
-            var k2 = data.ReadUInt64(i8 + 8);
+            var k1 = data.GetUInt64(i8);
+            var k2 = data.GetUInt64(i8 + 8);
 
             k1 *= C1;
             k1 = k1.RotateLeft(31);

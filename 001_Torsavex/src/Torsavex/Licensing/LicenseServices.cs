@@ -1,42 +1,28 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 
-internal sealed class ServiceRegistry : xcjfowcy
+namespace Torsavex.Licensing
 {
-	public static readonly ServiceRegistry Instance;
+internal sealed class LicenseServices
+{
+	public static readonly LicenseServices Current;
 
 	private readonly Dictionary<Type, object> services;
 
-	private static xcjfowcg defaultProvider;
-
 	private static object syncRoot;
 
-	public xcjfowcg DefaultProvider
+	static LicenseServices()
 	{
-		get
-		{
-			if (defaultProvider == null)
-			{
-				Interlocked.CompareExchange(ref defaultProvider, new xcjfowdj(), null);
-			}
-			return defaultProvider;
-		}
-	}
-
-	static ServiceRegistry()
-	{
-		Instance = new ServiceRegistry();
+		Current = new LicenseServices();
 		syncRoot = new object();
-		xcjfowde.khwklyvw();
 	}
 
-	private ServiceRegistry()
+	private LicenseServices()
 	{
 		services = new Dictionary<Type, object>();
 	}
 
-	public void Register(Type type, object instance)
+	public void AddService(Type type, object instance)
 	{
 		if (type == (Type)null)
 		{
@@ -52,7 +38,7 @@ internal sealed class ServiceRegistry : xcjfowcy
 		}
 	}
 
-	public object Resolve(Type type)
+	public object GetService(Type type)
 	{
 		lock (syncRoot)
 		{
@@ -64,7 +50,7 @@ internal sealed class ServiceRegistry : xcjfowcy
 		return null;
 	}
 
-	public TType Resolve<TType>() where TType : class
+	public TType GetService<TType>() where TType : class
 	{
 		lock (syncRoot)
 		{
@@ -75,4 +61,5 @@ internal sealed class ServiceRegistry : xcjfowcy
 		}
 		return null;
 	}
+}
 }
