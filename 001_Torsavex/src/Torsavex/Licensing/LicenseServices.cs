@@ -15,6 +15,7 @@ internal sealed class LicenseServices
 	{
 		Current = new LicenseServices();
 		syncRoot = new object();
+		PlatformServiceRegistration.Register();
 	}
 
 	private LicenseServices()

@@ -13,7 +13,7 @@ namespace Torsavex.Licensing
     /// acquired in a platform-specific way.
     /// </summary>
     [SupportedOSPlatform("Linux")]
-    internal sealed class LinuxSystemInformation : ISystemInformation
+    internal sealed partial class LinuxSystemInformation : ISystemInformation
     {
         private Dictionary<string, string> cpuHardwareInfoCache;
         private Dictionary<string, object> systemHardwareInfoCache;

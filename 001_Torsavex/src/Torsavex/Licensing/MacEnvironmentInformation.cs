@@ -8,6 +8,26 @@ namespace Torsavex.Licensing
 
         #region Public properties
 
+        public bool IsVirtualEnvironment
+        {
+            get { return Data.IsVirtualEnvironment; }
+        }
+
+        public string VirtualEnvironment
+        {
+            get { return Data.VirtualEnvironment; }
+        }
+
+        public bool IsSystemClockRollback
+        {
+            get { return Data.IsSystemClockRollback; }
+        }
+
+        private ApplicationData Data
+        {
+            get { return _applicationData ?? (_applicationData = new DefaultEnvironmentCheck()); }
+        }
+
         public string ApplicationName
         {
             get { return TypeUtil.ApplicationName; }

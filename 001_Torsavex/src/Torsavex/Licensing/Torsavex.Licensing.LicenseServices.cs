@@ -8,8 +8,8 @@ namespace Torsavex.Licensing
 		{
 			var services = Torsavex.Licensing.LicenseServices.Current;
 
-			services.AddService(typeof(ILicenseBuilderProvider<StringLicense>), new wohvulrx());
-			services.AddService(typeof(ILicenseBuilderProvider<XmlLicense>), new wohvulsx());
+			// MERGE: services.AddService(typeof(ILicenseBuilderProvider<StringLicense>), new wohvulrx());
+			// MERGE: services.AddService(typeof(ILicenseBuilderProvider<XmlLicense>), new wohvulsx());
 
 			ISystemInformation info = null;
 			IEnvironmentInformation environment = null;

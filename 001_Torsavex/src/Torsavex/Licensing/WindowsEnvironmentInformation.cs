@@ -6,6 +6,38 @@ namespace Torsavex.Licensing
   {
     private cwycbaop environmentCheck;
 
+    public bool IsVirtualEnvironment
+    {
+      get
+      {
+        return EnvironmentCheck.IsVirtualEnvironment;
+      }
+    }
+
+    public string VirtualEnvironment
+    {
+      get
+      {
+        return EnvironmentCheck.VirtualEnvironment;
+      }
+    }
+
+    public bool IsSystemClockRollback
+    {
+      get
+      {
+        return EnvironmentCheck.IsSystemClockRollback;
+      }
+    }
+
+    private cwycbaop EnvironmentCheck
+    {
+      get
+      {
+        return environmentCheck ?? (environmentCheck = new DefaultEnvironmentCheck());
+      }
+    }
+
     /// <summary>
     /// Application and process name both come from the same value, so they are always equal here.
     /// </summary>

@@ -371,7 +371,7 @@ namespace Torsavex.Licensing
                 }
                 string command = string.Format(Torsavex.Licensing.StringDecryptor.cpuhcaaz("", 60206), source, string.Join(',', propertyNames));
                 try {
-                    string[] lines = Torsavex.Licensing.iiykppve.sdmplfwm(command, 10000).Split('\n', global::System.StringSplitOptions.RemoveEmptyEntries);
+                    string[] lines = DefaultShellRunner.Run(command, 10000).Split('\n', global::System.StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < lines.Length; i++)
                     {
                         global::System.Text.RegularExpressions.Match match = global::System.Text.RegularExpressions.Regex.Match(lines[i], Torsavex.Licensing.StringDecryptor.cpuhcaaz("", 61091));
