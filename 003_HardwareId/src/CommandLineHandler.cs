@@ -22,37 +22,37 @@ internal sealed class CommandLineHandler
             Console.WriteLine(qqdebwev.pgnfnahx("", 60162));
             Console.WriteLine(qqdebwev.pgnfnahx("", 60271) + Environment.NewLine);
             Console.WriteLine(qqdebwev.pgnfnahx("", 61557));
-            CommandLineHandler.parser.djjoowax.fapeovgz();
+            CommandLineHandler.parser.Parameters.WriteHelp();
         }
         else
         {
-            CommandLineHandler.parser.djjoowax.orpmrqvb += new qqdebvwa(CommandLineHandler.OnOptionHelp);
-            CommandLineHandler.parser.djjoowax.fapeovha(topic);
+            CommandLineHandler.parser.Parameters.HelpRequested += new qqdebvwa(CommandLineHandler.OnOptionHelp);
+            CommandLineHandler.parser.Parameters.WriteOptionHelp(topic);
         }
     }
 
     private static void ConfigureHelp(qqdebvwg options)
     {
-        qqdebvwd qqdebvwd = CommandLineHandler.parser.djjoowax;
-        qqdebvwd[qqdebwev.pgnfnahx("", 58298)].oxybavlr = qqdebwev.pgnfnahx("", 57595);
-        qqdebvwd[qqdebwev.pgnfnahx("", 61337)].oxybavlr = qqdebwev.pgnfnahx("", 61694) + ((!options.pgavpely) ? qqdebwev.pgnfnahx("", 59754) : qqdebwev.pgnfnahx("", 59773)) + qqdebwev.pgnfnahx("", 61520);
+        qqdebvwd qqdebvwd = CommandLineHandler.parser.Parameters;
+        qqdebvwd[qqdebwev.pgnfnahx("", 58298)].Description = qqdebwev.pgnfnahx("", 57595);
+        qqdebvwd[qqdebwev.pgnfnahx("", 61337)].Description = qqdebwev.pgnfnahx("", 61694) + ((!options.ShowBanner) ? qqdebwev.pgnfnahx("", 59754) : qqdebwev.pgnfnahx("", 59773)) + qqdebwev.pgnfnahx("", 61520);
         qqdebvwb qqdebvwb = qqdebvwd[qqdebwev.pgnfnahx("", 62079)];
-        qqdebvwb.oxybavlr = qqdebwev.pgnfnahx("", 60756);
-        qqdebvwb.oxybavlq = qqdebwev.pgnfnahx("", 58791);
+        qqdebvwb.Description = qqdebwev.pgnfnahx("", 60756);
+        qqdebvwb.ValueName = qqdebwev.pgnfnahx("", 58791);
         qqdebvwb qqdebvwb2 = qqdebvwd[qqdebwev.pgnfnahx("", 58427)];
-        qqdebvwb2.oxybavlr = qqdebwev.pgnfnahx("", 60006);
-        qqdebvwb2.oxybavlq = qqdebwev.pgnfnahx("", 58100);
+        qqdebvwb2.Description = qqdebwev.pgnfnahx("", 60006);
+        qqdebvwb2.ValueName = qqdebwev.pgnfnahx("", 58100);
         qqdebvwb qqdebvwb3 = qqdebvwd[qqdebwev.pgnfnahx("", 57383)];
-        qqdebvwb3.oxybavlr = qqdebwev.pgnfnahx("", 62383);
-        qqdebvwb3.oxybavlq = qqdebwev.pgnfnahx("", 60531);
+        qqdebvwb3.Description = qqdebwev.pgnfnahx("", 62383);
+        qqdebvwb3.ValueName = qqdebwev.pgnfnahx("", 60531);
         qqdebvwb qqdebvwb4 = qqdebvwd[qqdebwev.pgnfnahx("", 59820)];
-        qqdebvwb4.oxybavlr = qqdebwev.pgnfnahx("", 63524);
-        qqdebvwb4.oxybavlq = qqdebwev.pgnfnahx("", 62405);
+        qqdebvwb4.Description = qqdebwev.pgnfnahx("", 63524);
+        qqdebvwb4.ValueName = qqdebwev.pgnfnahx("", 62405);
         qqdebvwb qqdebvwb5 = qqdebvwd[qqdebwev.pgnfnahx("", 62384)];
-        qqdebvwb5.oxybavlr = qqdebwev.pgnfnahx("", 63008) + qqdebvvw.jnxfxbmk.ToString() + qqdebwev.pgnfnahx("", 61520);
-        qqdebvwb5.oxybavlq = qqdebwev.pgnfnahx("", 60531);
-        qqdebvwb5.oxybavmb = true;
-        qqdebvwd.fapeovgy(string.Empty, qqdebwev.pgnfnahx("", 58298), new string[]
+        qqdebvwb5.Description = qqdebwev.pgnfnahx("", 63008) + qqdebvvw.Verbosity.ToString() + qqdebwev.pgnfnahx("", 61520);
+        qqdebvwb5.ValueName = qqdebwev.pgnfnahx("", 60531);
+        qqdebvwb5.IsSpecified = true;
+        qqdebvwd.AddGroup(string.Empty, qqdebwev.pgnfnahx("", 58298), new string[]
         {
             qqdebwev.pgnfnahx("", 61337),
             qqdebwev.pgnfnahx("", 62384),
@@ -65,7 +65,7 @@ internal sealed class CommandLineHandler
 
     private static void OnOptionHelp(object sender, qqdebvvz e)
     {
-        string @string = Torsavex.Licensing.Properties.Options.mowsmirl.GetString(e.etpqfdlm.oxybavlp);
+        string @string = Torsavex.Licensing.Properties.Options.mowsmirl.GetString(e.Option.Name);
         int num;
         if (string.IsNullOrEmpty(@string))
         {
@@ -79,12 +79,12 @@ internal sealed class CommandLineHandler
         {
             return;
         }
-        e.etpqfdlm.oxybavls = @string;
+        e.Option.Group = @string;
     }
 
     private static void OnParserMessage(object sender, qqdebvvy e)
     {
-        qqdebvvw.sadsihhh(e.wgdmkonq, new object[0]);
+        qqdebvvw.Error(e.Value, new object[0]);
     }
 
     public static int Run(string[] args, qqdebvwg options)
@@ -92,9 +92,9 @@ internal sealed class CommandLineHandler
         string text = null;
         CommandLineHandler.parser = new qqdebvwe(11);
         qqdebvvx handler = new qqdebvvx(CommandLineHandler.OnParserMessage);
-        CommandLineHandler.parser.lmendtor += handler;
+        CommandLineHandler.parser.Error += handler;
         text = qqdebwev.pgnfnahx("", 59129);
-        bool parsed = CommandLineHandler.parser.lugwdqsd(args, new string[]
+        bool parsed = CommandLineHandler.parser.Parse(args, new string[]
         {
             text + qqdebwev.pgnfnahx("", 62659),
             text + qqdebwev.pgnfnahx("", 59728),
@@ -104,19 +104,19 @@ internal sealed class CommandLineHandler
             text + qqdebwev.pgnfnahx("", 62784),
             text + qqdebwev.pgnfnahx("", 58040)
         });
-        CommandLineHandler.parser.lmendtor -= handler;
+        CommandLineHandler.parser.Error -= handler;
         if (!parsed)
         {
             return 1;
         }
         List<string> list = new List<string>();
         int num4 = 0;
-        while (num4 < CommandLineHandler.parser.djjoowar.Count)
+        while (num4 < CommandLineHandler.parser.InvalidParameters.Count)
         {
-            string text2 = CommandLineHandler.parser.djjoowar[num4];
+            string text2 = CommandLineHandler.parser.InvalidParameters[num4];
             if (text2.StartsWith(qqdebwev.pgnfnahx("", 62211)) || text2.StartsWith(qqdebwev.pgnfnahx("", 62243)))
             {
-                qqdebvvw.sadsihhh(qqdebwev.pgnfnahx("", 63706), new object[]
+                qqdebvvw.Error(qqdebwev.pgnfnahx("", 63706), new object[]
                 {
                     text2
                 });
@@ -128,20 +128,20 @@ internal sealed class CommandLineHandler
         {
             return 1;
         }
-        if (CommandLineHandler.parser.lugwdqsb(qqdebwev.pgnfnahx("", 57725)))
+        if (CommandLineHandler.parser.ContainsKey(qqdebwev.pgnfnahx("", 57725)))
         {
             string text3 = (string)CommandLineHandler.parser[qqdebwev.pgnfnahx("", 57725)];
             if (string.IsNullOrEmpty(text3))
             {
-                if (!CommandLineHandler.parser.lugwdqsb(qqdebwev.pgnfnahx("", 59804)) || Convert.ToBoolean(CommandLineHandler.parser[qqdebwev.pgnfnahx("", 59804)]))
+                if (!CommandLineHandler.parser.ContainsKey(qqdebwev.pgnfnahx("", 59804)) || Convert.ToBoolean(CommandLineHandler.parser[qqdebwev.pgnfnahx("", 59804)]))
                 {
-                    qqdebvwf.bdxbodpy();
+                    HardwareId.ProgramInfo.PrintBanner();
                 }
             }
             CommandLineHandler.PrintHelp(options, text3);
             return 2;
         }
-        if (CommandLineHandler.parser.djjoowar.Count > 0)
+        if (CommandLineHandler.parser.InvalidParameters.Count > 0)
         {
             CommandLineHandler.PrintHelp(options, null);
             return 1;
@@ -150,11 +150,11 @@ internal sealed class CommandLineHandler
         {
             if (text4 == qqdebwev.pgnfnahx("", 57373))
             {
-                qqdebvvw.jnxfxbmk = (int)CommandLineHandler.parser[qqdebwev.pgnfnahx("", 57373)];
+                qqdebvvw.Verbosity = (int)CommandLineHandler.parser[qqdebwev.pgnfnahx("", 57373)];
             }
             else if (text4 == qqdebwev.pgnfnahx("", 59804))
             {
-                options.pgavpely = Convert.ToBoolean(CommandLineHandler.parser[qqdebwev.pgnfnahx("", 59804)]);
+                options.ShowBanner = Convert.ToBoolean(CommandLineHandler.parser[qqdebwev.pgnfnahx("", 59804)]);
             }
             else if (text4 == qqdebwev.pgnfnahx("", 63114))
             {
@@ -176,7 +176,7 @@ internal sealed class CommandLineHandler
             }
             else if (text4 == qqdebwev.pgnfnahx("", 59123))
             {
-                options.pgavpeme = ((ArrayList)CommandLineHandler.parser[text4]).Cast<string>().ToList<string>();
+                options.PluginAssemblies = ((ArrayList)CommandLineHandler.parser[text4]).Cast<string>().ToList<string>();
             }
             else if (text4 == qqdebwev.pgnfnahx("", 59826))
             {
@@ -185,12 +185,12 @@ internal sealed class CommandLineHandler
                 {
                     if (!Convert.ToBoolean(obj))
                     {
-                        options.pgavpemd = new int?(0);
+                        options.Length = new int?(0);
                     }
                 }
                 else if (obj is int)
                 {
-                    options.pgavpemd = new int?((int)obj);
+                    options.Length = new int?((int)obj);
                 }
             }
         }
@@ -210,7 +210,7 @@ internal sealed class CommandLineHandler
         }
         if (num == 0)
         {
-            options.pgavpemc = RandomBytes.Create(2);
+            options.RawValue = RandomBytes.Create(2);
             return true;
         }
         int num2;
@@ -224,7 +224,7 @@ internal sealed class CommandLineHandler
         }
         byte[] array = null;
         int num3;
-        if (num2 == 0 && qqdebvzx.jrkmpfkf(value.Substring(2), out array))
+        if (num2 == 0 && qqdebvzx.TryDecode(value.Substring(2), out array))
         {
             num3 = 0;
         }
@@ -234,7 +234,7 @@ internal sealed class CommandLineHandler
         }
         if (num3 == 0)
         {
-            options.pgavpemc = array;
+            options.RawValue = array;
             return true;
         }
         int size;
@@ -249,7 +249,7 @@ internal sealed class CommandLineHandler
         }
         if (num4 == 0)
         {
-            options.pgavpemc = RandomBytes.Create(size);
+            options.RawValue = RandomBytes.Create(size);
             return true;
         }
         return false;
@@ -268,7 +268,7 @@ internal sealed class CommandLineHandler
         }
         if (num == 0)
         {
-            options.pgavpemb = 127;
+            options.Radix = 127;
         }
         else
         {
@@ -283,7 +283,7 @@ internal sealed class CommandLineHandler
             }
             if (num2 == 0)
             {
-                options.pgavpemb |= 32;
+                options.Radix |= 32;
             }
             else
             {
@@ -298,7 +298,7 @@ internal sealed class CommandLineHandler
                 }
                 if (num3 == 0)
                 {
-                    options.pgavpemb |= 32;
+                    options.Radix |= 32;
                 }
                 else
                 {
@@ -313,7 +313,7 @@ internal sealed class CommandLineHandler
                     }
                     if (num4 == 0)
                     {
-                        options.pgavpemb |= 1;
+                        options.Radix |= 1;
                     }
                     else
                     {
@@ -328,7 +328,7 @@ internal sealed class CommandLineHandler
                         }
                         if (num5 == 0)
                         {
-                            options.pgavpemb |= 2;
+                            options.Radix |= 2;
                         }
                         else
                         {
@@ -343,7 +343,7 @@ internal sealed class CommandLineHandler
                             }
                             if (num6 == 0)
                             {
-                                options.pgavpemb |= 4;
+                                options.Radix |= 4;
                             }
                             else
                             {
@@ -358,7 +358,7 @@ internal sealed class CommandLineHandler
                                 }
                                 if (num7 == 0)
                                 {
-                                    options.pgavpemb |= 8;
+                                    options.Radix |= 8;
                                 }
                                 else
                                 {
@@ -373,7 +373,7 @@ internal sealed class CommandLineHandler
                                     }
                                     if (num8 == 0)
                                     {
-                                        options.pgavpemb |= 16;
+                                        options.Radix |= 16;
                                     }
                                     else
                                     {

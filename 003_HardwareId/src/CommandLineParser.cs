@@ -105,7 +105,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
         _fileMode = fileMode;
 
         // Set property default values.
-        NamePattern = @"[-|\/|--](?<name>[\w|\?|#]+)(?::(?<value>.+$))?";
+        NamePattern = @"[-|\/|-](?<name>[\w|\?|#]+)(?::(?<value>.+$))?";
 
     }
 
@@ -118,7 +118,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
     {
         _fileMode = fileMode;
 
-        NamePattern = @"[-|\/|--](?<name>[\w|\?|#]+)(?::(?<value>.+$))?";
+        NamePattern = @"[-|\/|-](?<name>[\w|\?|#]+)(?::(?<value>.+$))?";
 
         IEqualityComparer<string> equalityComparer = !IgnoreCase
                   ? EqualityComparer<string>.Default
@@ -130,7 +130,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
         foreach (var parameterName in parameterNames)
         {
             var match = _paramPatternRegex.Match(parameterName);
-            var pattern = new ParameterPattern(match.Success ? match.Groups["name"].Value : parameterName);
+            var pattern = ParameterPattern.ByName(match.Success ? match.Groups["name"].Value : parameterName);
 
             // Attempt to find our parameter, if not then add it.
             if (!_rootedParameters.Contains(pattern.Name)) {
@@ -171,7 +171,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
 
             if (parseResult == 0) {
                 // Parameters should be a list, append to any current list if it exists
-                if (parameterProperties.Pattern.IsParameterList) {
+                if (parameterProperties.Pattern.IsMultiple) {
                     var list = this[parameterProperties.Pattern.Name] as ArrayList;
 
                     if (list == null) {
@@ -230,7 +230,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
         foreach (var namePattern in namePatterns)
         {
             var match = _paramPatternRegex.Match(namePattern);
-            var pattern = new ParameterPattern(match.Success ? match.Groups["name"].Value : namePattern);
+            var pattern = ParameterPattern.ByName(match.Success ? match.Groups["name"].Value : namePattern);
 
             // Attempt to find our parameter, if not then add it.
             if (!_rootedParameters.Contains(pattern.Name)) {
@@ -303,7 +303,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
             }
         } else if (AllowAbbreviations) {
             // The name may be abbreviated.  Search the defined parameters for a unique full name.
-            List<string> matches = _rootedParameters.UniqueMatch(parameterName, IgnoreCase);
+            List<string> matches = _rootedParameters.FindMatches(parameterName, IgnoreCase);
 
             if (matches.Count > 1) {
                 if (!matches.Contains(parameterName)) {
@@ -331,7 +331,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
         if (pattern == null && negatedMatch.Success) {
             ParameterPattern flagPattern = _rootedParameters[negatedMatch.Groups["name"].Value];
 
-            if (flagPattern != null && flagPattern.Flag) {
+            if (flagPattern != null && flagPattern.IsSwitch) {
                 pattern = flagPattern;
             }
         }
@@ -349,7 +349,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
             return 1;
         }
 
-        if (!pattern.TakesArgument) {
+        if (!pattern.TakesValue) {
             // Don't allow a value such as /<parameter name>:value for switches
             if (paramValueString.Length > 0) {
                 if (IgnoreInvalid) {
@@ -379,8 +379,8 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
             }
 
             if (argumentString.Length == 0) {
-                if (pattern.IsArgumentOptional) {
-                    if (pattern.Flag) {
+                if (!pattern.RequiresValue) {
+                    if (pattern.IsSwitch) {
                         parameterProperties.Argument = !negatedMatch.Success;
                     } else {
                         parameterProperties.Argument = pattern.DefaultValue;
@@ -393,20 +393,20 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
                 return 1;
             }
 
-            if (pattern.Flag && negatedMatch.Success) {
+            if (pattern.IsSwitch && negatedMatch.Success) {
                 parameterProperties.Argument = false;
                 return 0;
             }
 
-            var valuePattern = string.Concat(pattern.IsNestedParameter ? @"(?<value>[-+]?\d+)" : @"(?<value>.{1,})", pattern.IsArgumentOptional ? @"(?:[:=].+)?$" : string.Empty);
+            var valuePattern = string.Concat(pattern.IsNestedParameter ? @"(?<value>[-+]?\d+)" : @"(?<value>.{1,})", !pattern.RequiresValue ? @"(?:[:=].+)?$" : string.Empty);
 
-            if (pattern.ValueKind == 0) {
+            if (pattern.ValueType == 0) {
                 var stringMatch = new Regex(string.Concat(@"^\s*", valuePattern.Replace(@"(?<value>.{1,})", @"(?<value>.+)"), @"$")).Match(argumentString);
 
                 if (stringMatch.Success) {
                     parameterProperties.NestedName = stringMatch.Groups["nested"].Value;
                     parameterProperties.Argument = stringMatch.Groups["value"].Success
-                        ? pattern.GetProperTypeValue(stringMatch.Groups["value"].Value)
+                        ? pattern.ConvertValue(stringMatch.Groups["value"].Value)
                         : pattern.DefaultValue;
                 } else {
                     if (IgnoreInvalid) {
@@ -417,13 +417,13 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
                         "Parameter argument '{0}' is not recognized by command-line pattern {1}.", argumentString, parameterName), pattern);
                     return 1;
                 }
-            } else if (pattern.ValueKind == 1) {
+            } else if (pattern.ValueType == 1) {
                 var integerMatch = new Regex(string.Concat(@"^\s*", valuePattern.Replace(@"(?<value>.{1,})", @"(?:(?<value>[-+]?\d+)|(?<zero>[-+]?))"), @"(?<leftover>.*)$")).Match(argumentString);
 
                 if (integerMatch.Success) {
                     parameterProperties.NestedName = integerMatch.Groups["nested"].Value;
                     parameterProperties.Argument = integerMatch.Groups["value"].Success
-                        ? pattern.GetProperTypeValue(integerMatch.Groups["value"].Value)
+                        ? pattern.ConvertValue(integerMatch.Groups["value"].Value)
                         : (integerMatch.Groups["zero"].Success ? (object)0 : pattern.DefaultValue);
                     leftOverString = integerMatch.Groups["leftover"].Value;
                     if (leftOverString.Length > 0) {
@@ -442,13 +442,13 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
                         "Parameter argument '{0}' for '{1}' is not a valid {2}.", argumentString, parameterName, pattern.IsNestedParameter ? "integer map" : "integer"), pattern);
                     return 1;
                 }
-            } else if (pattern.ValueKind == 2) {
+            } else if (pattern.ValueType == 2) {
                 var numberMatch = new Regex(string.Concat(@"^\s*", valuePattern.Replace(@"(?<value>.{1,})", @"(?:(?<value>[-+]?\d+(?:\.\d+)?)|(?<zero>[-+]?))"), @"(?<leftover>.*)$")).Match(argumentString);
 
                 if (numberMatch.Success) {
                     parameterProperties.NestedName = numberMatch.Groups["nested"].Value;
                     parameterProperties.Argument = numberMatch.Groups["value"].Success
-                        ? pattern.GetProperTypeValue(numberMatch.Groups["value"].Value)
+                        ? pattern.ConvertValue(numberMatch.Groups["value"].Value)
                         : (numberMatch.Groups["zero"].Success ? (object)0d : pattern.DefaultValue);
                     leftOverString = numberMatch.Groups["leftover"].Value;
                     if (leftOverString.Length > 0) {

@@ -43,7 +43,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
                 while (enumerator.MoveNext())
                 {
                     qqdebvwb current = enumerator.Current;
-                    StringEnumerator enumerator2 = current.xoptcote.GetEnumerator();
+                    StringEnumerator enumerator2 = current.Aliases.GetEnumerator();
                     try
                     {
                         while (enumerator2.MoveNext())
@@ -141,14 +141,14 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
         foreach (qqdebvwb column in
             this)
         {
-            if (string.Equals(column.oxybavlp, name, comparisonType))
+            if (string.Equals(column.Name, name, comparisonType))
             {
-                list.Add(column.oxybavlp);
+                list.Add(column.Name);
                 continue;
             }
 
             foreach (string alias in
-                column.xoptcote)
+                column.Aliases)
             {
                 if (string.Equals(alias,
                     name, comparisonType))
@@ -178,16 +178,16 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
             foreach (qqdebvwb column in
                 this)
             {
-                if (column.oxybavlp.StartsWith(name,
+                if (column.Name.StartsWith(name,
                     comparisonType))
                 {
-                    list.Add(column.oxybavlp);
+                    list.Add(column.Name);
                     continue;
                 }
 
 
                 foreach (string alias in
-                    column.xoptcote)
+                    column.Aliases)
                 {
                     if (
                         alias.StartsWith(name,
@@ -266,7 +266,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
                 name))
             {
                 qqdebvwb option = this[name2];
-                if (!option.oxybavmb)
+                if (!option.IsSpecified)
                 {
                     this.WriteOptionLine(option);
                 }
@@ -295,7 +295,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
                 throw new ArgumentException(
                     string.Format(
                         "Ambiguous switch: {0}:{1}", name,
-                        qqdebvwe.lugwdqsh(list)));
+                        CommandLineParser.TernaryConjuctionString(list)));
             }
 
             name = list[0];
@@ -308,15 +308,15 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
         }
 
         System.Console.Write(
-            option.oxybavlp);
-        if (option.xoptcote.Count > 0)
+            option.Name);
+        if (option.Aliases.Count > 0)
         {
             StringBuilder stringBuilder =
                 new StringBuilder();
             stringBuilder.Append('_');
             for (int i = 0;
                  i <
-                 option.xoptcote.Count;
+                 option.Aliases.Count;
                  i++)
             {
                 if (i > 0)
@@ -324,7 +324,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
                     stringBuilder.Append('|');
                 }
 
-                stringBuilder.Append(option.xoptcote[i]);
+                stringBuilder.Append(option.Aliases[i]);
             }
 
             stringBuilder.Append('_');
@@ -334,29 +334,29 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
 
         System.Console.WriteLine("");
         string str =
-            (option.oxybavlx ?
-            SwitchPrefix : string.Empty) + option.oxybavlp;
-        if (option.oxybavlq.Length >
+            (option.IsSwitch ?
+            SwitchPrefix : string.Empty) + option.Name;
+        if (option.ValueName.Length >
             0)
         {
-            str += "=" + option.oxybavlq;
+            str += "=" + option.ValueName;
         }
 
         System.Console.WriteLine("  Syntax: {0}",
             str);
         System.Console.WriteLine("  " +
-            option.oxybavlr);
+            option.Description);
         System.Console.WriteLine("");
-        if (string.IsNullOrEmpty(option.oxybavls))
+        if (string.IsNullOrEmpty(option.Group))
         {
             this.OnHelpRequested(new qqdebvvz(
                 option));
         }
 
         if (!string.IsNullOrEmpty(
-            option.oxybavls))
+            option.Group))
         {
-            this.WriteWrapped(option.oxybavls, 2, -1,
+            this.WriteWrapped(option.Group, 2, -1,
                 false);
         }
     }
@@ -374,16 +374,16 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
     public void WriteOptionLine(qqdebvwb column)
     {
         string str =
-            (column.oxybavlx ? SwitchPrefix :
-            string.Empty) + column.oxybavlp;
-        if (column.oxybavlq.Length > 0)
+            (column.IsSwitch ? SwitchPrefix :
+            string.Empty) + column.Name;
+        if (column.ValueName.Length > 0)
         {
-            str += "=" + column.oxybavlq;
+            str += "=" + column.ValueName;
         }
 
         this.WriteWrapped(
             str.PadRight(this.ColumnWidth) +
-            column.oxybavlr, this.ColumnWidth, -1, true);
+            column.Description, this.ColumnWidth, -1, true);
     }
 
     public IList<string> GetGroup(string name)
@@ -392,7 +392,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
         if (this.groups.TryGetValue(name,
             out group))
         {
-            return group.sqshdwmh;
+            return group.Values;
         }
 
         return null;
@@ -476,7 +476,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
     protected override string GetKeyForItem(
         qqdebvwb column)
     {
-        return column.oxybavlp;
+        return column.Name;
     }
 
 

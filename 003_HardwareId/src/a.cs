@@ -298,6 +298,24 @@ internal sealed class OptionDefinition {
         }
     }
 
+    public bool IsNestedParameter {
+        get {
+            return false;
+        }
+    }
+
+    private OptionDefinition() {
+        Description = string.Empty;
+        Aliases = new StringCollection();
+    }
+
+    // The specification grammar is a hidden string, so an option is defined by its name alone.
+    internal static OptionDefinition ByName(string name) {
+        OptionDefinition option = new OptionDefinition();
+        option.name = name;
+        return option;
+    }
+
     public OptionDefinition(string specification) : this(specification, string.Empty) {
     }
 

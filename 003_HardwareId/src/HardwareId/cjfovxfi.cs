@@ -71,9 +71,9 @@ namespace HardwareId
 
       public static void PrintBanner()
       {
-         cjfovxez.hiaquryt(string.Format("{0} version {1}", Title, FileVersion));
-         cjfovxez.hiaquryt(string.Empty);
-         cjfovxez.hiaquryt(Copyright.Replace("©", "(C)"));
+         cjfovxez.Message(string.Format("{0} version {1}", Title, FileVersion));
+         cjfovxez.Message(string.Empty);
+         cjfovxez.Message(Copyright.Replace("©", "(C)"));
       }
    }
 
@@ -189,17 +189,17 @@ namespace HardwareId
          }
 
          var rawValue = this.RawValue;
-         var gen = new cjfovxjn(radix);
+         var gen = new cjfovxjn((Torsavex.Licensing.HardwareComponents)radix);
          if (rawValue != null)
          {
-            gen.febtvhxg = rawValue;
+            gen.Salt = rawValue;
          }
 
-         cjfovxez.hiaquryt("{0}", gen.hrqstexj(this.Length ?? 5));
+         cjfovxez.Message("{0}", gen.ToMachineKey(this.Length ?? 5));
          if (rawValue != null && rawValue.Length > 0)
          {
             var enc = new cjfovxjc();
-            cjfovxez.hiaquryt("{0}", enc.qaxebwvd(rawValue));
+            cjfovxez.Message("{0}", enc.Encode(rawValue));
          }
       }
 
@@ -240,7 +240,7 @@ namespace HardwareId
          // Instantiate types, register their output
          if (types.Length > 0)
          {
-            cjfovxkt reg = cjfovxkt.tebpicyb;
+            cjfovxkt reg = cjfovxkt.Current;
             foreach (Type type in types)
             {
                try
@@ -248,7 +248,7 @@ namespace HardwareId
                   var instance = Activator.CreateInstance(type);
                   foreach (Type target in knownTypes.Where(x => x.IsAssignableFrom(type)))
                   {
-                     reg.bngxtlbf(target, instance);
+                     reg.AddService(target, instance);
                   }
                }
                catch (Exception ex)
@@ -271,7 +271,7 @@ namespace HardwareId
          try
          {
             IdModule mod = IdModule.Instance;
-            rc = cjfovxfl.ijtjmctv(args, mod);
+            rc = cjfovxfl.Run(args, mod);
 
             /* '--help', '--version' or similar 'info' switches may not be caught by the host
              * and return rc=2. Avoid this case when actually calling the module. */
@@ -290,7 +290,7 @@ namespace HardwareId
          catch (Exception ex)
          {
             rc = 1;
-            cjfovxez.hiaquryr(ex);
+            cjfovxez.Error(ex);
             return rc;
          }
          finally
@@ -312,7 +312,7 @@ namespace HardwareId
          {
             // Tell running procedures to stop
             IdModule.Instance.Proceed = false;
-            cjfovxez.hiaquryp();
+            cjfovxez.Flush();
          }
          finally
          {

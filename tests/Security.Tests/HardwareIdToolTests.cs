@@ -1,0 +1,83 @@
+extern alias HardwareIdTool;
+
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
+using Torsavex.Licensing;
+using Xunit;
+using IdModule = HardwareIdTool::HardwareId.IdModule;
+using CommandLineHandler = HardwareIdTool::CommandLineHandler;
+
+namespace Security.Tests
+{
+    [Collection("Console")]
+    public class HardwareIdToolTests
+    {
+        // The tool runs in its own process, as from the shell: its logger and options are process-wide.
+        private static (int ExitCode, string Output) RunTool(params string[] args)
+        {
+            var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            {
+                RedirectStandardOutput = true,
+                UseShellExecute = false
+            };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "HardwareId.dll"));
+            foreach (var arg in args)
+            {
+                start.ArgumentList.Add(arg);
+            }
+            using (var process = Process.Start(start))
+            {
+                var output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return (process.ExitCode, output);
+            }
+        }
+
+        [Fact]
+        public void ToolPrintsThisMachinesIdFromItsSystemNameAndTheKeyInHex()
+        {
+            var (exitCode, output) = RunTool();
+            Assert.Equal(0, exitCode);
+
+            var hash = KeyCodec.BuildHardwareKey(new LinuxSystemInformation(), HardwareComponents.SystemName, null);
+            var expected = KeyCodec.SplitIntoGroups(KeyCodec.EncodeKey((int)HardwareComponents.SystemName, hash, null), 5);
+            Assert.Matches(@"^(\S{5}-){4}\S{5}$", expected);
+            Assert.Equal(expected + Environment.NewLine, output);
+
+            var program = typeof(IdModule).Assembly;
+            IdModule.Instance.RawValue = new byte[] { 0x0A, 0xF1 };
+            try
+            {
+                var lines = ConsoleCapture.RunMain(program, "").Split(Environment.NewLine);
+                Assert.Matches(@"^(\S{5}-){6}\S$", lines[0]);
+                Assert.Equal("0AF1", lines[1]);
+            }
+            finally
+            {
+                IdModule.Instance.RawValue = null;
+            }
+        }
+
+        [Fact]
+        public void AnOptionNoDefinitionCarriesEndsInAnErrorAndExitCodeOne()
+        {
+            var (exitCode, output) = RunTool("/s60877:0x01");
+            Assert.Equal(1, exitCode);
+            Assert.StartsWith("Error: ", output);
+        }
+
+        [Theory]
+        [InlineData("s61399", 127)]
+        [InlineData("S58575", 1)]
+        [InlineData("s59279", 32)]
+        public void ComponentNamesSetTheirBits(string name, int mask)
+        {
+            var options = new IdModule();
+            Assert.True(CommandLineHandler.ParseComponent(options, name));
+            Assert.Equal(mask, options.Radix);
+            Assert.False(CommandLineHandler.ParseComponent(options, "cpu"));
+        }
+    }
+}
