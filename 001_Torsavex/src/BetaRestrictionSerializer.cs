@@ -1,7 +1,7 @@
 using System.Xml;
 using Torsavex.Licensing;
 
-internal sealed class BetaRestrictionSerializer : iiykppuy, ILicenseSerializable
+internal sealed class BetaRestrictionSerializer : RestrictionSerializer, ILicenseSerializable
 {
 	private readonly BetaRestriction restriction;
 
@@ -26,7 +26,7 @@ internal sealed class BetaRestrictionSerializer : iiykppuy, ILicenseSerializable
 				while (i < xmlReader.AttributeCount)
 				{
 					xmlReader.MoveToAttribute(i);
-					if (!occskxrq(xmlReader))
+					if (!ReadRestrictionAttribute(xmlReader))
 					{
 						if (xmlReader.Name == iiykpqeg.cpuhcaaz("", 62410))
 						{
@@ -38,7 +38,7 @@ internal sealed class BetaRestrictionSerializer : iiykppuy, ILicenseSerializable
 			}
 			else if (xmlReader.Name == iiykpqeg.cpuhcaaz("", 59967))
 			{
-				restriction.RecentChanges = occskxrr(xmlReader);
+				restriction.RecentChanges = ReadElementText(xmlReader);
 			}
 		}
 	}
@@ -48,11 +48,11 @@ internal sealed class BetaRestrictionSerializer : iiykppuy, ILicenseSerializable
 		XmlWriter xmlWriter = target as XmlWriter;
 		while (xmlWriter != null)
 		{
-			if (!iiykppup.jpftyrob(restriction.BuildType))
+			if (!efcrdmct.uqpgoenj(restriction.BuildType))
 			{
 				xmlWriter.WriteAttributeString(iiykpqeg.cpuhcaaz("", 59236), restriction.BuildType);
 			}
-			if (!iiykppup.jpftyrob(restriction.RecentChanges))
+			if (!efcrdmct.uqpgoenj(restriction.RecentChanges))
 			{
 				xmlWriter.WriteElementString(iiykpqeg.cpuhcaaz("", 63330), restriction.RecentChanges);
 			}

@@ -1,7 +1,7 @@
 using System.Xml;
 using Torsavex.Licensing;
 
-internal sealed class DomainRestrictionSerializer : iiykppuy, ILicenseSerializable
+internal sealed class DomainRestrictionSerializer : RestrictionSerializer, ILicenseSerializable
 {
 	private readonly DomainRestriction restriction;
 
@@ -26,7 +26,7 @@ internal sealed class DomainRestrictionSerializer : iiykppuy, ILicenseSerializab
 				while (i < xmlReader.AttributeCount)
 				{
 					xmlReader.MoveToAttribute(i);
-					if (!occskxrq(xmlReader))
+					if (!ReadRestrictionAttribute(xmlReader))
 					{
 						string name = xmlReader.Name;
 						if (!(name == iiykpqeg.cpuhcaaz("", 62564)))
@@ -59,11 +59,11 @@ internal sealed class DomainRestrictionSerializer : iiykppuy, ILicenseSerializab
 		XmlWriter xmlWriter = target as XmlWriter;
 		while (xmlWriter != null)
 		{
-			if (!iiykppup.jpftyrob(restriction.Domain))
+			if (!efcrdmct.uqpgoenj(restriction.Domain))
 			{
 				xmlWriter.WriteAttributeString(iiykpqeg.cpuhcaaz("", 60811), restriction.Domain);
 			}
-			if (!iiykppup.jpftyrob(restriction.Role))
+			if (!efcrdmct.uqpgoenj(restriction.Role))
 			{
 				xmlWriter.WriteAttributeString(iiykpqeg.cpuhcaaz("", 60947), restriction.Role);
 			}

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Xml;
 using System.Xml.Linq;
 
 /// <summary>
@@ -14,17 +16,19 @@ static class XElementExtensions
     /// </summary>
     public static string GetStringValue(this XElement element, string attributeName)
     {
-        return (string)Dispatcher2.Invoke("\uE145", new object[] { element, attributeName });
+        XAttribute attribute = element.Attribute(attributeName);
+        return attribute == null ? null : attribute.Value;
     }
 
     public static byte[] GetBytesValue(this XElement element, string attributeName)
     {
-        return (byte[])Dispatcher2.Invoke("\uE146", new object[] { element, attributeName });
+        string value = element.GetStringValue(attributeName);
+        return string.IsNullOrEmpty(value) ? null : Convert.FromBase64String(value);
     }
 
     public static byte[] GetElementBytes(this XElement element)
     {
-        return (byte[])Dispatcher2.Invoke("\uE147", new object[] { element });
+        return string.IsNullOrEmpty(element.Value) ? null : Convert.FromBase64String(element.Value);
     }
 
     /// <summary>
@@ -32,7 +36,7 @@ static class XElementExtensions
     /// </summary>
     public static string GetValueOrDefault(this XElement element, string attributeName, string defaultValue = "")
     {
-        return (string)Dispatcher2.Invoke("\uE148", new object[] { element, attributeName, defaultValue });
+        return element.GetStringValue(attributeName) ?? defaultValue;
     }
 
     /// <summary>
@@ -40,7 +44,8 @@ static class XElementExtensions
     /// </summary>
     public static DateTime? GetDateTimeValue(this XElement element, string attributeName)
     {
-        return (DateTime?)Dispatcher2.Invoke("\uE149", new object[] { element, attributeName });
+        string value = element.GetStringValue(attributeName);
+        return string.IsNullOrEmpty(value) ? (DateTime?)null : XmlConvert.ToDateTime(value, XmlDateTimeSerializationMode.RoundtripKind);
     }
 
     /// <summary>
@@ -49,7 +54,33 @@ static class XElementExtensions
     /// </summary>
     public static string FormatDateTime(DateTime time)
     {
-        return (string)Dispatcher2.Invoke("\uE14A", new object[] { time });
+        return XmlConvert.ToString(time, XmlDateTimeSerializationMode.RoundtripKind);
+    }
+    /// <summary>
+    /// The values of the child elements of the named element, or null if there is no such element.
+    /// </summary>
+    public static string[] GetStringArray(this XElement element, string elementName)
+    {
+        XElement list = element.Element(elementName);
+        return list == null ? null : list.Elements().Select(e => e.Value).ToArray();
+    }
+
+    /// <summary>
+    /// The Base64 content of the named child element, or null if it is missing or empty.
+    /// </summary>
+    public static byte[] GetByteArray(this XElement element, string elementName)
+    {
+        XElement child = element.Element(elementName);
+        return child == null ? null : child.GetElementBytes();
+    }
+
+    /// <summary>
+    /// The text of the named child element, or null if there is no such element.
+    /// </summary>
+    public static string GetTextValue(this XElement element, string elementName)
+    {
+        XElement child = element.Element(elementName);
+        return child == null ? null : child.Value;
     }
     #endregion XElementExtension
 }

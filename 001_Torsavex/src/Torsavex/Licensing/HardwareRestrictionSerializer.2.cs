@@ -3,7 +3,7 @@ using System.Xml;
 
 namespace Torsavex.Licensing
 {
-    internal sealed class HardwareRestrictionSerializer : efcrdmdc, ILicenseSerializable
+    internal sealed class HardwareRestrictionSerializer : RestrictionSerializer, ILicenseSerializable
     {
         private readonly HardwareRestriction restriction;
         public HardwareRestrictionSerializer(HardwareRestriction restriction) : base(restriction)
@@ -23,16 +23,16 @@ namespace Torsavex.Licensing
                         for (Int32 i = 0x00; i < reader.AttributeCount; ++i)
                         {
                             reader.MoveToAttribute(i);
-                            if (uljjpjgv(reader)) continue;
+                            if (ReadRestrictionAttribute(reader)) continue;
                         }
                     }
                     else if (reader.Name == "HardwareKey")
                     {
-                        this.restriction.HardwareKey = uljjpjgw(reader);
+                        this.restriction.HardwareKey = ReadElementText(reader);
                     }
                     else if (reader.Name == "Data")
                     {
-                        String data = uljjpjgw(reader);
+                        String data = ReadElementText(reader);
                         if (!efcrdmct.uqpgoenj(data))
                             this.restriction.Data = Convert.FromBase64String(data);
                     }

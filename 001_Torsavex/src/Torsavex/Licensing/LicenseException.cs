@@ -9,6 +9,11 @@ namespace Torsavex.Licensing
         {
         }
 
+        public LicenseException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+
         /// <summary>
         /// Formats the numeric code into the message template 24263 from StringUtil.
         /// </summary>

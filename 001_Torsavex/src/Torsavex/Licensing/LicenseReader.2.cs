@@ -1,23 +1,16 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace Torsavex.Licensing;
 
-internal abstract class LicenseReader
+internal abstract partial class LicenseReader
 {
 	private ILicenseFactory licenseFactory;
 
 	private ISignatureProvider signatureProvider;
 
 	public abstract ILicense Validate(string licenseKey, ILicenseContext context, Type type, object instance);
-
-	public static LicenseReader Create(string licenseKey)
-	{
-		if (licenseKey == null)
-		{
-			throw new ArgumentNullException(efcrdmng.cwdobbgf("", 62107));
-		}
-		return LicenseReader.IsXmlLicense(licenseKey) ? new XmlLicenseReader() : new StringLicenseReader();
-	}
 
 	public ILicenseFactory LicenseFactory
 	{

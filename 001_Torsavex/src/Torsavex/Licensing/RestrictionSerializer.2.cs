@@ -13,15 +13,15 @@ namespace Torsavex.Licensing
 		{
 			if (restriction is BetaRestriction)
 			{
-				return new efcrdmcv((BetaRestriction)restriction);
+				return new BetaRestrictionSerializer((BetaRestriction)restriction);
 			}
 			if (restriction is DomainRestriction)
 			{
-				return new efcrdmcw((DomainRestriction)restriction);
+				return new DomainRestrictionSerializer((DomainRestriction)restriction);
 			}
 			if (restriction is HardwareRestriction)
 			{
-				return new efcrdmcx((HardwareRestriction)restriction);
+				return new HardwareRestrictionSerializer((HardwareRestriction)restriction);
 			}
 			if (restriction is TrialRestriction)
 			{

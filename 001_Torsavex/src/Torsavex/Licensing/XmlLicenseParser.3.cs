@@ -33,7 +33,7 @@ namespace Torsavex.Licensing
         #endregion
 
         #region Constructors
-        public XmlLicenseParser(LicenseFactoryBase factory)
+        public XmlLicenseParser(ILicenseFactory factory)
 		{
 			if (factory == null)
 				throw new ArgumentNullException("factory");
@@ -320,14 +320,14 @@ namespace Torsavex.Licensing
 
             string typeStr = typeAttribute.Value;
 			
-			Restriction restriction = m_factory.CreateRestriction(typeStr, restrictionNode.ToString());
+			Restriction restriction = m_factory.CreateRestriction(typeStr);
 
 			if (restriction == null)
 				throw new TorsavexLicenseException(string.Format("Unable to instantiate restriction of type {0}", typeStr));
 
 			ILicenseSerializable serializable = restriction as ILicenseSerializable;
 			if (serializable == null)
-				serializable = DefaultSerializer.Create(restriction);
+				serializable = RestrictionSerializer.Create(restriction);
 
 			if (serializable != null)
 			{
@@ -449,7 +449,7 @@ namespace Torsavex.Licensing
 		/// <summary>
 		/// License factory.
 		/// </summary>
-		private LicenseFactoryBase m_factory;
+		private ILicenseFactory m_factory;
 
 		/// <summary>
 		/// Signature value.

@@ -1,0 +1,20 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Torsavex.Licensing
+{
+    /// <summary>
+    /// Name helpers of the trial store.
+    /// </summary>
+    internal static class ktxxmqur
+    {
+        /// <summary>
+        /// A digest of the name, in hexadecimal, fit for a storage file name.
+        /// </summary>
+        public static string yeepwudt(string name)
+        {
+            return Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(name)));
+        }
+    }
+}
