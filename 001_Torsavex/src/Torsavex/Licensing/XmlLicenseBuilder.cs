@@ -35,6 +35,11 @@ namespace Torsavex.Licensing
             get { return _licenseDocument; }
         }
 
+        public XmlLicenseBuilder()
+        {
+            _licenses = new List<ILicense>();
+        }
+
         public XmlLicenseBuilder(SignatureContext provider)
         {
             // A null context is rejected here, so later signature checks can rely on it being set.
