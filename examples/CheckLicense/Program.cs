@@ -1,4 +1,3 @@
-using System;
 using BeltaTo.Tools.Licensing.Hardware;
 
 namespace CheckLicense
@@ -7,9 +6,7 @@ namespace CheckLicense
     {
         private static int Main()
         {
-            bool valid = new LicenseChecker().CheckLicense();
-            Console.WriteLine(valid ? "Licence valid." : "Licence not valid.");
-            return valid ? 0 : 1;
+            return new LicenseChecker().CheckLicense() ? 0 : 1;
         }
     }
 }

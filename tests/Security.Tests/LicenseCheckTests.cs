@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using BeltaTo.Tools.Licensing.Hardware;
 using Torsavex.Licensing;
 using Xunit;
@@ -79,6 +80,34 @@ namespace Security.Tests
             Assert.Equal("AAAAA-BBBBB", license.Restrictions.OfType<HardwareRestriction>().Single().HardwareKey);
             Assert.IsType<ECDsaSignature>(parser.SignatureProvider);
             Assert.Equal(new byte[] { 1, 2, 3 }, parser.SignatureValue);
+        }
+
+        private sealed class RecordingProvider : ISignatureProvider
+        {
+            public byte[] Data;
+
+            public bool Verify(byte[] data, byte[] signature)
+            {
+                Data = data;
+                return true;
+            }
+        }
+
+        [Fact]
+        public void ManagerVerifiesTheDocumentWithoutItsSignatureThenChecksEachLicence()
+        {
+            const string signature = "<Signature><Provider Name=\"ECDsaSignature\" /><SignatureValue>AQID</SignatureValue></Signature>";
+            const string expired = "<License Id=\"old\" ExpireDate=\"2000-01-01T00:00:00Z\" />";
+            var provider = new RecordingProvider();
+            var manager = new XmlLicenseManager { SignatureProvider = provider };
+
+            Assert.Equal("ok", manager.Validate("<Licenses>" + expired + "<License Id=\"ok\" />" + signature + "</Licenses>").Id);
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"utf-8\"?><Licenses>" + expired + "<License Id=\"ok\" /></Licenses>", Encoding.UTF8.GetString(provider.Data));
+
+            var error = Assert.Throws<TorsavexLicenseException>(() => manager.Validate("<Licenses>" + expired + signature + "</Licenses>"));
+            Assert.Equal(LicenseStatus.LicenseExpired, error.Status);
+            error = Assert.Throws<TorsavexLicenseException>(() => manager.Validate("<Licenses>" + expired + "</Licenses>"));
+            Assert.Equal(LicenseStatus.NoSignature, error.Status);
         }
 
         [Theory]
