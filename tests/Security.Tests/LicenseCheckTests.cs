@@ -64,6 +64,15 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void PublicKeyIsAP256PointInTheLibrarysBase32()
+        {
+            var point = new Base32Encoding().Decode("EI2QX4DGYXNWP2BBRVNOD35SM7ENRM7I6RJGPR556ZZLDKMGGQBWSUTOQ22BQHMYSFDFKKDKIOIPTRL6F7QSSWFBB7NG3KP2HXGGO2YG");
+            Assert.Equal(65, point.Length);
+            var curve = Org.BouncyCastle.Asn1.Sec.SecNamedCurves.GetByOid(Org.BouncyCastle.Asn1.Sec.SecObjectIdentifiers.SecP256r1).Curve;
+            Assert.True(curve.DecodePoint(point).IsValid());
+        }
+
+        [Fact]
         public void ParserReadsTheLicence()
         {
             var parser = new XmlLicenseParser(new CoreLicenseFactory());
