@@ -37,7 +37,7 @@ namespace Torsavex.Licensing
         {
             JsonWriter builder = new JsonWriter()
             {
-                Indented = this.Indented,
+                Indent = this.Indented,
             };
 
             // Items are written in list order, each through the writer's general value handling.

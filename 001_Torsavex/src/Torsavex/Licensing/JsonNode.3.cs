@@ -14,7 +14,7 @@ namespace Torsavex.Licensing
             if (buffer == null)
                 throw new ArgumentNullException("buffer");
 
-            ConfigParser parser = new ConfigParser();
+            JsonParser parser = new JsonParser();
             return parser.Parse(buffer);
         }
 

@@ -68,7 +68,7 @@ namespace Torsavex.Licensing
             // writer defaults of 4 spaces and Environment.NewLine.
             JsonWriter builder = new JsonWriter()
             {
-                Indented = this.Indented,
+                Indent = this.Indented,
             };
 
             builder.WriteProperty(this);

@@ -65,9 +65,9 @@ internal sealed class JsonWriter
 		return builder.ToString();
 	}
 
-	public void WriteObject(efcrdmcl obj)
+	public void WriteObject(JsonObject obj)
 	{
-		if (obj.fvksytdj.Count == 0)
+		if (obj.Items.Count == 0)
 		{
 			builder.Append(value: "[]");
 			return;
@@ -77,21 +77,21 @@ internal sealed class JsonWriter
 		int num = 0;
 		while (true)
 		{
-			if (num >= obj.fvksytdj.Count)
+			if (num >= obj.Items.Count)
 			{
 				indentLevel--;
 				if (Indent)
 				{
 					WriteNewLineAndIndent();
 				}
-				builder.Append("]");
+				builder.Append("}");
 				break;
 			}
 			if (num != 0)
 			{
 				builder.Append(',');
 			}
-			JsonProperty property = obj.fvksytdj[num];
+			JsonProperty property = obj.Items[num];
 			if (Indent)
 			{
 				WriteNewLineAndIndent();
@@ -161,9 +161,9 @@ internal sealed class JsonWriter
 		{
 			WriteString((string)value);
 		}
-		else if (value is efcrdmcl)
+		else if (value is JsonObject)
 		{
-			WriteObject((efcrdmcl)value);
+			WriteObject((JsonObject)value);
 		}
 		else if (value is JsonArray)
 		{

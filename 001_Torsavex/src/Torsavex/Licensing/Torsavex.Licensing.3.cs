@@ -157,8 +157,8 @@ namespace Torsavex.Licensing
 
     public override string ToString()
     {
-      JsonWriter writer = new JsonWriter() { Indented = this.Indented };
-      writer.Write(this);
+      JsonWriter writer = new JsonWriter() { Indent = this.Indented };
+      writer.WriteObject(this);
       return writer.ToString();
     }
 

@@ -1,0 +1,9 @@
+namespace Torsavex.Licensing
+{
+    /// <summary>
+    /// An object whose events are passed to its listeners.
+    /// </summary>
+    internal interface IObservableObject
+    {
+    }
+}
