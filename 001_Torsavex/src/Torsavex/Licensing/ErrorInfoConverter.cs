@@ -20,7 +20,7 @@ namespace Torsavex.Licensing
             return new ErrorInfo();
         }
 
-        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, JsonSerializer serializer)
         {
             // TypeNameHandling.All adds a $type entry for the anonymous object being written.
             new JsonSerializer

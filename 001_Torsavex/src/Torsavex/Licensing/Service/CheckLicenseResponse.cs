@@ -1,3 +1,5 @@
+using Timestamp = Google.Protobuf.WellKnownTypes.Timestamp;
+
 namespace Torsavex.Licensing.Service
 {
 	public class CheckLicenseResponse

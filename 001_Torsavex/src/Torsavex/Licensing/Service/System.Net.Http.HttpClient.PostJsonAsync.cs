@@ -30,7 +30,7 @@ static class HttpClientExtensions
 
             if (!string.IsNullOrEmpty(responseText))
             {
-                var errorResult = JsonConvert.DeserializeObject<Torsavex.Licensing.Service.RESTError>(responseText, settings);
+                var errorResult = JsonConvert.DeserializeObject<Torsavex.Licensing.Service.Types.ServiceError>(responseText, settings);
                 if (errorResult.Success == false && errorResult.Message != null)
                     throw new ServiceException(errorResult.Message, GetServiceErrorCodeFromCode(errorResult.Code), null);
             }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Torsavex.Licensing.Service;
 using Newtonsoft.Json;
+using ByteString = Google.Protobuf.ByteString;
 
 internal sealed class ByteStringConverter : JsonConverter
 {

@@ -3,6 +3,7 @@ namespace Torsavex.Licensing.Service.Converters;
 using System;
 using Torsavex.Licensing.Service;
 using Newtonsoft.Json;
+using Duration = Google.Protobuf.WellKnownTypes.Duration;
 
 internal sealed class DurationConverter : JsonConverter
 {

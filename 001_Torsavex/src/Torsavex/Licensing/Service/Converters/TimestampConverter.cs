@@ -3,6 +3,7 @@ namespace Torsavex.Licensing.Service.Converters;
 using System;
 using Torsavex.Licensing.Service;
 using Newtonsoft.Json;
+using Timestamp = Google.Protobuf.WellKnownTypes.Timestamp;
 
 internal sealed class TimestampConverter : JsonConverter
 {

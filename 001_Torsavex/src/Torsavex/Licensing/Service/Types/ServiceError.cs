@@ -1,6 +1,5 @@
 using System.Net.Http;
 using Newtonsoft.Json;
-using Torsavex.Licensing.Service.Errors;
 
 namespace Torsavex.Licensing.Service.Types
 {

@@ -1,0 +1,9 @@
+namespace Torsavex.Licensing.Service
+{
+	/// <summary>
+	/// How the service licenses the checked licence.
+	/// </summary>
+	public enum LicensingMode
+	{
+	}
+}
