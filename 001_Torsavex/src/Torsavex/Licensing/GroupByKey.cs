@@ -18,6 +18,11 @@ namespace Torsavex.Licensing
             this.Value = value;
         }
 
+        public bool Equals(GroupByKey other)
+        {
+            return string.Equals(this.Key, other.Key) && string.Equals(this.Value, other.Value);
+        }
+
         /// <summary>
         /// Combines the two parts with XOR, so swapping key and value gives the same hash, and
         /// equal strings in both parts give 0; Equals still tells such keys apart.
@@ -29,8 +34,8 @@ namespace Torsavex.Licensing
             unchecked
             {
                 {
-                    hash ^= Cache.GetHashCode(this.Key);
-                    hash ^= Cache.GetHashCode(this.Value);
+                    hash ^= Zap.GetHash(this.Key);
+                    hash ^= Zap.GetHash(this.Value);
                 }
             }
 
