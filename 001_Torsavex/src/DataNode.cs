@@ -1,5 +1,4 @@
 using System.Reflection;
-using tpiafpag = global::liaswrcndgh_lwfdavcap.tpiafpag;
 
 /// <summary>
 /// Base node type for the text writer. The Is* flags are virtual so subclasses report their own

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using tpiafpag = global::liaswrcndgh_lwfdavcap.tpiafpag;
 
 /// <summary>
 /// A named value node. The name cannot be null, but the value may be.

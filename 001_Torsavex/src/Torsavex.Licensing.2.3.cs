@@ -112,22 +112,6 @@ internal sealed class ResourceLookup3 {
 
     private delegate string StringProvider();
 }
-internal sealed class AssemblyNameHolder {
-    private string name;
-
-    public string Name {
-        get {
-            return name;
-        }
-        set {
-            name = value;
-        }
-    }
-
-    public AssemblyNameHolder(string name) {
-        this.name = name;
-    }
-}
 internal sealed class SimpleTypeName : TypeName {
     public SimpleTypeName(string name) : base(name) {
     }

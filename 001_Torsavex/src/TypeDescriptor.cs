@@ -76,7 +76,7 @@ internal class TypeDescriptor : TypeName
 			// null Assembly throws on first access.
 			if (this._qualifiedName == null)
 			{
-				this._qualifiedName = string.Concat(base.Name, ", ", this.Assembly.AssemblyName);
+				this._qualifiedName = string.Concat(base.Name, ", ", this.Assembly.Name);
 			}
 			return this._qualifiedName;
 		}

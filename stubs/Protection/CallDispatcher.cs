@@ -6,7 +6,7 @@ public static class CallDispatcher
 		throw new System.NotSupportedException("CallDispatcher.Dispatch " + key);
 	}
 
-	public static object Invoke(string key, object[] args)
+	public static object Invoke(string key, params object[] args)
 	{
 		throw new System.NotSupportedException("CallDispatcher.Invoke " + key);
 	}

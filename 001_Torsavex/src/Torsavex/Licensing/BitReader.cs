@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
-using static Torsavex.Licensing.kqvrbtji;
+using static kqvrbtji;
 
 namespace Torsavex.Licensing
 {

@@ -59,7 +59,7 @@ namespace Torsavex.Licensing
 		{
 			using(var ms = new MemoryStream())
 			{
-				using(var bw = new BinaryWriter(ms))
+				using(var bw = new System.IO.BinaryWriter(ms))
 				{
 					bw.Write(version);
 					bw.Write(flags);
