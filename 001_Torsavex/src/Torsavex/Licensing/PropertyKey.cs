@@ -27,7 +27,7 @@ namespace Torsavex.Licensing
 
         public override int GetHashCode()
         {
-            return StringHash.Compute(Name) ^ StringHash.Compute(Value);
+            return DataHelpers.ComputeStringHash(Name) ^ DataHelpers.ComputeStringHash(Value);
         }
     }
 }
