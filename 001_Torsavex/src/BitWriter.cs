@@ -190,7 +190,7 @@ internal sealed class BitWriter : IDisposable
 
     public void WriteLengthPrefixedBytes(byte[] data)
     {
-        int num = (ArrayCheck.IsNullOrEmpty(data) ? 0 : data.Length);
+        int num = (ArrayExtensions.IsNullOrEmpty(data) ? 0 : data.Length);
         this.WriteVarUInt((uint)num);
         if (num > 0)
         {

@@ -201,7 +201,7 @@ namespace Torsavex.Licensing
         /// </summary>
         public void WriteByteArray(byte[] value)
         {
-            int length = ArrayUtil.IsNullOrEmpty(value) ? 0 : value.Length;
+            int length = ArrayExtensions.IsNullOrEmpty(value) ? 0 : value.Length;
             WriteEncodedUInt32((uint)length);
             if (length > 0)
             {
