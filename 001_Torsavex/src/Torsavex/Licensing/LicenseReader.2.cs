@@ -138,7 +138,7 @@ internal abstract partial class LicenseReader
 	public static string GetComponentName(Type type)
 	{
 		string text = null;
-		TypeDescriptionProvider provider = TypeDescriptor.GetProvider(type);
+		TypeDescriptionProvider provider = System.ComponentModel.TypeDescriptor.GetProvider(type);
 		if (provider != null)
 		{
 			ICustomTypeDescriptor typeDescriptor = provider.GetTypeDescriptor(type);

@@ -39,7 +39,7 @@ namespace Torsavex.Licensing
                 : (object)DateTimeOffset.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, JsonSerializer serializer)
         {
             // The offset is kept in the text, for example a value ending in +02:00.
             writer.WriteValue(((DateTimeOffset)value).ToString("o", CultureInfo.InvariantCulture));
@@ -73,7 +73,7 @@ namespace Torsavex.Licensing
                 : (object)TimeSpan.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, JsonSerializer serializer)
         {
             writer.WriteValue(((TimeSpan)value).ToString("G", CultureInfo.InvariantCulture));
         }
@@ -95,7 +95,7 @@ namespace Torsavex.Licensing
             return Enum.Parse(objectType, (string)reader.Value);
         }
 
-        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, JsonSerializer serializer)
         {
             writer.WriteValue(((Enum)value).ToString());
         }
