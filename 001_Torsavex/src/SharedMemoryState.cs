@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO.MemoryMappedFiles;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Torsavex.Licensing;
 
 /// <summary>
 /// Shared state of struct type T, identified by a name.

@@ -9,11 +9,11 @@ namespace Torsavex.Licensing
 		private readonly string path;
 		private readonly MemoryMappedFile mappedFile;
 
-		internal FileBackedMemoryMap(lmsfghdl options)
+		internal FileBackedMemoryMap(SharedMemoryOptions options)
 		{
-			this.path = Path.Combine(options.lurlkmmp, lmsfghmz.obehuwys(4151));
+			this.path = Path.Combine(options.Directory, lmsfghmz.obehuwys(4151));
 			lmsfghbn.pgfvqgkk(this.path);
-			this.path = Path.Combine(this.path, options.lurlkmmo + lmsfghmz.obehuwys(8048));
+			this.path = Path.Combine(this.path, options.Name + lmsfghmz.obehuwys(8048));
 			bool flag = FileExists(this.path);
 			FileStream fileStream;
 			if (!flag)
@@ -25,7 +25,7 @@ namespace Torsavex.Licensing
 
 			try
 			{
-				mappedFile = MemoryMappedFile.CreateFromFile(fileStream, null, options.lurlkmmq, MemoryMappedFileAccess.ReadWrite, HandleInheritability.None, false);
+				mappedFile = MemoryMappedFile.CreateFromFile(fileStream, null, options.Capacity, MemoryMappedFileAccess.ReadWrite, HandleInheritability.None, false);
 			}
 			catch
 			{
@@ -79,7 +79,7 @@ namespace Torsavex.Licensing
 
 		private static bool FileExists(string fileName)
 		{
-			return lmsfghbn.pgfvqgkk(fileName);
+			return File.Exists(fileName);
 		}
 	}
 }

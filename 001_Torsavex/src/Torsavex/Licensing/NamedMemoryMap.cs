@@ -8,9 +8,9 @@ namespace Torsavex.Licensing
 	{
 		private readonly MemoryMappedFile mappedFile;
 
-		internal NamedMemoryMap(lmsfghdl options)
+		internal NamedMemoryMap(SharedMemoryOptions options)
 		{
-			mappedFile = MemoryMappedFile.CreateOrOpen(lmsfghmz.obehuwys(5638) + options.lurlkmmo, options.lurlkmmq, MemoryMappedFileAccess.ReadWrite, MemoryMappedFileOptions.None, HandleInheritability.None);
+			mappedFile = MemoryMappedFile.CreateOrOpen(lmsfghmz.obehuwys(5638) + options.Name, options.Capacity, MemoryMappedFileAccess.ReadWrite, MemoryMappedFileOptions.None, HandleInheritability.None);
 		}
 
 		public MemoryMappedFile wfhpwdni

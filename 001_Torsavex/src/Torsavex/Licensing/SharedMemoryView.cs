@@ -12,7 +12,7 @@ namespace Torsavex.Licensing
 
 		private readonly IntPtr pointer;
 
-		internal SharedMemoryView(lmsfghdl options)
+		internal SharedMemoryView(SharedMemoryOptions options)
 		{
 			lmsfghde mapObj;
 			if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))

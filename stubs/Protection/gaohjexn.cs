@@ -1,0 +1,8 @@
+// Stand-in for the protector's runtime: a hidden-number table.
+public static class gaohjexn
+{
+	public static int ioqrfqfw(int value)
+	{
+		return value;
+	}
+}
