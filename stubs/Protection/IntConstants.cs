@@ -1,8 +1,13 @@
 // Stand-in for the protector's runtime: a hidden-number table.
 public static class IntConstants
 {
-	public static int Mask(int value)
+	public static int Get(int key)
 	{
-		return value;
+		return key;
+	}
+
+	public static int Mask(int key)
+	{
+		return key;
 	}
 }

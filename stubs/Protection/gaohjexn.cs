@@ -1,8 +1,13 @@
 // Stand-in for the protector's runtime: a hidden-number table.
 public static class gaohjexn
 {
-	public static int ioqrfqfw(int value)
+	public static int ioqrfqfw(int key)
 	{
-		return value;
+		return key;
+	}
+
+	public static int ioqrfqfx(int key)
+	{
+		return key;
 	}
 }
