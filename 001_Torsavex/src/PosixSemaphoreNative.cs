@@ -1,3 +1,5 @@
+using Torsavex.Licensing;
+
 internal static class PosixSemaphoreNative
 {
     private const int OpenCreate = 64;

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 
 using Torsavex.Licensing;
-using Torsavex.Licensing.Service;
 
 using System.Security.Cryptography;
 

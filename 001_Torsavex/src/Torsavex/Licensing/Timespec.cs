@@ -10,5 +10,13 @@ namespace Torsavex.Licensing
   {
     public long Seconds;
     public long Nanoseconds;
+
+    public static explicit operator Timespec(System.DateTimeOffset time)
+    {
+      Timespec timespec;
+      timespec.Seconds = time.ToUnixTimeSeconds();
+      timespec.Nanoseconds = time.UtcTicks % System.TimeSpan.TicksPerSecond * 100;
+      return timespec;
+    }
   }
 }

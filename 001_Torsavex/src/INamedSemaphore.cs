@@ -1,0 +1,6 @@
+internal interface INamedSemaphore
+{
+	void Release();
+
+	bool Wait(int millisecondsTimeout);
+}

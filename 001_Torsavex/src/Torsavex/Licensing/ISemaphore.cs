@@ -1,0 +1,9 @@
+namespace Torsavex.Licensing
+{
+    internal interface ISemaphore
+    {
+        void Release();
+
+        bool WaitOne(int millisecondsTimeout);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Torsavex.Licensing
+{
+    internal interface xigutlvb
+    {
+        void xsvlhbuz();
+
+        bool xsvlhbva(int timeout);
+    }
+}

@@ -1,0 +1,6 @@
+internal interface lmsfggze
+{
+	void ubfkwhdl();
+
+	bool ubfkwhdm(int timeout);
+}
