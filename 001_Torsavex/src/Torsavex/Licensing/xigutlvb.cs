@@ -1,9 +1,0 @@
-namespace Torsavex.Licensing
-{
-    internal interface xigutlvb
-    {
-        void xsvlhbuz();
-
-        bool xsvlhbva(int timeout);
-    }
-}
