@@ -1,4 +1,5 @@
 using System;
+using System.Management;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
@@ -86,11 +87,5 @@ internal sealed partial class UnmanagedBuffer
 
     /// <summary>Limits an absolute position to the buffer length.</summary>
     /// <param name="offset">An absolute position.</param>
-    private unsafe void qyqepexh(byte[] source, long destinationOffset)
-    {
-        fixed (byte* pointer = source)
-            this.Write(pointer, source.Length, destinationOffset);
-    }
-
     internal void LimitOffset(ref long offset) => offset = offset % this.Length;
 }

@@ -63,6 +63,14 @@ namespace Torsavex.Licensing
             Buffer.MemoryCopy(pSource + writeSize, _ptr, remainingSize, remainingSize);
         }
 
+        private unsafe void guwetnvb(byte[] source, long offset)
+        {
+            fixed (byte* pSource = source)
+            {
+                WriteBytes(pSource, source.Length, offset);
+            }
+        }
+
         internal void WrapPosition(ref long position)
         {
             position %= Length;

@@ -1,0 +1,8 @@
+namespace Torsavex.Licensing;
+
+internal interface kqvrbswi
+{
+    void Release();
+
+    bool TryAcquire(int millisecondsTimeout);
+}

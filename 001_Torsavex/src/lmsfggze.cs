@@ -1,6 +1,0 @@
-internal interface lmsfggze
-{
-	void ubfkwhdl();
-
-	bool ubfkwhdm(int timeout);
-}
