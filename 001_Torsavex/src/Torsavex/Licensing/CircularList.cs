@@ -1,0 +1,6 @@
+namespace Torsavex.Licensing
+{
+    internal sealed class CircularList<T>
+    {
+    }
+}
