@@ -16,5 +16,10 @@ namespace System.Management
 		{
 			get { return properties.TryGetValue(propertyName, out var value) ? value : null; }
 		}
+
+		public PropertyDataCollection Properties
+		{
+			get { return new PropertyDataCollection(properties); }
+		}
 	}
 }

@@ -17,6 +17,10 @@ namespace System.Management
 			Query = query;
 		}
 
+		public ManagementObjectSearcher(string queryString) : this(new ObjectQuery(queryString))
+		{
+		}
+
 		public ObjectQuery Query { get; }
 
 		public ManagementObjectCollection Get()
@@ -25,9 +29,13 @@ namespace System.Management
 			if (!match.Success)
 				throw new ManagementException("Invalid query");
 			var where = match.Groups["where"].Success ? match.Groups["where"].Value : null;
+			var selected = match.Groups["props"].Value.Trim() == "*" ? null
+				: match.Groups["props"].Value.Split(',').Select(p => p.Trim()).ToList();
 			var items = MachineFacts.Instances(match.Groups["class"].Value)
 				.Where(instance => where == null || WqlCondition.Matches(where, instance))
-				.Select(instance => new ManagementBaseObject(instance))
+				.Select(instance => selected == null ? instance
+					: selected.ToDictionary(p => p, p => instance.TryGetValue(p, out var value) ? value : null, StringComparer.OrdinalIgnoreCase))
+				.Select(instance => (ManagementBaseObject)new ManagementObject(instance))
 				.ToList();
 			return new ManagementObjectCollection(items);
 		}
