@@ -131,7 +131,7 @@ namespace Security.Tests
         [Fact]
         public void HardwareRestrictionRefusesAKeyNotMadeOnThisMachine()
         {
-            LicenseServices.Current.AddService(typeof(ISystemInformation), new SystemInformation());
+            LicenseServices.Current.AddService(typeof(ISystemInformation), new BeltaTo.Tools.Licensing.Hardware.SystemInformation());
             var key = KeyCodec.SplitIntoGroups(KeyCodec.EncodeKey((int)(HardwareComponents.Cpu | HardwareComponents.Bios), new byte[16], new byte[2]), 5);
             var license = new XmlLicense("") { Id = "L-1" };
             license.Restrictions.Add(new HardwareRestriction { HardwareKey = key });
