@@ -1,3 +1,5 @@
+using Torsavex.Licensing;
+
 internal sealed class LicenseRestrictionProviderCache
 {
     private static System.Collections.Generic.Dictionary<System.Type, System.Object> restrictionProviders;

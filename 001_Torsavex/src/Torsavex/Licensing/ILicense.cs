@@ -8,15 +8,31 @@ namespace Torsavex.Licensing
     /// </summary>
     internal interface ILicense
     {
-        string Id { get; }
+        string Id { get; set; }
 
-        string Type { get; }
+        string Type { get; set; }
 
-        Licensee Licensee { get; }
+        Licensee Licensee { get; set; }
 
-        DateTime? ExpireDate { get; }
+        Product Product { get; set; }
+
+        DateTime? IssueDate { get; set; }
+
+        DateTime? ExpireDate { get; set; }
+
+        DateTime? SupportExpireDate { get; set; }
+
+        int? Sites { get; set; }
+
+        string LicenseKey { get; }
+
+        ICollection<string> Assemblies { get; }
 
         ICollection<string> Components { get; }
+
+        ICollection<Feature> Features { get; }
+
+        ICollection<Field> Fields { get; }
 
         ICollection<Restriction> Restrictions { get; }
 

@@ -3,7 +3,7 @@ namespace Torsavex.Licensing
     /// <summary>
     ///     License restriction provider class.
     /// </summary>
-    public abstract class LicenseRestrictionProvider
+    internal abstract class LicenseRestrictionProvider
     {
         /// <summary>
         ///     Returns restriction value object for specific key.

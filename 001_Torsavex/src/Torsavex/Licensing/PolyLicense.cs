@@ -10,7 +10,7 @@ namespace Torsavex.Licensing
     /// </summary>
     /// <remarks>This is a subclass of .NET Component License, which means it can be
     /// embedded in a license collection.</remarks>
-    internal sealed class PolyLicense : License, ILicense
+    internal sealed class PolyLicense : System.ComponentModel.License, ILicense
     {
         ILicense _impl;
         /// <summary>
@@ -221,6 +221,14 @@ namespace Torsavex.Licensing
             set
             {
                 _impl.Sites = value;
+            }
+        }
+
+        public LicenseStatus Status
+        {
+            get
+            {
+                return _impl.Status;
             }
         }
         

@@ -26,6 +26,8 @@ namespace Torsavex.Licensing
 
         public string[] Sites { get; set; }
 
+        int? ILicense.Sites { get; set; }
+
         public DateTime? IssueDate { get; set; }
 
         public DateTime? ExpireDate { get; set; }
@@ -37,6 +39,11 @@ namespace Torsavex.Licensing
         public Product Product { get; set; }
 
         public LicenseStatus Status { get; set; }
+
+        public string LicenseKey
+        {
+            get { return xml; }
+        }
 
         public ICollection<string> Assemblies
         {

@@ -16,5 +16,21 @@ namespace Torsavex.Licensing
         {
             return Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(name)));
         }
+
+        /// <summary>
+        /// The type's attribute of the given attribute type, or null.
+        /// </summary>
+        public static Attribute yeepwuea(Type type, Type attributeType, bool inherit)
+        {
+            return Attribute.GetCustomAttribute(type, attributeType, inherit);
+        }
+
+        /// <summary>
+        /// A new instance of the type, made by its parameterless constructor.
+        /// </summary>
+        public static object yeepwudy(Type type)
+        {
+            return Activator.CreateInstance(type);
+        }
     }
 }
