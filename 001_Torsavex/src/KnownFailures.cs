@@ -29,10 +29,10 @@ internal sealed class KnownFailures
     /// <summary>
     /// Registration is static and shared across the whole app domain.
     /// </summary>
-    public static void Register(LicenseValidationFailure failure) => gaohjexx.ioqrfqgq(4201162, (MethodBase) null, (object) null, new object[1]
+    public static void Register(LicenseValidationFailure failure) => gaohjexx.ioqrfqgq(4201162U, (MethodBase) null, (object) null, new object[1]
     {
         (object) failure
     });
 
-    static KnownFailures() => gaohjexx.ioqrfqgq(4200600, (MethodBase) null, (object) null, (object[]) null);
+    static KnownFailures() => gaohjexx.ioqrfqgq(4200600U, (MethodBase) null, (object) null, (object[]) null);
 }

@@ -25,7 +25,7 @@ internal abstract class LicenseResolver
     {
         get
         {
-            object obj = gaohjexx.ioqrfqgq(4208029, (MethodBase)null, (object)this, (object[])null);
+            object obj = gaohjexx.ioqrfqgq(4208029U, (MethodBase)null, (object)this, (object[])null);
             return obj != null ? (ILicenseFactory)obj : (ILicenseFactory)null;
         }
         set => this.licenseFactory = value;
@@ -35,7 +35,7 @@ internal abstract class LicenseResolver
     {
         get
         {
-            object obj = gaohjexx.ioqrfqgq(4207227, (MethodBase)null, (object)this, (object[])null);
+            object obj = gaohjexx.ioqrfqgq(4207227U, (MethodBase)null, (object)this, (object[])null);
             return obj != null ? (ISignatureProvider)obj : (ISignatureProvider)null;
         }
         set => this.signatureProvider = value;
@@ -53,7 +53,7 @@ internal abstract class LicenseResolver
 
     public static LicenseResolver Create(string licenseKey)
     {
-        object obj = gaohjexx.ioqrfqgq(4207807, (MethodBase)null, (object)null, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4207807U, (MethodBase)null, (object)null, new object[1]
         {
             (object) licenseKey
         });
@@ -65,7 +65,7 @@ internal abstract class LicenseResolver
     /// </summary>
     public static bool CanResolve(string licenseKey)
     {
-        object obj = gaohjexx.ioqrfqgq(4207992, (MethodBase)null, (object)null, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4207992U, (MethodBase)null, (object)null, new object[1]
         {
             (object) licenseKey
         });
@@ -78,7 +78,7 @@ internal abstract class LicenseResolver
       Type type,
       object instance)
     {
-        object obj = gaohjexx.ioqrfqgq(4203372, (MethodBase)null, (object)null, new object[4]
+        object obj = gaohjexx.ioqrfqgq(4203372U, (MethodBase)null, (object)null, new object[4]
         {
             (object) license,
             (object) context,
@@ -96,7 +96,7 @@ internal abstract class LicenseResolver
     {
         // Unlike the public members, this call passes its own method handle resolved against
         // LicenseResolver. Keep the handle and type together if the method is moved.
-        object obj = gaohjexx.ioqrfqgq(4196003, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (LicenseResolver).TypeHandle), (object)null, new object[4]
+        object obj = gaohjexx.ioqrfqgq(4196003U, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (LicenseResolver).TypeHandle), (object)null, new object[4]
         {
             (object) license,
             (object) context,
@@ -108,7 +108,7 @@ internal abstract class LicenseResolver
 
     public static string GetComponentName(Type type)
     {
-        object obj = gaohjexx.ioqrfqgq(4195684, (MethodBase)null, (object)null, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4195684U, (MethodBase)null, (object)null, new object[1]
         {
             (object) type
         });
@@ -121,7 +121,7 @@ internal abstract class LicenseResolver
     /// </summary>
     public static Exception CreateException(List<LicenseValidationFailure> failures)
     {
-        object obj = gaohjexx.ioqrfqgq(4197371, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (LicenseResolver).TypeHandle), (object)null, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4197371U, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (LicenseResolver).TypeHandle), (object)null, new object[1]
         {
             (object) failures
         });
@@ -131,14 +131,14 @@ internal abstract class LicenseResolver
     /// <summary>
     /// The provider is stored statically, so it affects every resolver created afterwards.
     /// </summary>
-    public static void SetDefaultSignatureProvider(ISignatureProvider provider) => gaohjexx.ioqrfqgq(4196420, (MethodBase) null, (object) null, new object[1]
+    public static void SetDefaultSignatureProvider(ISignatureProvider provider) => gaohjexx.ioqrfqgq(4196420U, (MethodBase) null, (object) null, new object[1]
     {
         (object) provider
     });
 
     public static RSASignature GetSignature(Type type)
     {
-        object obj = gaohjexx.ioqrfqgq(4196818, (MethodBase)null, (object)null, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4196818U, (MethodBase)null, (object)null, new object[1]
         {
             (object) type
         });

@@ -68,7 +68,7 @@ internal sealed class LicenseValidationFailure
     /// <param name="exception">The exception encounted during validation.</param>
     public static LicenseValidationFailure FromException(Restriction restriction, Exception exception)
     {
-        object obj = gaohjexx.ioqrfqgq(4197901, (MethodBase)null, (object)null, new object[2]
+        object obj = gaohjexx.ioqrfqgq(4197901U, (MethodBase)null, (object)null, new object[2]
         {
             (object) restriction,
             (object) exception
@@ -88,7 +88,7 @@ internal sealed class LicenseValidationFailure
       ValidationResult result,
       Exception exception = null)
     {
-        object obj = gaohjexx.ioqrfqgq(4197834, (MethodBase)null, (object)null, new object[3]
+        object obj = gaohjexx.ioqrfqgq(4197834U, (MethodBase)null, (object)null, new object[3]
         {
             (object) restriction,
             (object) result,
@@ -102,7 +102,7 @@ internal sealed class LicenseValidationFailure
     /// </summary>
     public static LicenseValidationFailure FromError(Exception exception)
     {
-        object obj = gaohjexx.ioqrfqgq(4199165, (MethodBase)null, (object)null, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4199165U, (MethodBase)null, (object)null, new object[1]
         {
             (object) exception
         });
@@ -121,24 +121,24 @@ internal sealed class LicenseValidationFailure
     /// Creates a LicenseValidationResult from the license validation data.
     /// </summary>
     /// <returns>The license validation result.</returns>
-    public LicenseValidationResult ToValidationResult() => (LicenseValidationResult)gaohjexx.ioqrfqgq(4199264, (MethodBase)null, (object)this, (object[])null);
+    public LicenseValidationResult ToValidationResult() => (LicenseValidationResult)gaohjexx.ioqrfqgq(4199264U, (MethodBase)null, (object)this, (object[])null);
 
     /// <summary>
     /// This is internal so that resolvers can filter failure records before building results.
     /// </summary>
-    internal bool IsFailure() => (bool)gaohjexx.ioqrfqgq(4198491, (MethodBase)null, (object)this, (object[])null);
+    internal bool IsFailure() => (bool)gaohjexx.ioqrfqgq(4198491U, (MethodBase)null, (object)this, (object[])null);
 
     /// <summary>
     /// When an exception is given, it is handed to the dispatcher together with this instance.
     /// </summary>
     public Exception CreateException(Exception exception = null)
     {
-        object obj = gaohjexx.ioqrfqgq(4200375, (MethodBase)null, (object)this, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4200375U, (MethodBase)null, (object)this, new object[1]
         {
             (object) exception
         });
         return obj != null ? (Exception)obj : (Exception)null;
     }
 
-    private LicenseStatus GetLicenseStatus() => (LicenseStatus)gaohjexx.ioqrfqgq(4199777, (MethodBase)null, (object)this, (object[])null);
+    private LicenseStatus GetLicenseStatus() => (LicenseStatus)gaohjexx.ioqrfqgq(4199777U, (MethodBase)null, (object)this, (object[])null);
 }

@@ -28,7 +28,7 @@ internal sealed class RestrictionProviders
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static LicenseRestrictionProvider GetProvider(Type restrictionType)
     {
-        object obj = gaohjexx.ioqrfqgq(4209178, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (RestrictionProviders).TypeHandle), (object)null, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4209178U, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (RestrictionProviders).TypeHandle), (object)null, new object[1]
         {
             (object) restrictionType
         });
@@ -38,7 +38,7 @@ internal sealed class RestrictionProviders
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static bool HasProvider(Type restrictionType)
     {
-        object obj = gaohjexx.ioqrfqgq(4208783, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (RestrictionProviders).TypeHandle), (object)null, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4208783U, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (RestrictionProviders).TypeHandle), (object)null, new object[1]
         {
             (object) restrictionType
         });
@@ -52,7 +52,7 @@ internal sealed class RestrictionProviders
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static LicenseRestrictionProvider CreateProvider(Type restrictionType)
     {
-        object obj = gaohjexx.ioqrfqgq(4218793, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (RestrictionProviders).TypeHandle), (object)null, new object[1]
+        object obj = gaohjexx.ioqrfqgq(4218793U, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (RestrictionProviders).TypeHandle), (object)null, new object[1]
         {
             (object) restrictionType
         });
@@ -64,7 +64,7 @@ internal sealed class RestrictionProviders
       Type restrictionType,
       LicenseRestrictionProvider provider)
     {
-        gaohjexx.ioqrfqgq(4218310, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (RestrictionProviders).TypeHandle), (object)null, new object[2]
+        gaohjexx.ioqrfqgq(4218310U, MethodBase.GetMethodFromHandle(MethodBase.GetCurrentMethod().MethodHandle, typeof (RestrictionProviders).TypeHandle), (object)null, new object[2]
         {
             (object) restrictionType,
             (object) provider
@@ -85,7 +85,7 @@ internal sealed class RestrictionProviders
       Type restrictionType,
       object restrictionValue)
     {
-        object obj = gaohjexx.ioqrfqgq(4219831, (MethodBase)null, (object)null, new object[4]
+        object obj = gaohjexx.ioqrfqgq(4219831U, (MethodBase)null, (object)null, new object[4]
         {
             (object) restrictionName,
             (object) context,
