@@ -5,7 +5,7 @@ namespace Torsavex.Licensing;
 /// <summary>
 /// Provides information about the name of a new custom restriction, and it's result.
 /// </summary>
-public class CreateCustomRestrictionEventArgs : EventArgs
+internal class CreateCustomRestrictionEventArgs : EventArgs
 {
     private readonly string _restrictionName;
     /// <summary>
