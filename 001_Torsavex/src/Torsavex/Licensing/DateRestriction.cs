@@ -8,7 +8,7 @@ namespace Torsavex.Licensing
     /// Contract for a license's named fields; adds lookup by field name on top of the ordinary
     /// collection members.
     /// </summary>
-    public interface IFieldCollection : ICollection<Field>
+    internal interface IFieldCollection : ICollection<Field>
     {
         ///<summary>
         /// Gets a <see cref="Field"/> by name.
@@ -22,7 +22,7 @@ namespace Torsavex.Licensing
     /// <summary>
     /// Contract for a license's restrictions; lookups are by restriction type, generic or runtime.
     /// </summary>
-    public interface IRestrictionCollection : ICollection<Restriction>
+    internal interface IRestrictionCollection : ICollection<Restriction>
     {
         ///<summary>
         /// Attempts to find the <see cref="Restriction"/> with the type <typeparamref name="T"/>.
