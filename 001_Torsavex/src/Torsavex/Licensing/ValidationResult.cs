@@ -6,7 +6,6 @@ namespace Torsavex.Licensing
     internal enum ValidationResult
     {
         Ok = 0,
-        Valid = 0,
         BadFormat = 1,
         Expired = 2,
         Invalid = 3
