@@ -1,0 +1,16 @@
+// Stand-in for the protector's runtime: a virtualized-body dispatcher.
+public static class VirtualMachine
+{
+	public static object Execute(int id, System.Reflection.MethodBase method, object self, object[] args)
+	{
+		throw new System.NotSupportedException("VirtualMachine.Execute " + id);
+	}
+	public static object Invoke(int id, System.Reflection.MethodBase method, object self, object[] args)
+	{
+		throw new System.NotSupportedException("VirtualMachine.Invoke " + id);
+	}
+	public static object Run(int id, System.Reflection.MethodBase method, object self, object[] args)
+	{
+		throw new System.NotSupportedException("VirtualMachine.Run " + id);
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the protector's runtime: a hidden-number table.
+public static class kqbemorz
+{
+	public static int uivysowx(int key)
+	{
+		return key;
+	}
+	public static int uivysowy(int key)
+	{
+		return key;
+	}
+}

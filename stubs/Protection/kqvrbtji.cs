@@ -1,0 +1,8 @@
+// Stand-in for the protector's runtime: a hidden-string decoder.
+public static class kqvrbtji
+{
+	public static string mlcgwrkg(string s, int key)
+	{
+		return "s" + key;
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the protector's runtime: a hidden-string decoder.
+public static class kubsflzz
+{
+	public static string faodgjsb(string s, int key)
+	{
+		return "s" + key;
+	}
+}
