@@ -1,5 +1,6 @@
 using System;
 using System.Security.Cryptography;
+using Org.BouncyCastle.Security;
 
 
 /// <summary>
@@ -13,7 +14,7 @@ internal sealed class CryptoRandom : Random
   /// <summary>
   ///   Holds the underlying random source for the RNG.
   /// </summary>
-  private readonly RandomSource _source;
+  private readonly SecureRandom _source;
 
   /// <summary>
   ///   The buffer for the number that will be returned.
@@ -29,7 +30,7 @@ internal sealed class CryptoRandom : Random
   /// </summary>
   public CryptoRandom()
   {
-    _source = new RandomSource();
+    _source = new SecureRandom();
     _buffer = new byte[4];
   }
 

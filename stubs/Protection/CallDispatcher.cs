@@ -5,10 +5,12 @@ public static class CallDispatcher
 	{
 		throw new System.NotSupportedException("CallDispatcher.Dispatch " + key);
 	}
-	public static object Invoke(string key, object[] args)
+
+	public static object Invoke(string key, params object[] args)
 	{
 		throw new System.NotSupportedException("CallDispatcher.Invoke " + key);
 	}
+
 	public static object otvlhayfukenqigbbogpvjiuiuresu(string key, object[] args)
 	{
 		throw new System.NotSupportedException("CallDispatcher.otvlhayfukenqigbbogpvjiuiuresu " + key);

@@ -5,10 +5,12 @@ public static class VirtualMachine
 	{
 		throw new System.NotSupportedException("VirtualMachine.Execute " + id);
 	}
+
 	public static object Invoke(int id, System.Reflection.MethodBase method, object self, object[] args)
 	{
 		throw new System.NotSupportedException("VirtualMachine.Invoke " + id);
 	}
+
 	public static object Run(int id, System.Reflection.MethodBase method, object self, object[] args)
 	{
 		throw new System.NotSupportedException("VirtualMachine.Run " + id);

@@ -5,6 +5,7 @@ public static class cwycbbcg
 	{
 		return key;
 	}
+
 	public static int gaeqycft(int key)
 	{
 		return key;

@@ -5,6 +5,7 @@ public static class kqbemorz
 	{
 		return key;
 	}
+
 	public static int uivysowy(int key)
 	{
 		return key;

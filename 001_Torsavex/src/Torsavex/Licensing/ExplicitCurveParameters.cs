@@ -1,3 +1,7 @@
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
+using Org.BouncyCastle.Utilities.Encoders;
+
 namespace Torsavex.Licensing;
 
 /// <summary>
@@ -37,7 +41,7 @@ internal sealed class ExplicitCurveParameters : IECDsaParameters
     {
         // This is parsed in base ten, while the curve values below are parsed in base sixteen. The
         // key bytes depend on which base is used.
-        _keyData = BigIntegers.ToByteArray(new BigInteger(""));
+        _keyData = BigIntegers.AsUnsignedByteArray(new BigInteger(""));
         _algorithmName = "";
 
         BigInteger q = new BigInteger("", 16);

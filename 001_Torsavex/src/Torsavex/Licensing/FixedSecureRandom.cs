@@ -1,9 +1,10 @@
 using System;
 using System.IO;
+using Org.BouncyCastle.Security;
 
 namespace Torsavex.Licensing
 {
-	internal sealed class FixedSecureRandom : ktxxmqyo
+	internal sealed class FixedSecureRandom : SecureRandom
 	{
 		private byte[] data;
 

@@ -1,3 +1,7 @@
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
+
 namespace Torsavex.Licensing;
 
 /// <summary>
@@ -36,7 +40,7 @@ internal sealed class NamedCurveParametersA : IECDsaParameters
     public NamedCurveParametersA()
     {
         // This is parsed in base ten, unlike the hex key data in the C and D parameter sets.
-        _keyData = BigIntegers.ToByteArray(new BigInteger(""));
+        _keyData = BigIntegers.AsUnsignedByteArray(new BigInteger(""));
         _algorithmName = "";
 
         // If the table has no curve by this name, the lookup returns null and the next line

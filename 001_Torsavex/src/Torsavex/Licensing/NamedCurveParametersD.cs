@@ -1,3 +1,7 @@
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
+
 namespace Torsavex.Licensing;
 
 /// <summary>
@@ -37,7 +41,7 @@ internal sealed class NamedCurveParametersD : IECDsaParameters
     {
         // This is parsed in base sixteen, unlike the base-ten key data in the A and B parameter
         // sets.
-        _keyData = BigIntegers.ToByteArray(new BigInteger("", 16));
+        _keyData = BigIntegers.AsUnsignedByteArray(new BigInteger("", 16));
         _algorithmName = "";
 
         // If the table has no curve by this name, the lookup returns null and the next line
