@@ -1,4 +1,5 @@
 using System.Security.Cryptography;
+using DigestEngine = Org.BouncyCastle.Crypto.Digests.Sha512Digest;
 
 namespace Torsavex.Licensing
 {
@@ -31,7 +32,7 @@ namespace Torsavex.Licensing
         /// <param name="cbSize">Size to hash</param>
         protected override void HashCore(byte[] array, int ibStart, int cbSize)
         {
-            engine.Update(array, ibStart, cbSize);
+            engine.BlockUpdate(array, ibStart, cbSize);
         }
 
         /// <summary>
@@ -40,10 +41,10 @@ namespace Torsavex.Licensing
         /// <returns>Hash value calculating remaining hash value internally</returns>
         protected override byte[] HashFinal()
         {
-            // The output length comes from IntegerTable, and engine.Final writes into this buffer
+            // The output length comes from IntegerTable, and engine.DoFinal writes into this buffer
             // starting at offset 0, so the buffer must be at least as long as the engine's output.
             var hash = new byte[IntegerTable.Get(4)];
-            engine.Final(hash, 0);
+            engine.DoFinal(hash, 0);
             return hash;
         }
 
