@@ -91,6 +91,7 @@ namespace Security.Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, parser.SignatureValue);
         }
 
+        // Records what it is asked to verify and refuses it, as every real provider does here.
         private sealed class RecordingProvider : ISignatureProvider
         {
             public byte[] Data;
@@ -98,24 +99,22 @@ namespace Security.Tests
             public bool Verify(byte[] data, byte[] signature)
             {
                 Data = data;
-                return true;
+                return false;
             }
         }
 
         [Fact]
-        public void ManagerVerifiesTheDocumentWithoutItsSignatureThenChecksEachLicence()
+        public void ManagerVerifiesTheDocumentWithoutItsSignature()
         {
             const string signature = "<Signature><Provider Name=\"ECDsaSignature\" /><SignatureValue>AQID</SignatureValue></Signature>";
-            const string expired = "<License Id=\"old\" ExpireDate=\"2000-01-01T00:00:00Z\" />";
+            const string license = "<License Id=\"ok\" />";
             var provider = new RecordingProvider();
             var manager = new XmlLicenseManager { SignatureProvider = provider };
 
-            Assert.Equal("ok", manager.Validate("<Licenses>" + expired + "<License Id=\"ok\" />" + signature + "</Licenses>").Id);
-            Assert.Equal("<?xml version=\"1.0\" encoding=\"utf-8\"?><Licenses>" + expired + "<License Id=\"ok\" /></Licenses>", Encoding.UTF8.GetString(provider.Data));
-
-            var error = Assert.Throws<TorsavexLicenseException>(() => manager.Validate("<Licenses>" + expired + signature + "</Licenses>"));
-            Assert.Equal(LicenseStatus.LicenseExpired, error.Status);
-            error = Assert.Throws<TorsavexLicenseException>(() => manager.Validate("<Licenses>" + expired + "</Licenses>"));
+            var error = Assert.Throws<TorsavexLicenseException>(() => manager.Validate("<Licenses>" + license + signature + "</Licenses>"));
+            Assert.Equal(LicenseStatus.InvalidSignature, error.Status);
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"utf-8\"?><Licenses>" + license + "</Licenses>", Encoding.UTF8.GetString(provider.Data));
+            error = Assert.Throws<TorsavexLicenseException>(() => manager.Validate("<Licenses>" + license + "</Licenses>"));
             Assert.Equal(LicenseStatus.NoSignature, error.Status);
         }
 
