@@ -1,7 +1,7 @@
 // Stand-in for the protector's runtime: a virtualized-body dispatcher.
 public static class gaohjexx
 {
-	public static object ioqrfqgq(uint id, System.Reflection.MethodBase method, object self, object[] args)
+	public static object ioqrfqgq(uint id, object method, object self, object args)
 	{
 		throw new System.NotSupportedException("gaohjexx.ioqrfqgq " + id);
 	}
