@@ -11,7 +11,7 @@ public static class CallDispatcher
 		throw new System.NotSupportedException("CallDispatcher.Invoke " + key);
 	}
 
-	public static object otvlhayfukenqigbbogpvjiuiuresu(string key, object[] args)
+	public static object otvlhayfukenqigbbogpvjiuiuresu(string key, params object[] args)
 	{
 		throw new System.NotSupportedException("CallDispatcher.otvlhayfukenqigbbogpvjiuiuresu " + key);
 	}
