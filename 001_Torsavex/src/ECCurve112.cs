@@ -19,14 +19,14 @@ internal sealed class ECCurve112 : iiykpprz
 
   public ECCurve112()
   {
-    this.identifier = iiykppwp.wbnirkdf(new iiykppvp(iiykpqeg.cpuhcaaz("", 59833)));
+    this.identifier = iiykppwp.AsUnsignedByteArray(new iiykppvp(iiykpqeg.cpuhcaaz("", 59833)));
     this.name = iiykpqeg.cpuhcaaz("", 62284);
     iiykppvp prime = new iiykppvp(iiykpqeg.cpuhcaaz("", 61309), 16);
     iiykppvp coefficientA = new iiykppvp(iiykpqeg.cpuhcaaz("", 62399), 16);
     iiykppvp coefficientB = new iiykppvp(iiykpqeg.cpuhcaaz("", 61056), 16);
     iiykppvp order = new iiykppvp(iiykpqeg.cpuhcaaz("", 60620), 16);
     this.curve = new iiykppvt(prime, coefficientA, coefficientB);
-    iiykppvy basePoint = this.curve.xbujplll(iiykppxe.frxalpfk(iiykpqeg.cpuhcaaz("", 60535)));
+    iiykppvy basePoint = this.curve.DecodePoint(iiykppxe.Decode(iiykpqeg.cpuhcaaz("", 60535)));
     this.domain = new iiykppzd(this.curve, basePoint, order);
   }
 

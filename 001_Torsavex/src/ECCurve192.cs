@@ -19,10 +19,10 @@ internal sealed class ECCurve192 : iiykpprz
 
   public ECCurve192()
   {
-    this.identifier = iiykppwp.wbnirkdf(new iiykppvp(iiykpqeg.cpuhcaaz("", 58276)));
+    this.identifier = iiykppwp.AsUnsignedByteArray(new iiykppvp(iiykpqeg.cpuhcaaz("", 58276)));
     this.name = iiykpqeg.cpuhcaaz("", 61653);
-    iiykpqdc parameters = iiykpqds.mvaxmqfm(iiykpqeg.cpuhcaaz("", 57495));
-    this.curve = parameters.jkbjxuig;
-    this.domain = new iiykppzd(parameters.jkbjxuig, parameters.jkbjxuih, parameters.jkbjxuii, parameters.jkbjxuij);
+    iiykpqdc parameters = iiykpqds.GetByName(iiykpqeg.cpuhcaaz("", 57495));
+    this.curve = parameters.Curve;
+    this.domain = new iiykppzd(parameters.Curve, parameters.G, parameters.N, parameters.H);
   }
 }

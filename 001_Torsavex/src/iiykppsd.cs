@@ -25,10 +25,10 @@ internal sealed class iiykppsd : iiykpprz
 	public iiykppsd()
 	{
 		iiykpqdc namedCurve = default(iiykpqdc);
-		keyData = iiykppwp.wbnirkdf(new iiykppvp(iiykpqeg.cpuhcaaz("ßÙÆß\u0005êü", 62205)));
+		keyData = iiykppwp.AsUnsignedByteArray(new iiykppvp(iiykpqeg.cpuhcaaz("ßÙÆß\u0005êü", 62205)));
 		encodedValue = iiykpqeg.cpuhcaaz("ûÙüìùó", 58186);
-		namedCurve = iiykpqds.mvaxmqfm(iiykpqeg.cpuhcaaz("ÛÌö×Úü\u0019÷ð\u000bÜçöÆôî\u0017öÁøÙò÷óÞÜÎÍûÄ", 60145));
-		curve = namedCurve.jkbjxuig;
-		domainParameters = new iiykppzd(namedCurve.jkbjxuig, namedCurve.jkbjxuih, namedCurve.jkbjxuii, namedCurve.jkbjxuij);
+		namedCurve = iiykpqds.GetByName(iiykpqeg.cpuhcaaz("ÛÌö×Úü\u0019÷ð\u000bÜçöÆôî\u0017öÁøÙò÷óÞÜÎÍûÄ", 60145));
+		curve = namedCurve.Curve;
+		domainParameters = new iiykppzd(namedCurve.Curve, namedCurve.G, namedCurve.N, namedCurve.H);
 	}
 }

@@ -25,10 +25,10 @@ internal sealed class iiykppse : iiykpprz
 	public iiykppse()
 	{
 		iiykpqdc namedCurve = default(iiykpqdc);
-		keyData = iiykppwp.wbnirkdf(new iiykppvp(iiykpqeg.cpuhcaaz("±²³\u0015ÏÕ", 58023), 16));
+		keyData = iiykppwp.AsUnsignedByteArray(new iiykppvp(iiykpqeg.cpuhcaaz("±²³\u0015ÏÕ", 58023), 16));
 		encodedValue = iiykpqeg.cpuhcaaz("\u0014\u0017\u0012\u0019X@", 57498);
-		namedCurve = iiykpqds.mvaxmqfm(iiykpqeg.cpuhcaaz("ÎÒÔ×ÉÙÿ\u0002Ø\u0002êòÍíïëÞÒå", 60108));
-		curve = namedCurve.jkbjxuig;
-		domainParameters = new iiykppzd(namedCurve.jkbjxuig, namedCurve.jkbjxuih, namedCurve.jkbjxuii, namedCurve.jkbjxuij);
+		namedCurve = iiykpqds.GetByName(iiykpqeg.cpuhcaaz("ÎÒÔ×ÉÙÿ\u0002Ø\u0002êòÍíïëÞÒå", 60108));
+		curve = namedCurve.Curve;
+		domainParameters = new iiykppzd(namedCurve.Curve, namedCurve.G, namedCurve.N, namedCurve.H);
 	}
 }

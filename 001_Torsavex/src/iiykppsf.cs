@@ -25,10 +25,10 @@ internal sealed class iiykppsf : iiykpprz
 	public iiykppsf()
 	{
 		iiykpqdc namedCurve = default(iiykpqdc);
-		keyData = iiykppwp.wbnirkdf(new iiykppvp(iiykpqeg.cpuhcaaz("µÆÉÚÕÿ\u001e÷\u001e÷ÅåßÞÓÛãðèç", 60304), 16));
+		keyData = iiykppwp.AsUnsignedByteArray(new iiykppvp(iiykpqeg.cpuhcaaz("µÆÉÚÕÿ\u001e÷\u001e÷ÅåßÞÓÛãðèç", 60304), 16));
 		encodedValue = iiykpqeg.cpuhcaaz("\u0014\u0017\u0012\u0019\u007f\r", 62411);
-		namedCurve = iiykpqds.mvaxmqfm(iiykpqeg.cpuhcaaz("±¶´¼Ú¦À»ÅÙÏÕÝÙ", 60945));
-		curve = namedCurve.jkbjxuig;
-		domainParameters = new iiykppzd(namedCurve.jkbjxuig, namedCurve.jkbjxuih, namedCurve.jkbjxuii, namedCurve.jkbjxuij);
+		namedCurve = iiykpqds.GetByName(iiykpqeg.cpuhcaaz("±¶´¼Ú¦À»ÅÙÏÕÝÙ", 60945));
+		curve = namedCurve.Curve;
+		domainParameters = new iiykppzd(namedCurve.Curve, namedCurve.G, namedCurve.N, namedCurve.H);
 	}
 }

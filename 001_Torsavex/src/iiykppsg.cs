@@ -15,14 +15,14 @@ internal sealed class iiykppsg
 		iiykppzh publicKey = null;
 		Base32Encoding base32Encoding = new Base32Encoding();
 		publicKeyBytes = base32Encoding.Decode(encodedPublicKey);
-		keyParameters = iiykppsa.pcwadkqa(publicKeyBytes);
-		publicKey = new iiykppzh(keyParameters.wpkdtfja.xbujplll(publicKeyBytes), keyParameters.wpkdtfjb);
+		keyParameters = ECCurveFactory.FromPublicKey(publicKeyBytes);
+		publicKey = new iiykppzh(keyParameters.wpkdtfja.DecodePoint(publicKeyBytes), keyParameters.wpkdtfjb);
 		iiykppys signer = new iiykppys();
-		signer.sqduqgxl(false, publicKey);
+		signer.Init(false, publicKey);
 		iiykppzw digest = new iiykppzw();
-		digest.vpnhwaog(data, 0, data.Length);
+		digest.BlockUpdate(data, 0, data.Length);
 		byte[] hash = new byte[20];
-		digest.xlywrerr(hash, 0);
-		return signer.sqduqgxn(hash, new iiykppvp(base32Encoding.Decode(keyParameters.wpkdtfjc)), new iiykppvp(signature));
+		digest.DoFinal(hash, 0);
+		return signer.VerifySignature(hash, new iiykppvp(base32Encoding.Decode(keyParameters.wpkdtfjc)), new iiykppvp(signature));
 	}
 }
