@@ -5,7 +5,7 @@ namespace Torsavex.Licensing;
 /// <summary>
 /// Provides information about the name of a new custom signature provider, and it's result.
 /// </summary>
-public class CreateCustomSignatureProviderEventArgs : EventArgs
+internal class CreateCustomSignatureProviderEventArgs : EventArgs
 {
     private readonly string _algorithmName;
     /// <summary>
