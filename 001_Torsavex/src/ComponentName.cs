@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using tpiafpag = global::liaswrcndgh_lwfdavcap.tpiafpag;
 
 /// <summary>
 /// Holds the parts of a component name. All getters and setters except the constructors go through

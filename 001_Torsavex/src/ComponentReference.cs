@@ -1,5 +1,4 @@
 using System.Reflection;
-using tpiafpag = global::liaswrcndgh_lwfdavcap.tpiafpag;
 
 /// <summary>
 /// Pairs a reference text with a parsed ComponentName and a location. Text is write-only.

@@ -20,13 +20,13 @@ namespace Torsavex.Licensing {
 
             // A missing timestamp stays null rather than becoming a default date, so "no expiry
             // given" is distinguishable from a real date.
-            Torsavex.Licensing.Service.Timestamp issuedAt = response.IssuedAt;
+            Google.Protobuf.WellKnownTypes.Timestamp issuedAt = response.IssuedAt;
             _issuedAt = issuedAt == null ? default(System.Nullable<System.DateTime>) : new System.Nullable<System.DateTime>(issuedAt.ToDateTime());
 
-            Torsavex.Licensing.Service.Timestamp expireAt = response.ExpireAt;
+            Google.Protobuf.WellKnownTypes.Timestamp expireAt = response.ExpireAt;
             _expireAt = expireAt == null ? default(System.Nullable<System.DateTime>) : new System.Nullable<System.DateTime>(expireAt.ToDateTime());
 
-            Torsavex.Licensing.Service.Timestamp supportExpireAt = response.SupportExpireAt;
+            Google.Protobuf.WellKnownTypes.Timestamp supportExpireAt = response.SupportExpireAt;
             _supportExpireAt = supportExpireAt == null ? default(System.Nullable<System.DateTime>) : new System.Nullable<System.DateTime>(supportExpireAt.ToDateTime());
 
             _licensingMode = response.LicensingMode;

@@ -26,6 +26,11 @@ namespace Torsavex.Licensing
             set { this._value = value; }
         }
 
+        public override void Add(object value)
+        {
+            this.Value = value;
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="SerializeValue"/> class.
         /// </summary>
