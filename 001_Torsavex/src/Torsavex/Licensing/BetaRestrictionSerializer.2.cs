@@ -3,7 +3,7 @@ using System.Xml;
 
 namespace Torsavex.Licensing
 {
-    internal sealed class BetaRestrictionSerializer : efcrdmdc, ILicenseSerializable
+    internal sealed class BetaRestrictionSerializer : RestrictionSerializer, ILicenseSerializable
     {
         private readonly BetaRestriction restriction;
         public BetaRestrictionSerializer(BetaRestriction restriction) : base(restriction)
@@ -23,14 +23,14 @@ namespace Torsavex.Licensing
                         for (Int32 i = 0x00; i < reader.AttributeCount; ++i)
                         {
                             reader.MoveToAttribute(i);
-                            if (uljjpjgv(reader)) continue;
+                            if (ReadRestrictionAttribute(reader)) continue;
                             if (reader.Name != "buildType") { }
                             else this.restriction.BuildType = reader.Value;
                         }
                     }
                     else if (reader.Name == "recentChanges")
                     {
-                        this.restriction.RecentChanges = uljjpjgw(reader);
+                        this.restriction.RecentChanges = ReadElementText(reader);
                     }
                 }
             }

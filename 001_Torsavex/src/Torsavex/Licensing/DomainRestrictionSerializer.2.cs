@@ -3,7 +3,7 @@ using System.Xml;
 
 namespace Torsavex.Licensing
 {
-    internal sealed class DomainRestrictionSerializer : efcrdmdc, ILicenseSerializable
+    internal sealed class DomainRestrictionSerializer : RestrictionSerializer, ILicenseSerializable
     {
         private readonly DomainRestriction restriction;
         public DomainRestrictionSerializer(DomainRestriction restriction) : base(restriction)
@@ -24,7 +24,7 @@ namespace Torsavex.Licensing
                         for (Int32 i = 0x00; i < reader.AttributeCount; ++i)
                         {
                             reader.MoveToAttribute(i);
-                            if (uljjpjgv(reader)) continue;
+                            if (ReadRestrictionAttribute(reader)) continue;
                             String name = reader.Name;
                             if (name == "domain")
                                 this.restriction.Domain = reader.Value;
