@@ -1,3 +1,5 @@
+using System;
+
 namespace Torsavex.Licensing;
 
 internal sealed class XmlLicenseReader : LicenseReader
