@@ -34,20 +34,20 @@ internal sealed class EnvironmentReporter : ReporterBase
         // is registered; otherwise those keys are missing from the report.
         if (a != null)
         {
-            Report.AddText("Application", a.ApplicationName);
-            Report.AddText("ApplicationVersion", a.ApplicationVersion);
+            Report.AddString("Application", a.ApplicationName);
+            Report.AddString("ApplicationVersion", a.ApplicationVersion);
         }
 
         // Check for 64 bit environment.
-        Report.AddValue("Using64Bit", Environment.Is64BitProcess);
+        Report.AddProperty("Using64Bit", Environment.Is64BitProcess);
 
         // Check for a debugger.
-        Report.AddValue("Debug", Debugger.IsAttached);
+        Report.AddProperty("Debug", Debugger.IsAttached);
 
         // Get the current process.
         var p = Process.GetCurrentProcess();
 
         // Populate properties.
-        Report.AddValue("Process", DataHelpers.BuildProcessReport(p, _flags.CollectLoadeModules));
+        Report.AddProperty("Process", DataHelpers.BuildProcessReport(p, _flags.CollectLoadeModules));
     }
 }

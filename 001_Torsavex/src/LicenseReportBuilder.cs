@@ -31,7 +31,7 @@ internal sealed class LicenseReportBuilder : ReporterBase
 		validationParams = new List<PropertyCollection>();
 		AddContextData(validationParams);
 
-		Report.AddValue(StringTable3.GetString(13367), validationParams);
+		Report.AddProperty(StringTable3.GetString(13367), validationParams);
 	}
 
 	private void AddContextData(List<PropertyCollection> sb)
@@ -67,10 +67,10 @@ internal sealed class LicenseReportBuilder : ReporterBase
 		ILicense license = rdata.License;
 
 		// license data
-		section.AddText(StringTable3.GetString(13337), license.Id);
-		section.AddText(StringTable3.GetString(13332), license.Type);
-		section.AddProperty(StringTable3.GetString(13315), license.IssueDate);
-		section.AddProperty(StringTable3.GetString(13324), license.ExpireDate);
+		section.AddString(StringTable3.GetString(13337), license.Id);
+		section.AddString(StringTable3.GetString(13332), license.Type);
+		section.AddIfNotNull(StringTable3.GetString(13315), license.IssueDate);
+		section.AddIfNotNull(StringTable3.GetString(13324), license.ExpireDate);
 
 		items2 = license.Assemblies;
 
@@ -87,7 +87,7 @@ internal sealed class LicenseReportBuilder : ReporterBase
 					assemblies.Add(item);
 				}
 
-				section.AddValue(StringTable3.GetString(13329), assemblies);
+				section.AddProperty(StringTable3.GetString(13329), assemblies);
 			}
 		}
 
@@ -96,11 +96,11 @@ internal sealed class LicenseReportBuilder : ReporterBase
 		if (licensee2 != null)
 		{
 			PropertyCollection slicensee = new PropertyCollection();
-			slicensee.AddProperty(StringTable3.GetString(13337), licensee2.Id);
-			slicensee.AddProperty(StringTable3.GetString(13424), licensee2.Name);
-			slicensee.AddProperty(StringTable3.GetString(13432), licensee2.Company);
-			slicensee.AddProperty(StringTable3.GetString(13412), licensee2.ContactInfo);
-			section.AddValue(StringTable3.GetString(13389), slicensee);
+			slicensee.AddIfNotNull(StringTable3.GetString(13337), licensee2.Id);
+			slicensee.AddIfNotNull(StringTable3.GetString(13424), licensee2.Name);
+			slicensee.AddIfNotNull(StringTable3.GetString(13432), licensee2.Company);
+			slicensee.AddIfNotNull(StringTable3.GetString(13412), licensee2.ContactInfo);
+			section.AddProperty(StringTable3.GetString(13389), slicensee);
 		}
 
 		Product product = license.Product;
@@ -108,10 +108,10 @@ internal sealed class LicenseReportBuilder : ReporterBase
 		if (product != null)
 		{
 			PropertyCollection sproduct = new PropertyCollection();
-			sproduct.AddProperty(StringTable3.GetString(13337), product.Id);
-			sproduct.AddProperty(StringTable3.GetString(13424), product.Name);
-			sproduct.AddProperty(StringTable3.GetString(13378), product.Version);
-			section.AddValue(StringTable3.GetString(13402), sproduct);
+			sproduct.AddIfNotNull(StringTable3.GetString(13337), product.Id);
+			sproduct.AddIfNotNull(StringTable3.GetString(13424), product.Name);
+			sproduct.AddIfNotNull(StringTable3.GetString(13378), product.Version);
+			section.AddProperty(StringTable3.GetString(13402), sproduct);
 		}
 
 		List<string> members = new List<string>();
@@ -136,9 +136,9 @@ internal sealed class LicenseReportBuilder : ReporterBase
 
 				try
 				{
-					restrictionSection.AddProperty(StringTable3.GetString(13337), restriction.Id);
-					restrictionSection.AddValue(StringTable3.GetString(13424), restriction.Name);
-					restrictionSection.AddProperty(StringTable3.GetString(13324), restriction.ExpireDate);
+					restrictionSection.AddIfNotNull(StringTable3.GetString(13337), restriction.Id);
+					restrictionSection.AddProperty(StringTable3.GetString(13424), restriction.Name);
+					restrictionSection.AddIfNotNull(StringTable3.GetString(13324), restriction.ExpireDate);
 
 					if (_options.CollectFeaturesAccess)
 					{
@@ -157,7 +157,7 @@ internal sealed class LicenseReportBuilder : ReporterBase
 
 			if (restrictionsList.Count > 0)
 			{
-				section.AddValue(StringTable3.GetString(13394), restrictionsList);
+				section.AddProperty(StringTable3.GetString(13394), restrictionsList);
 			}
 		}
 
@@ -177,9 +177,9 @@ internal sealed class LicenseReportBuilder : ReporterBase
 
 					try
 					{
-						featureSection.AddProperty(StringTable3.GetString(13337), feature.Id);
-						featureSection.AddValue(StringTable3.GetString(13424), feature.Name);
-						featureSection.AddProperty(StringTable3.GetString(13324), feature.ExpireDate);
+						featureSection.AddIfNotNull(StringTable3.GetString(13337), feature.Id);
+						featureSection.AddProperty(StringTable3.GetString(13424), feature.Name);
+						featureSection.AddIfNotNull(StringTable3.GetString(13324), feature.ExpireDate);
 
 						if (_options.CollectFeaturesAccess)
 						{
@@ -196,7 +196,7 @@ internal sealed class LicenseReportBuilder : ReporterBase
 
 				if (featuresList.Count > 0)
 				{
-					section.AddValue(StringTable3.GetString(13735), featuresList);
+					section.AddProperty(StringTable3.GetString(13735), featuresList);
 				}
 			}
 		}
@@ -216,11 +216,11 @@ internal sealed class LicenseReportBuilder : ReporterBase
 
 					try
 					{
-						fieldSection.AddProperty(StringTable3.GetString(13337), field.Id);
-						fieldSection.AddValue(StringTable3.GetString(13424), field.Name);
+						fieldSection.AddIfNotNull(StringTable3.GetString(13337), field.Id);
+						fieldSection.AddProperty(StringTable3.GetString(13424), field.Name);
 						// Only a shortened form of the value goes into the report, truncated with
 						// DataHelpers.TruncateWithEllipsis at length 12.
-						fieldSection.AddValue(StringTable3.GetString(13756), DataHelpers.TruncateWithEllipsis(field.Value, 12));
+						fieldSection.AddProperty(StringTable3.GetString(13756), DataHelpers.TruncateWithEllipsis(field.Value, 12));
 
 						// Field access has its own option, separate from CollectFeaturesAccess,
 						// which covers both restrictions and features.
@@ -243,7 +243,7 @@ internal sealed class LicenseReportBuilder : ReporterBase
 
 				if (fieldsList.Count > 0)
 				{
-					section.AddValue(StringTable3.GetString(13750), fieldsList);
+					section.AddProperty(StringTable3.GetString(13750), fieldsList);
 				}
 			}
 		}
@@ -305,7 +305,7 @@ internal sealed class LicenseReportBuilder : ReporterBase
 		// recorded access have no members key.
 		if (memberList.Count > 0)
 		{
-			sb.AddValue(StringTable3.GetString(13745), memberList);
+			sb.AddProperty(StringTable3.GetString(13745), memberList);
 		}
 	}
 
@@ -315,11 +315,11 @@ internal sealed class LicenseReportBuilder : ReporterBase
 	/// </summary>
 	private void AddMemberRecord(PropertyCollection item, AccessValue value)
 	{
-		item.AddValue(StringTable3.GetString(13702), value.Member);
-		item.AddValue(StringTable3.GetString(13800), value.Demand);
-		item.AddProperty(StringTable3.GetString(13697), value.CreateTime);
-		item.AddProperty(StringTable3.GetString(13820), value.AccessTime);
-		item.AddValue(StringTable3.GetString(13716), value.ReturnValue);
+		item.AddProperty(StringTable3.GetString(13702), value.Member);
+		item.AddProperty(StringTable3.GetString(13800), value.Demand);
+		item.AddIfNotNull(StringTable3.GetString(13697), value.CreateTime);
+		item.AddIfNotNull(StringTable3.GetString(13820), value.AccessTime);
+		item.AddProperty(StringTable3.GetString(13716), value.ReturnValue);
 	}
 
 	/// <summary>

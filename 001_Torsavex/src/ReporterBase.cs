@@ -58,7 +58,7 @@ internal abstract class ReporterBase : ReportingContext
         {
             // The live Children list is attached, so entries added later also show up under
             // Errors.
-            target.AddValue("Errors", Children);
+            target.AddProperty("Errors", Children);
         }
     }
 
@@ -108,7 +108,7 @@ internal abstract class ReporterBase : ReportingContext
                 // letter lowered, so "MACAddress" becomes "mACAddress".
                 if (values.TryGetValue(name, out value))
                 {
-                    entry.AddNonEmpty(DataHelpers.LowerFirstLetter(name), value);
+                    entry.AddIfNotEmpty(DataHelpers.LowerFirstLetter(name), value);
                 }
             }
 

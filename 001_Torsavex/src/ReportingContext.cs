@@ -1,7 +1,7 @@
 /// <summary>
-/// A context that does its work only after Start is called.
+/// A context that does its work only after WriteReport is called.
 /// </summary>
 internal interface ReportingContext
 {
-    void Start();
+    void WriteReport();
 }
