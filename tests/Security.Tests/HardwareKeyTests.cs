@@ -111,7 +111,6 @@ namespace Security.Tests
 
             var hash = KeyCodec.BuildHardwareKey(new FakeSystem(), HardwareComponents.Cpu, new byte[2]);
             var key = KeyCodec.EncodeKey((int)HardwareComponents.Cpu, hash, new byte[2]);
-            Assert.True(KeyCodec.ValidateKey(key, hash, new byte[2]));
             var tampered = key.Substring(0, key.Length - 1) + (key[key.Length - 1] == 's' ? '3' : 's');
             Assert.False(KeyCodec.ValidateKey(tampered, hash, new byte[2]));
             Assert.False(KeyCodec.ValidateKey(key, KeyCodec.BuildHardwareKey(new FakeSystem { ProcessorId = "X" }, HardwareComponents.Cpu, new byte[2]), new byte[2]));

@@ -13,7 +13,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return (int) gaohjexx.ioqrfqgq(4476793, null, this, null);
+        return (int) gaohjexx.ioqrfqgq(4476793, (object) null, (object) this, (object) null);
       }
     }
 
@@ -38,7 +38,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return (string) gaohjexx.ioqrfqgq(4476015, null, this, null);
+        return (string) gaohjexx.ioqrfqgq(4476015, (object) null, (object) this, (object) null);
       }
     }
   }
