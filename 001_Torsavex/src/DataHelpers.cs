@@ -8,6 +8,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Linq;
+using JsonNode = Torsavex.Licensing.JsonNode;
 
 /// <summary>
 /// Shared byte, string, reflection and XML helpers, plus builders for diagnostic property reports.
@@ -111,10 +112,10 @@ internal static class DataHelpers
 
             // Any comparison other than Ordinal makes the pattern case-insensitive, including
             // culture-based ones.
-            if( AssemblyPattern.IsPattern( s ) )
+            if( WildcardRegex.HasWildcards( s ) )
                 regex = !( comparison == StringComparison.Ordinal )
-                    ? new AssemblyPattern( s, RegexOptions.IgnoreCase )
-                    : new AssemblyPattern( s );
+                    ? new WildcardRegex( s, RegexOptions.IgnoreCase )
+                    : new WildcardRegex( s );
 
             // An exact string match is tried first. The regex is only consulted when s looked like
             // a pattern.
@@ -310,12 +311,12 @@ internal static class DataHelpers
     {
         var exceptionDetail = new PropertyCollection();
 
-        exceptionDetail.AddValue( "message", e.Message );
-        exceptionDetail.AddValue( "type", e.GetType().FullName );
-        exceptionDetail.AddValue( "source", e.Source );
+        exceptionDetail.AddProperty( "message", e.Message );
+        exceptionDetail.AddProperty( "type", e.GetType().FullName );
+        exceptionDetail.AddProperty( "source", e.Source );
 
         if( pivot )
-            exceptionDetail.AddValue( "stackTrace", GetStackTrace( e.StackTrace ) );
+            exceptionDetail.AddProperty( "stackTrace", GetStackTrace( e.StackTrace ) );
 
         // Inner exceptions are collected only at the top level. Nested calls pass mainException
         // false, so the chain is walked once here and flattened into one array.
@@ -329,7 +330,7 @@ internal static class DataHelpers
         for( Exception inx = e.InnerException; inx != null; inx = inx.InnerException )
             inrexcepts.Add( (JsonNode)BuildExceptionReport( inx, false ) );
 
-        exceptionDetail.AddValue( "innerExceptions", inrexcepts.ToArray() );
+        exceptionDetail.AddProperty( "innerExceptions", inrexcepts.ToArray() );
 
         return exceptionDetail;
     }
@@ -347,8 +348,8 @@ internal static class DataHelpers
     {
         var jwt = new PropertyCollection();
 
-        jwt.AddValue( "assembly", asbm.FullName );
-        jwt.AddValue( "globalAssemblyCache", asbm.GlobalAssemblyCache );
+        jwt.AddProperty( "assembly", asbm.FullName );
+        jwt.AddProperty( "globalAssemblyCache", asbm.GlobalAssemblyCache );
 
         if( !string.IsNullOrEmpty( asbm.Location ) )
         {
@@ -357,14 +358,14 @@ internal static class DataHelpers
             {
                 FileVersionInfo fv = FileVersionInfo.GetVersionInfo( asbm.Location );
 
-                jwt.AddText( "fileVersion", fv.FileVersion );
+                jwt.AddString( "fileVersion", fv.FileVersion );
             }
             catch( Exception )
             {
             }
         }
 
-        jwt.AddValue( "isFullyTrusted", asbm.IsFullyTrusted );
+        jwt.AddProperty( "isFullyTrusted", asbm.IsFullyTrusted );
 
         return jwt;
     }
@@ -373,58 +374,58 @@ internal static class DataHelpers
     {
         var jwt = new PropertyCollection();
 
-        jwt.AddValue( "id", process.Id );
-        jwt.AddValue( "sessionId", process.SessionId );
-        jwt.AddText( "processName", process.ProcessName );
+        jwt.AddProperty( "id", process.Id );
+        jwt.AddProperty( "sessionId", process.SessionId );
+        jwt.AddString( "processName", process.ProcessName );
         if( process.MainModule != null )
         {
             var module = process.MainModule;
-            jwt.AddText( "mainModule", module.FileName );
-            jwt.AddText( "mainModuleVersion", module.FileVersionInfo?.FileVersion );
+            jwt.AddString( "mainModule", module.FileName );
+            jwt.AddString( "mainModuleVersion", module.FileVersionInfo?.FileVersion );
         }
 
         if( process.StartInfo != null )
         {
             ProcessStartInfo pstartInfo = process.StartInfo;
-            jwt.AddText( "arguments", pstartInfo.Arguments );
-            jwt.AddText( "userName", pstartInfo.UserName );
-            jwt.AddText( "workingDirectory", pstartInfo.WorkingDirectory );
-            jwt.AddText( "domain", pstartInfo.Domain );
+            jwt.AddString( "arguments", pstartInfo.Arguments );
+            jwt.AddString( "userName", pstartInfo.UserName );
+            jwt.AddString( "workingDirectory", pstartInfo.WorkingDirectory );
+            jwt.AddString( "domain", pstartInfo.Domain );
         }
 
-        jwt.AddText( "mainWindowTitle", process.MainWindowTitle );
-        jwt.AddValue( "responding", process.Responding );
-        jwt.AddValue( "handleCount", process.HandleCount );
-        jwt.AddValue( "threads", process.Threads.Count );
-        jwt.AddValue( "basePriority", process.BasePriority );
+        jwt.AddString( "mainWindowTitle", process.MainWindowTitle );
+        jwt.AddProperty( "responding", process.Responding );
+        jwt.AddProperty( "handleCount", process.HandleCount );
+        jwt.AddProperty( "threads", process.Threads.Count );
+        jwt.AddProperty( "basePriority", process.BasePriority );
         // These properties can throw for processes without access rights or that have exited.
         // Everything after the first failure in this block is skipped, and the memory values below
         // are still recorded.
         try
         {
-            jwt.AddValue( "priorityClass", process.PriorityClass );
-            jwt.AddValue( "startTime", process.StartTime );
-            jwt.AddValue( "hasExited", process.HasExited );
+            jwt.AddProperty( "priorityClass", process.PriorityClass );
+            jwt.AddProperty( "startTime", process.StartTime );
+            jwt.AddProperty( "hasExited", process.HasExited );
             if( process.HasExited )
             {
-                jwt.AddValue( "exitCode", process.ExitCode );
-                jwt.AddValue( "exitTime", process.ExitTime );
+                jwt.AddProperty( "exitCode", process.ExitCode );
+                jwt.AddProperty( "exitTime", process.ExitTime );
             }
 
-            jwt.AddValue( "totalProcessorTime", process.TotalProcessorTime );
-            jwt.AddValue( "userProcessorTime", process.UserProcessorTime );
+            jwt.AddProperty( "totalProcessorTime", process.TotalProcessorTime );
+            jwt.AddProperty( "userProcessorTime", process.UserProcessorTime );
         }
         catch( Exception )
         {
         }
 
-        jwt.AddValue( "privateMemorySize", process.PrivateMemorySize64 );
-        jwt.AddValue( "workingSet", process.WorkingSet64 );
-        jwt.AddValue( "peakWorkingSet", process.PeakWorkingSet64 );
-        jwt.AddValue( "pagedMemorySize", process.PagedMemorySize64 );
-        jwt.AddValue( "peakPagedMemorySize", process.PeakPagedMemorySize64 );
-        jwt.AddValue( "virtualMemorySize", process.VirtualMemorySize64 );
-        jwt.AddValue( "peakVirtualMemorySize", process.PeakVirtualMemorySize64 );
+        jwt.AddProperty( "privateMemorySize", process.PrivateMemorySize64 );
+        jwt.AddProperty( "workingSet", process.WorkingSet64 );
+        jwt.AddProperty( "peakWorkingSet", process.PeakWorkingSet64 );
+        jwt.AddProperty( "pagedMemorySize", process.PagedMemorySize64 );
+        jwt.AddProperty( "peakPagedMemorySize", process.PeakPagedMemorySize64 );
+        jwt.AddProperty( "virtualMemorySize", process.VirtualMemorySize64 );
+        jwt.AddProperty( "peakVirtualMemorySize", process.PeakVirtualMemorySize64 );
 
         if( includeModules && process.Modules != null )
         {
@@ -445,7 +446,7 @@ internal static class DataHelpers
                 }
             }
 
-            jwt.AddValue( "modules", modules );
+            jwt.AddProperty( "modules", modules );
         }
 
         return jwt;
@@ -455,10 +456,10 @@ internal static class DataHelpers
     {
         var jwt = new PropertyCollection();
 
-        jwt.AddValue( "fileName", module.FileName );
-        jwt.AddText( "fileVersion", module.FileVersionInfo?.FileVersion );
+        jwt.AddProperty( "fileName", module.FileName );
+        jwt.AddString( "fileVersion", module.FileVersionInfo?.FileVersion );
         // Formatted as uppercase hex with a 0x prefix.
-        jwt.AddText( "baseAddress", "0x" + module.BaseAddress.ToString( "X" ) );
+        jwt.AddString( "baseAddress", "0x" + module.BaseAddress.ToString( "X" ) );
 
         return jwt;
     }

@@ -36,6 +36,11 @@ namespace Torsavex.Licensing
             this.Name = name;
         }
 
+        public bool Equals(DataKey other)
+        {
+            return string.Equals(this.Tag, other.Tag) && string.Equals(this.Name, other.Name);
+        }
+
         /// <summary>
         /// Gets the hash for the pair.
         /// </summary>
@@ -45,7 +50,7 @@ namespace Torsavex.Licensing
             // XOR is symmetric, so the pairs (a, b) and (b, a) hash the same. Identical tag and
             // name give 0 before any other input. Such collisions are resolved by equality, not by
             // the hash.
-            var code = gaohjemg.gpuvqknh(this.Tag) ^ gaohjemg.gpuvqknh(this.Name);
+            var code = DataHelpers.ComputeStringHash(this.Tag) ^ DataHelpers.ComputeStringHash(this.Name);
 
             return code;
         }

@@ -50,6 +50,11 @@ namespace Torsavex.Licensing
             this.Member = member;
         }
 
+        public bool Equals(FeatureCheckKey other)
+        {
+            return string.Equals(this.Name, other.Name) && string.Equals(this.Member, other.Member);
+        }
+
 
         #endregion
 
@@ -64,8 +69,8 @@ namespace Torsavex.Licensing
         {
             // Hashes are combined with XOR, so swapping Name and Member gives the same hash, and
             // equal Name and Member give 0.
-            var h1 = HashHelper.GetStringHash(this.Name);
-            var h2 = HashHelper.GetStringHash(this.Member);
+            var h1 = DataHelpers.ComputeStringHash(this.Name);
+            var h2 = DataHelpers.ComputeStringHash(this.Member);
             return h1 ^ h2;
         }
 

@@ -22,10 +22,15 @@ namespace Torsavex.Licensing
             this.Description = description;
         }
 
+        public bool Equals(RestrictionResult other)
+        {
+            return string.Equals(this.Code, other.Code) && string.Equals(this.Description, other.Description);
+        }
+
         public override int GetHashCode()
         {
             // XOR makes the hash symmetric, so swapping code and description gives the same hash.
-            return HashHelper.GetStringHash(this.Code) ^ HashHelper.GetStringHash(this.Description);
+            return DataHelpers.ComputeStringHash(this.Code) ^ DataHelpers.ComputeStringHash(this.Description);
         }
     }
 }
