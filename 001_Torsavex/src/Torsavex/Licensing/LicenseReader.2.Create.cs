@@ -1,5 +1,5 @@
 // Moved out of LicenseReader.2.cs and left out of the build until the string licence manager builds
-// (StringLicenseReader.3.cs needs a StringLicenseManager with Validate, and StringLicenseManager.cs needs IEncoding).
+// (StringLicenseReader.3.cs needs a StringLicenseManager with Validate, and StringLicenseManager.cs needs StringLicense.DefaultMaskSize).
 using System;
 
 namespace Torsavex.Licensing;
