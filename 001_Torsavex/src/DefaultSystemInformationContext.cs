@@ -24,8 +24,8 @@ internal sealed class MachineDetailsReporter : ReporterBase
                         "NumberOfLogicalProcessors", "TotalPhysicalMemory"
                     };
 
-        // With AddNonEmpty, the Machine key is presumably left out when the query yields nothing.
-        Report.AddNonEmpty("Machine", QueryInventory(a, "Win32_ComputerSystem"));
+        // With AddIfNotEmpty, the Machine key is presumably left out when the query yields nothing.
+        Report.AddIfNotEmpty("Machine", QueryInventory(a, "Win32_ComputerSystem"));
     }
 }
 
@@ -55,8 +55,8 @@ internal sealed class NetworkDetailsReporter : ReporterBase
                         "IPAddress", "IPSubnet", "DefaultIPGateway", "DNSHostName", "DHCPEnabled", "IPEnabled"
                     };
 
-        // One entry is written per adapter configuration, and AddNonEmpty presumably drops blank
+        // One entry is written per adapter configuration, and AddIfNotEmpty presumably drops blank
         // fields such as IPAddress on disabled adapters.
-        Report.AddNonEmpty("Ethernet", QueryInventory(a, "Win32_NetworkAdapterConfiguration"));
+        Report.AddIfNotEmpty("Ethernet", QueryInventory(a, "Win32_NetworkAdapterConfiguration"));
     }
 }

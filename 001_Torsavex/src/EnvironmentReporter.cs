@@ -39,15 +39,15 @@ internal sealed class EnvironmentReporter : ReporterBase
         }
 
         // Check for 64 bit environment.
-        Report.AddProperty("Using64Bit", Environment.Is64BitProcess);
+        Report.AddIfNotNull("Using64Bit", Environment.Is64BitProcess);
 
         // Check for a debugger.
-        Report.AddProperty("Debug", Debugger.IsAttached);
+        Report.AddIfNotNull("Debug", Debugger.IsAttached);
 
         // Get the current process.
         var p = Process.GetCurrentProcess();
 
         // Populate properties.
-        Report.AddProperty("Process", DataHelpers.BuildProcessReport(p, _flags.CollectLoadeModules));
+        Report.AddIfNotNull("Process", DataHelpers.BuildProcessReport(p, _flags.CollectLoadeModules));
     }
 }

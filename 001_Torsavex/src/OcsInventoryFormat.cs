@@ -18,7 +18,7 @@ internal sealed class MemoryInformationSection : ReporterBase
 		}
 		// Later totals are added only after this value, so a missing ISystemInformation service
 		// leaves the memory section empty, not just without this line.
-		Report.AddValue(StringTable3.GetString(13811), systemInformation.TotalPhysicalMemory);
+		Report.AddProperty(StringTable3.GetString(13811), systemInformation.TotalPhysicalMemory);
 		long workingSet = 0L;
 		long privateMemory = 0L;
 		long pagedMemory = 0L;
@@ -44,10 +44,10 @@ internal sealed class MemoryInformationSection : ReporterBase
 			}
 			i++;
 		}
-		Report.AddValue(StringTable3.GetString(13791), workingSet);
-		Report.AddValue(StringTable3.GetString(13615), privateMemory);
-		Report.AddValue(StringTable3.GetString(13622), pagedSystemMemory);
-		Report.AddValue(StringTable3.GetString(13597), pagedMemory);
+		Report.AddProperty(StringTable3.GetString(13791), workingSet);
+		Report.AddProperty(StringTable3.GetString(13615), privateMemory);
+		Report.AddProperty(StringTable3.GetString(13622), pagedSystemMemory);
+		Report.AddProperty(StringTable3.GetString(13597), pagedMemory);
 	}
 }
 
@@ -69,7 +69,7 @@ internal sealed class NetworkInformationSection : ReporterBase
 			StringTable3.GetString(13648),
 			StringTable3.GetString(13991)
 		};
-		Report.AddNonEmpty(StringTable3.GetString(13985), this.QueryInventory(fields, StringTable3.GetString(14001)));
+		Report.AddIfNotEmpty(StringTable3.GetString(13985), this.QueryInventory(fields, StringTable3.GetString(14001)));
 	}
 }
 
@@ -101,7 +101,7 @@ internal sealed class OperatingSystemSection : ReporterBase
 			PropertyCollection osProperties = list[0];
 			JsonProperty mainProperty = null;
 			JsonProperty extraProperty = null;
-			using (List<JsonProperty>.Enumerator enumerator = osProperties.Properties.GetEnumerator())
+			using (List<JsonProperty>.Enumerator enumerator = osProperties.Items.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -142,12 +142,12 @@ internal sealed class OperatingSystemSection : ReporterBase
 			// during enumeration would invalidate the enumerator.
 			if (extraProperty != null)
 			{
-				osProperties.Properties.Remove(extraProperty);
+				osProperties.Items.Remove(extraProperty);
 			}
 			// Comes from the runtime rather than the query, so it is present even when the queried
 			// fields are sparse.
-			osProperties.AddValue(StringTable3.GetString(14296), Environment.Is64BitOperatingSystem);
-			Report.AddNonEmpty(StringTable3.GetString(14288), osProperties);
+			osProperties.AddProperty(StringTable3.GetString(14296), Environment.Is64BitOperatingSystem);
+			Report.AddIfNotEmpty(StringTable3.GetString(14288), osProperties);
 		}
 	}
 }
@@ -173,7 +173,7 @@ internal sealed class ProcessorInformationSection : ReporterBase
 			StringTable3.GetString(14148),
 			StringTable3.GetString(14167)
 		};
-		Report.AddNonEmpty(StringTable3.GetString(12473), this.QueryInventory(fields, StringTable3.GetString(12428)));
+		Report.AddIfNotEmpty(StringTable3.GetString(12473), this.QueryInventory(fields, StringTable3.GetString(12428)));
 	}
 }
 
@@ -236,7 +236,7 @@ internal sealed class SystemReportGenerator : ReporterBase
 			// Children are attached after all sections have written, so the hardware collection is
 			// complete before it is added to the report.
 			this.AttachChildren(hardware);
-			Report.AddValue(StringTable3.GetString(12444), hardware);
+			Report.AddProperty(StringTable3.GetString(12444), hardware);
 		}
 	}
 
@@ -249,11 +249,11 @@ internal sealed class SystemReportGenerator : ReporterBase
 			// throw stay.
 			try
 			{
-				properties.AddText(StringTable3.GetString(12439), this.systemInformation.SystemName);
-				properties.AddText(StringTable3.GetString(12522), this.systemInformation.SystemManufacturer);
-				properties.AddText(StringTable3.GetString(12537), this.systemInformation.SystemProductName);
-				properties.AddText(StringTable3.GetString(12487), this.systemInformation.MotherboardSerialNumber);
-				properties.AddText(StringTable3.GetString(12335), this.systemInformation.BiosSerialNumber);
+				properties.AddString(StringTable3.GetString(12439), this.systemInformation.SystemName);
+				properties.AddString(StringTable3.GetString(12522), this.systemInformation.SystemManufacturer);
+				properties.AddString(StringTable3.GetString(12537), this.systemInformation.SystemProductName);
+				properties.AddString(StringTable3.GetString(12487), this.systemInformation.MotherboardSerialNumber);
+				properties.AddString(StringTable3.GetString(12335), this.systemInformation.BiosSerialNumber);
 			}
 			catch (Exception ex)
 			{
