@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 internal interface ILicenseStore : Torsavex.Licensing.IObjectListener
 {
-    IEnumerable<LicenseRegistry> Entries { get; }
+    IEnumerable<Torsavex.Licensing.LicenseFeature> Entries { get; }
 
     string Lookup(string key);
 

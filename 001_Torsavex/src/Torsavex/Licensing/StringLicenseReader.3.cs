@@ -7,7 +7,7 @@ internal sealed class StringLicenseReader : LicenseReader
 		StringLicenseManager stringLicenseManager = new StringLicenseManager();
 		stringLicenseManager.CurrentContext = context;
 		stringLicenseManager.SignatureProvider = SignatureProvider;
-		efcrdmbm tracker = (efcrdmbm)LicenseServices.Current.GetService(typeof(efcrdmbm));
+		ILicenseStore tracker = (ILicenseStore)LicenseServices.Current.GetService(typeof(ILicenseStore));
 		if (tracker == null)
 		{
 			stringLicenseManager.LicenseFactory = LicenseFactory;
@@ -16,22 +16,22 @@ internal sealed class StringLicenseReader : LicenseReader
 		return ValidateTracked(stringLicenseManager, tracker, licenseKey, type, instance);
 	}
 
-	private ILicense ValidateTracked(StringLicenseManager manager, efcrdmbm tracker, string licenseKey, Type type, object instance)
+	private ILicense ValidateTracked(StringLicenseManager manager, ILicenseStore tracker, string licenseKey, Type type, object instance)
 	{
-		string text = tracker.ydevxwth(licenseKey);
+		string text = tracker.Lookup(licenseKey);
 		manager.LicenseFactory = new efcrdmbs(LicenseFactory, text);
 		try
 		{
 			ILicense license = manager.Validate(licenseKey, type, instance);
 			if (license != null)
 			{
-				tracker.ydevxwti(text, license);
+				tracker.Store(text, license);
 			}
 			return license;
 		}
 		catch (Exception exception)
 		{
-			tracker.ydevxwtj(text, exception);
+			tracker.Report(text, exception);
 			throw;
 		}
 	}

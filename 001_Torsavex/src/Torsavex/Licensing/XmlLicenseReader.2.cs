@@ -9,7 +9,7 @@ internal sealed class XmlLicenseReader : LicenseReader
 		XmlLicenseManager xmlLicenseManager = new XmlLicenseManager();
 		xmlLicenseManager.CurrentContext = context;
 		xmlLicenseManager.SignatureProvider = SignatureProvider;
-		efcrdmbm tracker = (efcrdmbm)LicenseServices.Current.GetService(typeof(efcrdmbm));
+		ILicenseStore tracker = (ILicenseStore)LicenseServices.Current.GetService(typeof(ILicenseStore));
 		if (tracker == null)
 		{
 			xmlLicenseManager.LicenseFactory = LicenseFactory;
@@ -18,22 +18,22 @@ internal sealed class XmlLicenseReader : LicenseReader
 		return ValidateTracked(xmlLicenseManager, tracker, licenseKey, type, instance);
 	}
 
-	private ILicense ValidateTracked(XmlLicenseManager manager, efcrdmbm tracker, string licenseKey, Type type, object instance)
+	private ILicense ValidateTracked(XmlLicenseManager manager, ILicenseStore tracker, string licenseKey, Type type, object instance)
 	{
-		string text = tracker.ydevxwth(licenseKey);
+		string text = tracker.Lookup(licenseKey);
 		manager.LicenseFactory = new efcrdmbs(LicenseFactory, text);
 		try
 		{
 			ILicense license = manager.Validate(licenseKey, type, instance);
 			if (license != null)
 			{
-				tracker.ydevxwti(text, license);
+				tracker.Store(text, license);
 			}
 			return license;
 		}
 		catch (Exception exception)
 		{
-			tracker.ydevxwtj(text, exception);
+			tracker.Report(text, exception);
 			throw;
 		}
 	}
