@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Modes;
 using Org.BouncyCastle.Crypto.Paddings;
 using Org.BouncyCastle.Crypto.Parameters;
 
@@ -37,7 +38,7 @@ internal sealed class AesCipher
 		byte[] result;
 		try
 		{
-			this.cipher = ((this.padding != null) ? new PaddedBufferedBlockCipher(this.engine, this.padding) : new PaddedBufferedBlockCipher(this.engine));
+			this.cipher = ((this.padding != null) ? new PaddedBufferedBlockCipher(new EcbBlockCipher(this.engine), this.padding) : new PaddedBufferedBlockCipher(new EcbBlockCipher(this.engine)));
 			this.cipher.Init(forEncryption, new KeyParameter(key));
 			result = this.cipher.DoFinal(data);
 		}
