@@ -66,13 +66,13 @@ internal class LanguageDetector {
         int index = 0;
 
         try {
-            cjfovxko settings = cjfovxkt.tebpicyb.bngxtlbg<cjfovxko>();
+            cjfovxko settings = cjfovxkt.Current.GetService<cjfovxko>();
 
             if (settings != null) {
-                index = FindLanguageIndex(settings.yfcdejyl);
+                index = FindLanguageIndex(settings.SystemManufacturer);
 
                 if (index == 0) {
-                    index = FindLanguageIndex(settings.yfcdejym);
+                    index = FindLanguageIndex(settings.SystemProductName);
                 }
             }
 

@@ -51,7 +51,7 @@ namespace Shashlik.Utils
         private byte[] GetPrivateKeyBytes(AsymmetricKeyParameter key, out string type)
         {
             var priKey = PrivateKeyInfoFactory.CreatePrivateKeyInfo(key);
-            var oid    = priKey.AlgorithmID.ObjectID;
+            var oid    = priKey.PrivateKeyAlgorithm.Algorithm;
             if (oid.Equals(PkcsObjectIdentifiers.RsaEncryption))
             {
                 type = "RSA PRIVATE KEY";

@@ -1,0 +1,7 @@
+namespace HardwareIdSystem
+{
+	internal abstract class EntityDataBase
+	{
+		public abstract string LicenseData { get; }
+	}
+}

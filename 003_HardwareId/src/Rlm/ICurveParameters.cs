@@ -1,0 +1,4 @@
+namespace Rlm {
+   internal interface ICurveParameters {
+   }
+}

@@ -1,0 +1,6 @@
+namespace Shashlik.Utils
+{
+    internal sealed class ProvidedData
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace Torsavex.Licensing.Format {
+    internal sealed class Lifetime {
+    }
+}
