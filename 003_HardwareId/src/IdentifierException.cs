@@ -1,12 +1,5 @@
 internal sealed class IdentifierException : System.Exception
 {
-    private readonly int code;
-
-    public int Code
-    {
-        get { return code; }
-    }
-
     public IdentifierException(string message)
         : base(message)
     {
@@ -15,6 +8,5 @@ internal sealed class IdentifierException : System.Exception
     public IdentifierException(int code, System.Exception innerException)
         : base(null, innerException)
     {
-        this.code = code;
     }
 }
