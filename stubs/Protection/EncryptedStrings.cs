@@ -5,4 +5,9 @@ public static class EncryptedStrings
 	{
 		return "s" + key;
 	}
+
+	public static string Get(string s, int key)
+	{
+		return "s" + key;
+	}
 }
