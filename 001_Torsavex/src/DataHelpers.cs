@@ -112,10 +112,10 @@ internal static class DataHelpers
 
             // Any comparison other than Ordinal makes the pattern case-insensitive, including
             // culture-based ones.
-            if( WildcardRegex.HasWildcards( s ) )
+            if( Torsavex.Licensing.WildcardRegex.HasWildcards( s ) )
                 regex = !( comparison == StringComparison.Ordinal )
-                    ? new WildcardRegex( s, RegexOptions.IgnoreCase )
-                    : new WildcardRegex( s );
+                    ? new Torsavex.Licensing.WildcardRegex( s, RegexOptions.IgnoreCase )
+                    : new Torsavex.Licensing.WildcardRegex( s );
 
             // An exact string match is tried first. The regex is only consulted when s looked like
             // a pattern.

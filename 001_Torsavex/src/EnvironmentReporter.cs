@@ -39,15 +39,15 @@ internal sealed class EnvironmentReporter : ReporterBase
         }
 
         // Check for 64 bit environment.
-        Report.AddIfNotNull("Using64Bit", Environment.Is64BitProcess);
+        Report.AddProperty("Using64Bit", Environment.Is64BitProcess);
 
         // Check for a debugger.
-        Report.AddIfNotNull("Debug", Debugger.IsAttached);
+        Report.AddProperty("Debug", Debugger.IsAttached);
 
         // Get the current process.
         var p = Process.GetCurrentProcess();
 
         // Populate properties.
-        Report.AddIfNotNull("Process", DataHelpers.BuildProcessReport(p, _flags.CollectLoadeModules));
+        Report.AddProperty("Process", DataHelpers.BuildProcessReport(p, _flags.CollectLoadeModules));
     }
 }

@@ -58,7 +58,7 @@ internal abstract class ReporterBase : ReportingContext
         {
             // The live Children list is attached, so entries added later also show up under
             // Errors.
-            target.AddIfNotNull("Errors", Children);
+            target.AddProperty("Errors", Children);
         }
     }
 
