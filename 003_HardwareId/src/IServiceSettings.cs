@@ -1,3 +1,5 @@
+using Torsavex.Licensing;
+
 internal interface IServiceSettings
 {
 	bool IsEnabled { get; }
