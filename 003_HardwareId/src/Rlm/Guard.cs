@@ -1,4 +1,5 @@
 using System;
+using HardwareId;
 
 namespace Rlm {
    /// <summary>Exception that carries a numeric licensing error code</summary>
@@ -9,11 +10,11 @@ namespace Rlm {
 	
       public Guard(string message) : base(message) { }
 	
-      public Guard(int errorCode) : base(ErrorMessages.Get(errorCode)) {
+      public Guard(int errorCode) : base(ErrorMessages.GetMessage(errorCode)) {
          hresult = errorCode;
       }
 	
-      public Guard(int errorCode, System.Exception inner) : base (ErrorMessages.Get(errorCode), inner) {
+      public Guard(int errorCode, System.Exception inner) : base (ErrorMessages.GetMessage(errorCode), inner) {
          hresult = errorCode;
       }
    }
