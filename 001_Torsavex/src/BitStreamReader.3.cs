@@ -111,7 +111,16 @@ internal sealed class BitStreamReader : IDisposable
 		byte[] array = new byte[count];
 		if (bitOffset == 0)
 		{
-			stream.Read(array, 0, count);
+			int read = 0;
+			while (read < count)
+			{
+				int n = stream.Read(array, read, count - read);
+				if (n <= 0)
+				{
+					ThrowEndOfStream();
+				}
+				read += n;
+			}
 		}
 		else
 		{
