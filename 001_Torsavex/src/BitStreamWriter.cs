@@ -303,6 +303,7 @@ internal sealed class BitStreamWriter : IDisposable
         }
         // index is count + 1, so slot 0 and every completed byte go out in one write.
         _stream.Write(_buffer, 0, index);
+        _buffer[0] = 0;
 
         _bufferBitCount = remaining % 8;
         if (_bufferBitCount > 0)
