@@ -225,7 +225,9 @@ follow a comma.", i);
             return longValue;
 
         double doubleValue;
-        if (double.TryParse(value, out doubleValue))
+        if (double.TryParse(value,
+            System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
+            System.Globalization.CultureInfo.InvariantCulture, out doubleValue))
             return doubleValue;
 
         bool boolValue;
