@@ -51,7 +51,7 @@ internal sealed class NetworkDetailsReporter : ReporterBase
         // Populate 'Ethernet' settings.
         var a = new[]
                     {
-                        "Caption", "Description", "MACAddress", "ServiceName", "SettingID", "GUID", "PNPDeviceID", "ProductName",
+                        "Caption", "Description", "MACAddress", "ServiceName", "SettingID",
                         "IPAddress", "IPSubnet", "DefaultIPGateway", "DNSHostName", "DHCPEnabled", "IPEnabled"
                     };
 
