@@ -153,7 +153,7 @@ internal sealed class DynamicDelegateFactory
             return "@";
         }
         StringBuilder stringBuilder = new StringBuilder();
-        stringBuilder.Append(returnType.FullName);
+        stringBuilder.Append(returnType != null ? returnType.FullName : null);
         stringBuilder.Append("@");
         Type[] array = parameterTypes;
         foreach (Type type in array)
