@@ -130,7 +130,7 @@ internal sealed class DynamicDelegateFactory {
             return returnType.FullName + "@";
         }
         System.Text.StringBuilder key = new System.Text.StringBuilder();
-        key.Append(returnType.FullName);
+        if (returnType != null) key.Append(returnType.FullName);
         key.Append("@");
         System.Type[] types = parameterTypes;
         for (int index = 0; index < types.Length; index++) {
