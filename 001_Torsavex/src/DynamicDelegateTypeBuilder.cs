@@ -141,7 +141,7 @@ internal sealed class DynamicDelegateTypeBuilder
 			return "@";
 		}
 		StringBuilder stringBuilder = new StringBuilder();
-		stringBuilder.Append(returnType.FullName);
+		stringBuilder.Append(returnType != null ? returnType.FullName : null);
 		stringBuilder.Append("@");
 		foreach (Type type in parameterTypes)
 		{
