@@ -265,7 +265,7 @@ internal sealed class HardwareSystemInformation : ISystemInformation
     {
         get
         {
-            var a = WmiQuery.QueryProperties("Win32_Processor", new[] { "Type" });
+            var a = WmiQuery.QueryProperties("Win32_Processor", new[] { "ProcessorType" });
             if (a.Length < 1)
             {
                 return string.Empty;
