@@ -373,10 +373,16 @@ internal sealed class Inflater {
 
         internal void ReadInto(byte[] buffer, int offset, int count)
         {
-            // The byte count actually read is what gets counted, and it may be less than count;
-            // the caller goes on as if count bytes arrived.
-            int read = stream.Read(buffer, offset, count);
-            totalBitsRead += read << 3;
+            // Reads repeat until count bytes have arrived, and each byte read is counted.
+            while (count > 0) {
+                int read = stream.Read(buffer, offset, count);
+                if (read <= 0) {
+                    throw new EndOfStreamException();
+                }
+                totalBitsRead += read << 3;
+                offset += read;
+                count -= read;
+            }
         }
     }
 
