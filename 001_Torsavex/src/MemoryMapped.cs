@@ -210,7 +210,9 @@ internal sealed class MappedViewStream : Stream
       throw new ArgumentOutOfRangeException("count");
     }
 
-    return _viewHandle.Read(_position, buffer, offset, count);
+    int read = _viewHandle.Read(_position, buffer, offset, count);
+    _position += read;
+    return read;
   }
 
   public override void Write(byte[] buffer, int offset, int count)
@@ -239,6 +241,7 @@ internal sealed class MappedViewStream : Stream
     }
 
     _viewHandle.Write(_position, buffer, offset, count);
+    _position += count;
   }
 
   public int ReadStruct<U>(long position, out U value) where U : struct
@@ -262,7 +265,7 @@ internal sealed class MappedViewStream : Stream
 
     try
     {
-      _viewHandle.Read(_position, buffer, size);
+      _viewHandle.Read(position, buffer, size);
       value = (U) Marshal.PtrToStructure(buffer, typeof(U));
     }
     finally
@@ -299,7 +302,7 @@ internal sealed class MappedViewStream : Stream
     try
     {
       Marshal.StructureToPtr(value, buffer, true);
-      _viewHandle.Write(_position, buffer, size);
+      _viewHandle.Write(position, buffer, size);
     }
     finally
     {
