@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 static class ObjectCloner {
+
+	[ThreadStatic]
+	private static Dictionary<object, object> copies;
 
 	/// <summary>
 	/// Creates a deep copy of the specified object.
@@ -12,7 +17,13 @@ static class ObjectCloner {
 			throw new ArgumentNullException(nameof(obj));
 		}
 
-		return (T)CopyObject(obj);
+		Dictionary<object, object> previous = copies;
+		copies = new Dictionary<object, object>(new ReferenceComparer());
+		try {
+			return (T)CopyObject(obj);
+		} finally {
+			copies = previous;
+		}
 	}
 
 	/// <summary>
@@ -32,18 +43,27 @@ static class ObjectCloner {
 			return obj;
 		}
 
+		object existing;
+		if (copies.TryGetValue(obj, out existing)) {
+			return existing;
+		}
+
 		// If this is an array type, instantiate a new array.
 		if (objType.IsArray) {
-			// The element type is found by stripping "[]" from the name, so for int[][] this
-			// yields Int32 rather than int[].
-			Type elemType = Type.GetType(objType.FullName.Replace("[]", string.Empty));
-
 			Array sourceArray = (obj as Array);
-			// Array.CreateInstance with a single length builds a one-dimensional array only.
-			Array destArray = Array.CreateInstance(elemType, sourceArray.Length);
+			// Clone keeps the rank and bounds of the source; each element is then deep-copied.
+			Array destArray = (Array)sourceArray.Clone();
+			copies[obj] = destArray;
 
+			int[] indices = new int[sourceArray.Rank];
 			for (int i = 0; i < sourceArray.Length; i++) {
-				destArray.SetValue(CopyObject(sourceArray.GetValue(i)), i);
+				int rest = i;
+				for (int d = sourceArray.Rank - 1; d >= 0; d--) {
+					int length = sourceArray.GetLength(d);
+					indices[d] = sourceArray.GetLowerBound(d) + rest % length;
+					rest /= length;
+				}
+				destArray.SetValue(CopyObject(sourceArray.GetValue(indices)), indices);
 			}
 
 			return destArray;
@@ -56,7 +76,8 @@ static class ObjectCloner {
 
 		// Instantiate an object of the same type. This will be the value we return from this function.
 		object destObj = Activator.CreateInstance(obj.GetType());
-		System.Reflection.FieldInfo[] fields = objType.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		copies[obj] = destObj;
+		System.Reflection.FieldInfo[] fields = GetAllFields(objType);
 
 		for (int i = 0; i < fields.Length; i++) {
 			System.Reflection.FieldInfo field = fields[i];
@@ -72,6 +93,24 @@ static class ObjectCloner {
 		}
 
 		return destObj;
+	}
+
+	private static System.Reflection.FieldInfo[] GetAllFields(Type type) {
+		List<System.Reflection.FieldInfo> list = new List<System.Reflection.FieldInfo>();
+		for (Type t = type; t != null; t = t.BaseType) {
+			list.AddRange(t.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly));
+		}
+		return list.ToArray();
+	}
+
+	private sealed class ReferenceComparer : IEqualityComparer<object> {
+		public new bool Equals(object x, object y) {
+			return ReferenceEquals(x, y);
+		}
+
+		public int GetHashCode(object o) {
+			return RuntimeHelpers.GetHashCode(o);
+		}
 	}
 
 }
