@@ -25,13 +25,13 @@ namespace Torsavex.Licensing.core.@internal.os
 
             if (fileExists)
             {
-                // FileShare.Write and FileShare.Delete let other processes open the same file for
-                // writing, or delete it, while this handle stays open.
+                // FileShare.ReadWrite and FileShare.Delete let other processes open the same file for
+                // reading and writing, or delete it, while this handle stays open.
                 stream = new FileStream(
                    filePath,
                    FileMode.Open,
                    FileAccess.ReadWrite,
-                   FileShare.Write | FileShare.Delete,
+                   FileShare.ReadWrite | FileShare.Delete,
                    1);
             }
             else
@@ -40,7 +40,7 @@ namespace Torsavex.Licensing.core.@internal.os
                     filePath,
                     FileMode.CreateNew,
                     FileAccess.ReadWrite,
-                    FileShare.Write | FileShare.Delete,
+                    FileShare.ReadWrite | FileShare.Delete,
                     1);
             }
 
