@@ -17,6 +17,7 @@ namespace Torsavex.Licensing
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            reader.Skip();
             return new ErrorInfo();
         }
 
