@@ -27,7 +27,7 @@ namespace Torsavex.Licensing
             // Requests initial ownership; the out flag that says whether the mutex already existed
             // is discarded.
             this.mutex = new Mutex(true, this.mutexName, out bool _);
-            this.syncMutex = new Mutex(true, this.mutexName + "_SYNC", out bool _);
+            this.syncMutex = new Mutex(false, this.mutexName + "_SYNC", out bool _);
             // The companion "_SYNC" mutex serialises updates to the shared counter for this name.
             if (this.syncMutex.WaitOne())
             {
