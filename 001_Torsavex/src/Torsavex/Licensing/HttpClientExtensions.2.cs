@@ -2,6 +2,7 @@ using Torsavex.Licensing.Service;
 using Newtonsoft.Json;
 using System;
 using System.Net.Http;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -15,9 +16,8 @@ namespace Torsavex.Licensing
     {
         public static async Task<TResponse> PostJsonAsync<TRequest, TResponse>(this HttpClient client, string requestUri, TRequest request, CancellationToken cancellationToken = default(CancellationToken))
         {
-            // The body is sent without an explicit media type, which StringContent sets to
-            // text/plain.
-            var content = new StringContent(JsonConvert.SerializeObject(request));
+            // The body is sent as UTF-8 with the application/json media type.
+            var content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
 
             try
             {
