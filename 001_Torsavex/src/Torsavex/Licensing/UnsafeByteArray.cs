@@ -35,7 +35,7 @@ namespace Torsavex.Licensing
 			IntPtr intPtr = Marshal.AllocHGlobal(length);
 			try
 			{
-				Marshal.StructureToPtr<T>(reference, intPtr, true);
+				Marshal.StructureToPtr<T>(reference, intPtr, false);
 				Marshal.Copy(intPtr, array, 0, length);
 				this.Copy(array, lByteIndex);
 			}
