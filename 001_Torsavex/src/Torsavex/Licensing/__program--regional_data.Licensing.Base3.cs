@@ -22,12 +22,14 @@ namespace Torsavex.Licensing
         {
             bool isNullable = objectType == typeof(DateTimeOffset?);
 
-            // If the reader already parsed a date token, that value is returned as is; depending
-            // on the serializer's date parsing setting it may be a DateTime rather than a
-            // DateTimeOffset.
+            // If the reader already parsed a date token, that value is returned as a DateTimeOffset;
+            // depending on the serializer's date parsing setting it may arrive as a DateTime,
+            // which is converted.
             if (reader.TokenType == JsonToken.Date)
             {
-                return reader.Value;
+                return reader.Value is DateTime
+                    ? (object)new DateTimeOffset((DateTime)reader.Value)
+                    : reader.Value;
             }
 
             var text = (string)reader.Value;
