@@ -33,7 +33,7 @@ internal sealed class TypeBinder : Binder
 		while (i < match.Length)
 		{
 			FieldInfo fieldInfo = match[i];
-			if (fieldInfo.GetType().Equals(value.GetType()))
+			if (fieldInfo.FieldType.Equals(value.GetType()))
 			{
 				return fieldInfo;
 			}
@@ -155,7 +155,7 @@ internal sealed class TypeBinder : Binder
 		for (int i = 0; i < match.Length; i++)
 		{
 			PropertyInfo propertyInfo = match[i];
-			if (propertyInfo.GetType().Equals(returnType) && ParametersMatch(propertyInfo.GetIndexParameters(), indexes))
+			if (propertyInfo.PropertyType.Equals(returnType) && ParametersMatch(propertyInfo.GetIndexParameters(), indexes))
 			{
 				return propertyInfo;
 			}
