@@ -10,9 +10,8 @@ abstract class TypeSpecification : AssemblyReference
 	{
 		// Title is derived from the wrapped entry, so assigning it always throws.
 		set => throw new NotSupportedException();
-		// Reads the name through a cast to TypeName, so a wrapped entry that is not a TypeName
-		// throws InvalidCastException here.
-		get => ((TypeName) wrappedComponent).Assembly;
+		// Reads the name from the wrapped entry.
+		get => wrappedComponent.Title;
 	}
 
 	public override string Subtitle => wrappedComponent.Subtitle;
