@@ -420,7 +420,7 @@ namespace Torsavex.Licensing
       if (long.TryParse(str, out result2))
         return (object) result2;
       double result3;
-      if (double.TryParse(str, out result3))
+      if (double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result3))
         return (object) result3;
       bool result4;
       if (bool.TryParse(str, out result4))
