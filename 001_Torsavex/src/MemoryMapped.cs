@@ -301,7 +301,7 @@ internal sealed class MappedViewStream : Stream
 
     try
     {
-      Marshal.StructureToPtr(value, buffer, true);
+      Marshal.StructureToPtr(value, buffer, false);
       _viewHandle.Write(position, buffer, size);
     }
     finally

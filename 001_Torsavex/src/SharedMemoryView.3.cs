@@ -185,7 +185,7 @@ internal sealed class SharedMemoryView : Stream
 		IntPtr intPtr = Marshal.AllocHGlobal(num);
 		try
 		{
-			Marshal.StructureToPtr(structure, intPtr, true);
+			Marshal.StructureToPtr(structure, intPtr, false);
 			this.view.WritePointer(offset, intPtr, num);
 		}
 		finally

@@ -22,7 +22,7 @@ internal sealed partial class RingBuffer
 		byte[] bytes = new byte[size];
 		try
 		{
-			Marshal.StructureToPtr(value, pointer, fDeleteOld: true);
+			Marshal.StructureToPtr(value, pointer, fDeleteOld: false);
 			Marshal.Copy(pointer, bytes, 0, size);
 			rkybhnkz(bytes, position);
 		}

@@ -26,7 +26,7 @@ internal sealed partial class cjfovxkf
 
         try
         {
-            Marshal.StructureToPtr(value, pointer, true);
+            Marshal.StructureToPtr(value, pointer, false);
             Marshal.Copy(pointer, bytes, 0, size);
             this.kybhnkwo(bytes, position);
         }

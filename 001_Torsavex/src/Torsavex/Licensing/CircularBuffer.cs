@@ -29,7 +29,7 @@ namespace Torsavex.Licensing
             byte[] array = new byte[num];
             try
             {
-                Marshal.StructureToPtr(value, intPtr, fDeleteOld: true);
+                Marshal.StructureToPtr(value, intPtr, fDeleteOld: false);
                 Marshal.Copy(intPtr, array, 0, num);
                 njeiwvkb(array, offset);
             }

@@ -79,7 +79,7 @@ namespace Torsavex.Licensing
                     IntPtr buffer = Marshal.AllocHGlobal(size);
                     try
                     {
-                        Marshal.StructureToPtr(structure, buffer, true);
+                        Marshal.StructureToPtr(structure, buffer, false);
                         this.view.ajjujtws(this.position, buffer, size);
                         return;
                     }

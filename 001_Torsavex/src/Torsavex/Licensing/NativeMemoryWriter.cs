@@ -32,7 +32,7 @@ namespace Torsavex.Licensing
             var outputStruct = new byte[typeSize];
             try
             {
-                Marshal.StructureToPtr(structureValue, ptrStruct, true);
+                Marshal.StructureToPtr(structureValue, ptrStruct, false);
                 Marshal.Copy(ptrStruct, outputStruct, 0, typeSize);
                 guwetnvb(outputStruct, offset);
             }

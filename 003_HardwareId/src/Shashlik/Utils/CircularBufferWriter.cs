@@ -32,7 +32,7 @@ namespace Shashlik.Utils
             var    bytes  = new byte[size];
             try
             {
-                Marshal.StructureToPtr(value, ptr, true);
+                Marshal.StructureToPtr(value, ptr, false);
                 Marshal.Copy(ptr, bytes, 0, size);
                 Write(bytes, position);
             }
