@@ -107,7 +107,9 @@ internal sealed class SharedMemoryView : Stream
 		{
 			throw new ArgumentOutOfRangeException(StringLookup.mkitxngqcgiaynfqewrnujrqqlccyl("count", 63084));
 		}
-		return this.view.Read(this.position, buffer, offset, count);
+		int read = this.view.Read(this.position, buffer, offset, count);
+		this.position += read;
+		return read;
 	}
 
 	public override void Write(byte[] buffer, int offset, int count)
@@ -134,6 +136,7 @@ internal sealed class SharedMemoryView : Stream
 			throw new ArgumentOutOfRangeException(StringLookup.mkitxngqcgiaynfqewrnujrqqlccyl("count", 63084));
 		}
 		this.view.Write(this.position, buffer, offset, count);
+		this.position += count;
 	}
 
 	public int ReadStruct<TStruct>(long offset, out TStruct structure) where TStruct : struct

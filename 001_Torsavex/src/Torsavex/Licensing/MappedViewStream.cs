@@ -50,7 +50,7 @@ namespace Torsavex.Licensing
                     IntPtr buffer = Marshal.AllocHGlobal(size);
                     try
                     {
-                        this.view.ajjujtwu(this.position, buffer, size);
+                        this.view.ajjujtwu(offset, buffer, size);
                         structure = (T)Marshal.PtrToStructure(buffer, typeof(T));
                     }
                     finally
@@ -80,7 +80,7 @@ namespace Torsavex.Licensing
                     try
                     {
                         Marshal.StructureToPtr(structure, buffer, false);
-                        this.view.ajjujtws(this.position, buffer, size);
+                        this.view.ajjujtws(offset, buffer, size);
                         return;
                     }
                     finally
@@ -125,7 +125,9 @@ namespace Torsavex.Licensing
                 {
                     if (count >= 0 && (buffer.Length - offset >= count ? 0 : 1) == 0)
                     {
-                        return this.view.ajjujtwt(this.position, buffer, offset, count);
+                        int read = this.view.ajjujtwt(this.position, buffer, offset, count);
+                        this.position += read;
+                        return read;
                     }
                 }
                 else
@@ -154,6 +156,7 @@ namespace Torsavex.Licensing
                     if (count >= 0 && (buffer.Length - offset >= count ? 0 : 1) == 0)
                     {
                         this.view.ajjujtwr(this.position, buffer, offset, count);
+                        this.position += count;
                         return;
                     }
                 }
