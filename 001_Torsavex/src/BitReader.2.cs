@@ -117,7 +117,16 @@ internal sealed class BitReader : IDisposable
         byte[] result = new byte[count];
         if (bitPosition == 0)
         {
-            stream.Read(result, 0, count);
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(result, read, count - read);
+                if (n <= 0)
+                {
+                    ThrowEndOfStream();
+                }
+                read += n;
+            }
             return result;
         }
 
