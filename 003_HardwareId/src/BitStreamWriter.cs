@@ -272,6 +272,7 @@ internal sealed class BitStreamWriter : IDisposable
             ww += 1;
         }
         baseStream.Write(buffer, 0, ww);
+        buffer[0] = 0;
         bitPosition = numBytesToWrite % 8;
         if (bitPosition > 0)
         {

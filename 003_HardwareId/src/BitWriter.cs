@@ -263,6 +263,7 @@ internal sealed class BitWriter : IDisposable
 			i++;
 		}
 		stream.Write(buffer, 0, i);
+		buffer[0] = 0;
 		bitCount = num3 % 8;
 		if (bitCount > 0)
 		{

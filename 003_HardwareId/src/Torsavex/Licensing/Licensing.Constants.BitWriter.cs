@@ -250,6 +250,7 @@ namespace Torsavex.Licensing
                 index++;
             }
             this._stream.Write(this._bitBuffer, 0, index);
+            this._bitBuffer[0] = 0;
             this._bitBufferBitCount = remaining % 8;
             if (this._bitBufferBitCount > 0)
             {
