@@ -221,7 +221,7 @@ internal sealed class JsonParser
                 return l;
 
             double d;
-            if (double.TryParse(s, out d))
+            if (double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d))
                 return d;
 
             bool bools;

@@ -483,7 +483,7 @@ internal sealed class JsonParser
         {
             return longValue;
         }
-        if (double.TryParse(text, out var doubleValue))
+        if (double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var doubleValue))
         {
             return doubleValue;
         }

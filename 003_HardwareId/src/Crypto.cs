@@ -230,7 +230,7 @@ internal sealed class JsonParser
             return longValue;
         }
         double doubleValue = 0.0;
-        if (double.TryParse(text, out doubleValue))
+        if (double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubleValue))
         {
             return doubleValue;
         }

@@ -204,7 +204,7 @@ internal sealed class JsonParser
 		{
 			return result2;
 		}
-		if (double.TryParse(text, out var result3))
+		if (double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result3))
 		{
 			return result3;
 		}

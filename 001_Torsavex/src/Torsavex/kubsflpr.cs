@@ -51,7 +51,7 @@ namespace Torsavex
                 default: buf.Append(data[i]); quoted = false; break;
             } i++; } if (levels.Count != 0) throw new JsonParseException("Missing ] or }.", i); return target;
         }
-        static object ParseValue(System.Text.StringBuilder buf, bool quoted) { var t = buf.ToString(); if (quoted) return t; if (int.TryParse(t, out int i32)) return i32; if (long.TryParse(t, out long i64)) return i64; if (double.TryParse(t, out double dbl)) return dbl; if (bool.TryParse(t, out bool tf)) return tf; return t; }
+        static object ParseValue(System.Text.StringBuilder buf, bool quoted) { var t = buf.ToString(); if (quoted) return t; if (int.TryParse(t, out int i32)) return i32; if (long.TryParse(t, out long i64)) return i64; if (double.TryParse(t, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double dbl)) return dbl; if (bool.TryParse(t, out bool tf)) return tf; return t; }
         static int ReadString(System.Text.StringBuilder buf, int index, string data) { var i = index + 1; while (i < data.Length) { var j = data[i]; if (j == '\\') { i = i + 1; var c = data[i]; switch (c) { case '\\': case '/': case '"': buf.Append(c); break; case 'b': buf.Append('\b'); break; case 'f': buf.Append('\f'); break; case 'n': buf.Append('\n'); break; case 'r': buf.Append('\r'); break; case 't': buf.Append('\t'); break; case 'u': var s = data.Substring(i + 1, 4); i = i + 4; buf.Append((char)int.Parse(s, System.Globalization.NumberStyles.AllowHexSpecifier)); break; default: buf.Append('\\'); buf.Append(c); break; } } else if (j == '"') { return i; } else buf.Append(j); i++; } throw new JsonParseException("Invalid string.", i); }
     }
 }

@@ -431,7 +431,7 @@ namespace Torsavex.Licensing
 		            if (long.TryParse(val, out long longValue))
 			            return longValue;
 
-		            if (double.TryParse(val, out double doubleValue))
+		            if (double.TryParse(val, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out double doubleValue))
 			            return doubleValue;
 
 		            if (bool.TryParse(val, out bool boolValue))

@@ -296,7 +296,7 @@ namespace Newtonsoft.Json.Linq
 			}
 
 			double doubleValue;
-			if (double.TryParse(value, out doubleValue))
+			if (double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubleValue))
 			{
 				return doubleValue;
 			}
