@@ -330,11 +330,23 @@ namespace Torsavex.Licensing
 
     internal static class Xml
     {
+        [ThreadStatic]
+        private static System.Collections.Generic.Dictionary<object, object> copies;
+
         public static T DeepCopy<T>(T obj)
         {
             if (obj == null)
                 throw new ArgumentNullException(Strings.ErrorNullCopy);
-            return (T)ObjectCopier(obj);
+            var previous = copies;
+            copies = new System.Collections.Generic.Dictionary<object, object>(System.Collections.Generic.ReferenceEqualityComparer.Instance);
+            try
+            {
+                return (T)ObjectCopier(obj);
+            }
+            finally
+            {
+                copies = previous;
+            }
         }
 
         private static object ObjectCopier(object objectSource)
@@ -348,14 +360,26 @@ namespace Torsavex.Licensing
                                        || sourceType == typeof(string))
                 return objectSource;
 
+            if (copies.TryGetValue(objectSource, out var existing))
+                return existing;
+
             if (objectType.IsArray)
             {
-                var elementType = Type.GetType(sourceType.FullName.Replace("[]", string.Empty));
+                // Clone keeps the rank and bounds of the source; each element is then deep-copied.
                 var sourceArray = objectSource as Array;
-                var arrayInstance = Array.CreateInstance(elementType, sourceArray.Length);
+                var arrayInstance = (Array)sourceArray.Clone();
+                copies[objectSource] = arrayInstance;
+                var indices = new int[sourceArray.Rank];
                 for (var j = 0; j < sourceArray.Length; j++)
                 {
-                    arrayInstance.SetValue(ObjectCopier(sourceArray.GetValue(j)), j);
+                    var rest = j;
+                    for (var d = sourceArray.Rank - 1; d >= 0; d--)
+                    {
+                        var length = sourceArray.GetLength(d);
+                        indices[d] = sourceArray.GetLowerBound(d) + rest % length;
+                        rest /= length;
+                    }
+                    arrayInstance.SetValue(ObjectCopier(sourceArray.GetValue(indices)), indices);
                 }
                 return arrayInstance;
             }
@@ -367,9 +391,14 @@ namespace Torsavex.Licensing
             // If the field is an object (not primitive or string) then it must also
             // be copied using this method.
             var instance = Activator.CreateInstance(objectSource.GetType());
-            var fields = sourceType.GetFields(System.Reflection.BindingFlags.Public
+            copies[objectSource] = instance;
+            var fieldList = new System.Collections.Generic.List<System.Reflection.FieldInfo>();
+            for (var t = sourceType; t != null; t = t.BaseType)
+                fieldList.AddRange(t.GetFields(System.Reflection.BindingFlags.Public
                             | System.Reflection.BindingFlags.NonPublic
-                            | System.Reflection.BindingFlags.Instance);
+                            | System.Reflection.BindingFlags.Instance
+                            | System.Reflection.BindingFlags.DeclaredOnly));
+            var fields = fieldList.ToArray();
             for (var i = 0; i < fields.Length; i++)
             {
                 object field = fields[i].GetValue(objectSource);
