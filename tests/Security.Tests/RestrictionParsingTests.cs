@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Security.Tests
 {
-    public class AreaBTests
+    public class RestrictionParsingTests
     {
         [Fact]
         public void ParserReadsDomainAndBetaRestrictions()
