@@ -111,14 +111,14 @@ namespace BeltaTo.Tools.Licensing.Hardware
             {
                 // Only adapters with a MAC address and a PCI device ID are kept, which leaves out
                 // adapters lacking either.
-                var firstCPU = new ObjectQuery(
+                var adapterQuery = new ObjectQuery(
                     "SELECT * FROM Win32_NetworkAdapter where (MACAddress is not NULL) and (PNPDeviceId like \"%PCI%\")");
-                var searcher = new ManagementObjectSearcher(firstCPU);
+                var searcher = new ManagementObjectSearcher(adapterQuery);
                 var cards = new List<string>();
-                var CPUs = searcher.Get();
+                var adapters = searcher.Get();
                 // The array follows WMI enumeration order and is empty, not null, when no adapter
                 // matches.
-                foreach (var card in CPUs)
+                foreach (var card in adapters)
                     cards.Add((string) card["MACAddress"]);
                 return cards.ToArray();
             }
@@ -134,10 +134,10 @@ namespace BeltaTo.Tools.Licensing.Hardware
             {
                 var firstBios = new ObjectQuery("SELECT * FROM Win32_BIOS");
                 var searcher = new ManagementObjectSearcher(firstBios);
-                var cpus = searcher.Get();
+                var bioses = searcher.Get();
                 // Each read runs a fresh WMI query, so repeated calls cost a query each and
                 // reflect the current system state.
-                foreach (var bios in cpus) return (string) bios["SerialNumber"];
+                foreach (var bios in bioses) return (string) bios["SerialNumber"];
                 return null;
             }
         }
