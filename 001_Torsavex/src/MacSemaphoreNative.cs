@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 /// Named POSIX semaphore calls for macOS. Every internal and private member only forwards its
 /// arguments to gaohjexx.ioqrfqgq, so the behaviour lives there and not in this class.
 /// </summary>
-internal static class gaohjenf
+internal static class MacSemaphoreNative
 {
     /// <summary>
     /// sem_open signals failure by returning SEM_FAILED, which is (sem_t *)-1 and not a null
@@ -47,17 +47,17 @@ internal static class gaohjenf
     /// <summary>
     /// Returns a native semaphore handle. The post, wait and close calls below all take it.
     /// </summary>
-    internal static IntPtr avcqvbux(string name, uint mode)
+    internal static IntPtr Open(string name, uint mode)
     {
         return (IntPtr)gaohjexx.ioqrfqgq(4661728, null, null, new object[2] { name, mode });
     }
 
-    internal static void avcqvbuy(IntPtr handle)
+    internal static void Release(IntPtr handle)
     {
         gaohjexx.ioqrfqgq(4662402, null, null, new object[1] { handle });
     }
 
-    internal static bool avcqvbuz(IntPtr handle, int timeout)
+    internal static bool Wait(IntPtr handle, int timeout)
     {
         return (bool)gaohjexx.ioqrfqgq(4664042, null, null, new object[2] { handle, timeout });
     }
@@ -75,12 +75,12 @@ internal static class gaohjenf
     /// <summary>
     /// force defaults to true, so callers that omit it get the forced variant.
     /// </summary>
-    internal static void avcqvbvc(IntPtr handle, bool force = true)
+    internal static void Close(IntPtr handle, bool force = true)
     {
         gaohjexx.ioqrfqgq(4664540, null, null, new object[2] { handle, force });
     }
 
-    internal static void avcqvbvd(string name, bool force = true)
+    internal static void Unlink(string name, bool force = true)
     {
         gaohjexx.ioqrfqgq(4666108, null, null, new object[2] { name, force });
     }
