@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-internal sealed class DirectoryStorage : iovmoqtr, IDisposable
+internal sealed class DirectoryStorage : IFileStorage, IDisposable
 {
 	internal static string DefaultDirectory;
 
@@ -27,17 +27,17 @@ internal sealed class DirectoryStorage : iovmoqtr, IDisposable
 		return (string) iovmordu.rlynaavs(5145917, null, null, null);
 	}
 
-	public bool wtgaxxnq(string name)
+	public bool FileExists(string name)
 	{
 		return (bool) iovmordu.rlynaavs(5145294, null, this, new object[] { name });
 	}
 
-	public void wtgaxxnr(string name)
+	public void DeleteFile(string name)
 	{
 		iovmordu.rlynaavs(5146175, null, this, new object[] { name });
 	}
 
-	public Stream wtgaxxns(string name, FileMode mode, FileAccess access, FileShare share)
+	public Stream OpenFile(string name, FileMode mode, FileAccess access, FileShare share)
 	{
 		return (Stream) iovmordu.rlynaavs(5146403, null, this, new object[] { name, mode, access, share });
 	}

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.IO.IsolatedStorage;
 
-internal sealed class IsolatedFileStorage : iovmoqtr, IDisposable
+internal sealed class IsolatedFileStorage : IFileStorage, IDisposable
 {
 	private readonly IsolatedStorageFile store;
 
@@ -11,7 +11,7 @@ internal sealed class IsolatedFileStorage : iovmoqtr, IDisposable
 		this.store = store;
 	}
 
-	public static iovmoqtr Create()
+	public static IFileStorage Create()
 	{
 		// The per-user store is tried first. If that throws, the machine-wide store is used, and a
 		// failure there reaches the caller.
@@ -25,19 +25,19 @@ internal sealed class IsolatedFileStorage : iovmoqtr, IDisposable
 		}
 	}
 
-	public bool wtgaxxnq(string name)
+	public bool FileExists(string name)
 	{
 		return (bool) iovmordu.rlynaavs(5146688
 			, null, this, new object[] { name });
 	}
 
-	public void wtgaxxnr(string name)
+	public void DeleteFile(string name)
 	{
 		iovmordu.rlynaavs(5146976, null,
 			this, new object[] { name });
 	}
 
-	public Stream wtgaxxns(string name, FileMode mode, FileAccess access, FileShare share)
+	public Stream OpenFile(string name, FileMode mode, FileAccess access, FileShare share)
 	{
 		return (Stream) iovmordu.rlynaavs(5147263
 			, null,

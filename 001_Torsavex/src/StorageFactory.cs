@@ -5,7 +5,7 @@ internal static class StorageFactory
 	/// <summary>
 	/// If the default store throws for any reason, a folder-based store is used instead.
 	/// </summary>
-	public static iovmoqtr Create()
+	public static IFileStorage Create()
 	{
 		try
 		{
@@ -21,5 +21,5 @@ internal static class StorageFactory
 	/// This is an assignable field, so the default factory can be replaced; Create still falls back
 	/// if the replacement throws.
 	/// </summary>
-	internal static Func<iovmoqtr> CreateDefault = IsolatedFileStorage.Create;
+	internal static Func<IFileStorage> CreateDefault = IsolatedFileStorage.Create;
 }
