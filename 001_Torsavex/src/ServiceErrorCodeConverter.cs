@@ -3,7 +3,7 @@ using System.Globalization;
 using Torsavex.Licensing.Service;
 using Newtonsoft.Json;
 
-internal sealed class kqbemohc : JsonConverter
+internal sealed class ServiceErrorCodeConverter : JsonConverter
 {
     public override bool CanConvert(Type objectType)
     {

@@ -1,4 +1,4 @@
-internal sealed class kqbemoha
+internal sealed class ServiceErrorResponse
 {
     public bool? Success { get; set; }
 
