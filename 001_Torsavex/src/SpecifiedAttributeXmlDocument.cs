@@ -1,6 +1,6 @@
 using System.Xml;
 
-internal sealed class wohvulpm : XmlDocument
+internal sealed class SpecifiedAttributeXmlDocument : XmlDocument
 {
 	protected override XmlAttribute CreateDefaultAttribute(string prefix, string localName, string namespaceURI)
 	{
