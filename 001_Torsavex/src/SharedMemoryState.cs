@@ -12,11 +12,11 @@ internal sealed class SharedMemoryState<T> : IDisposable where T : struct
 {
 	private readonly string name;
 
-	private tpiafomr lockObject;
+	private SharedMemoryLock lockObject;
 
 	private SharedMemoryView view;
 
-	private tpiafoml codec;
+	private SharedMemoryCodec codec;
 
 	/// <summary>
 	/// The constructor only checks and stores the name. view, lockObject and codec stay null until
