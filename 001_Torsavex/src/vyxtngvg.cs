@@ -1,7 +1,7 @@
 /// <summary>
-/// Fixed-message subtype of vyxtngve; catching vyxtngve also catches it.
+/// Fixed-message subtype of PlatformException; catching PlatformException also catches it.
 /// </summary>
-internal sealed class vyxtngvg : vyxtngve
+internal sealed class vyxtngvg : PlatformException
 {
 	public vyxtngvg() : base(vyxtnhfr.jomalnsk(47690))
 	{

@@ -1,7 +1,7 @@
 /// <summary>
-/// Fixed-message subtype of vyxtngve; catching vyxtngve also catches it.
+/// Fixed-message subtype of PlatformException; catching PlatformException also catches it.
 /// </summary>
-internal sealed class vyxtngvh : vyxtngve
+internal sealed class vyxtngvh : PlatformException
 {
 	public vyxtngvh() : base(vyxtnhfr.jomalnsk(48960))
 	{

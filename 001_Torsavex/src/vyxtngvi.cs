@@ -1,7 +1,7 @@
 /// <summary>
-/// Fixed-message subtype of vyxtngve; catching vyxtngve also catches it.
+/// Fixed-message subtype of PlatformException; catching PlatformException also catches it.
 /// </summary>
-internal sealed class vyxtngvi : vyxtngve
+internal sealed class vyxtngvi : PlatformException
 {
 	public vyxtngvi() : base(vyxtnhfr.jomalnsk(49033))
 	{
