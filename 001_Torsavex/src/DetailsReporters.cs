@@ -6,9 +6,9 @@ internal sealed class MachineDetailsReporter : ReporterBase
     /// <summary>
     /// Creates a new instance.
     /// </summary>
-    /// <param name="c">Report to populate.</param>
-    public MachineDetailsReporter(PropertyCollection c)
-        : base(c)
+    /// <param name="properties">Report to populate.</param>
+    public MachineDetailsReporter(PropertyCollection properties)
+        : base(properties)
     {
     }
 
@@ -18,14 +18,14 @@ internal sealed class MachineDetailsReporter : ReporterBase
     public override void WriteReport()
     {
         // Populate 'Machine' settings.
-        var a = new[]
+        var fields = new[]
                     {
                         "Model", "Manufacturer", "Name", "Domain", "SystemType", "NumberOfProcessors",
                         "NumberOfLogicalProcessors", "TotalPhysicalMemory"
                     };
 
         // With AddIfNotEmpty, the Machine key is presumably left out when the query yields nothing.
-        Report.AddIfNotEmpty("Machine", QueryInventory(a, "Win32_ComputerSystem"));
+        Report.AddIfNotEmpty("Machine", QueryInventory(fields, "Win32_ComputerSystem"));
     }
 }
 
@@ -37,9 +37,9 @@ internal sealed class NetworkDetailsReporter : ReporterBase
     /// <summary>
     /// Creates a new instance.
     /// </summary>
-    /// <param name="c">Report to populate.</param>
-    public NetworkDetailsReporter(PropertyCollection c)
-        : base(c)
+    /// <param name="properties">Report to populate.</param>
+    public NetworkDetailsReporter(PropertyCollection properties)
+        : base(properties)
     {
     }
 
@@ -49,7 +49,7 @@ internal sealed class NetworkDetailsReporter : ReporterBase
     public override void WriteReport()
     {
         // Populate 'Ethernet' settings.
-        var a = new[]
+        var fields = new[]
                     {
                         "Caption", "Description", "MACAddress", "ServiceName", "SettingID",
                         "IPAddress", "IPSubnet", "DefaultIPGateway", "DNSHostName", "DHCPEnabled", "IPEnabled"
@@ -57,6 +57,6 @@ internal sealed class NetworkDetailsReporter : ReporterBase
 
         // One entry is written per adapter configuration, and AddIfNotEmpty presumably drops blank
         // fields such as IPAddress on disabled adapters.
-        Report.AddIfNotEmpty("Ethernet", QueryInventory(a, "Win32_NetworkAdapterConfiguration"));
+        Report.AddIfNotEmpty("Ethernet", QueryInventory(fields, "Win32_NetworkAdapterConfiguration"));
     }
 }
