@@ -20,8 +20,7 @@ internal sealed class BitWriter : IDisposable
         {
             throw new ArgumentNullException(StringLookup.GetString("\b\a泺誎畃\b嚤鎅婩跌\f숞歃﹝⺃嚥獄", 59190));
         }
-        Encoding textEncoding = encoding;
-        if (textEncoding == null)
+        if (encoding == null)
         {
             throw new ArgumentNullException(StringLookup.GetString("\b\a泺誎畃\v嚥鎋婥跈嗚歈疴\u2e2f嚶摒咱紝志", 58543));
         }
@@ -88,14 +87,13 @@ internal sealed class BitWriter : IDisposable
         }
         else
         {
-            this.WriteBitsCore((long)value, 8);
+            this.WriteBitsCore(value, 8);
         }
     }
 
     public void WriteBytes(byte[] bytes)
     {
-        byte[] array = bytes;
-        if (array == null)
+        if (bytes == null)
         {
             throw new ArgumentNullException(StringLookup.GetString("\0\x0010潜誂畅\x0019嚬銹婈跘䀝歛﹝⺅嚩獖", 61049));
         }
@@ -108,7 +106,7 @@ internal sealed class BitWriter : IDisposable
             int num = 0;
             while (num < bytes.Length)
             {
-                this.WriteBitsCore((long)bytes[num], 8);
+                this.WriteBitsCore(bytes[num], 8);
                 num++;
             }
         }
@@ -118,7 +116,7 @@ internal sealed class BitWriter : IDisposable
     {
         if (this.bitCount != 0)
         {
-            this.WriteBitsCore((long)value, 16);
+            this.WriteBitsCore(value, 16);
             return;
         }
         this.buffer[1] = (byte)(value >> 8);
@@ -130,7 +128,7 @@ internal sealed class BitWriter : IDisposable
     {
         if (this.bitCount != 0)
         {
-            this.WriteBitsCore((long)value, 32);
+            this.WriteBitsCore(value, 32);
             return;
         }
         this.buffer[1] = (byte)(value >> 24);

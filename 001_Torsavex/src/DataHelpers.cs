@@ -328,7 +328,7 @@ internal static class DataHelpers
         // Each inner report omits its own inner list but still includes a stack trace, because
         // pivot defaults to true.
         for( Exception inx = e.InnerException; inx != null; inx = inx.InnerException )
-            inrexcepts.Add( (JsonNode)BuildExceptionReport( inx, false ) );
+            inrexcepts.Add( BuildExceptionReport( inx, false ) );
 
         exceptionDetail.AddProperty( "innerExceptions", inrexcepts.ToArray() );
 
@@ -439,7 +439,7 @@ internal static class DataHelpers
                     // The main module is reported separately above, so it is left out of the list.
                     // A module that fails to report is skipped alone.
                     if( client != process.MainModule )
-                        modules.Add( (JsonNode)BuildModuleReport( client ) );
+                        modules.Add( BuildModuleReport( client ) );
                 }
                 catch
                 {

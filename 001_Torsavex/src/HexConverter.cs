@@ -29,7 +29,7 @@ internal sealed class HexConverter
   internal static string ToHex(byte[] data, uint start, uint end)
   {
     if (data == null)
-      return (string) null;
+      return null;
     char[] chArray = new char[(int) (end - start) * 2];
     uint position = 0;
     for (uint index = start; index < end; ++index)

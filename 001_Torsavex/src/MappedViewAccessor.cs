@@ -95,7 +95,7 @@ internal sealed class MappedViewAccessor : IDisposable
 		this.MapView((long)IntConstants.Mask(0), this.defaultViewSize);
 	}
 
-	public MappedViewAccessor(FileStream stream, bool ownsStream) : this(stream, (string)null, ownsStream)
+	public MappedViewAccessor(FileStream stream, bool ownsStream) : this(stream, null, ownsStream)
 	{
 	}
 

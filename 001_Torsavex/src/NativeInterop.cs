@@ -13,7 +13,7 @@ internal static class NativeInterop {
             char[] c = new char[(length - offset) * 2];
             byte b;
             for(uint bx = offset, cx = 0U; bx < length; ++bx, ++cx) {
-                b = (byte)(((int) barray[bx] & 0xf0) >> 4);
+                b = (byte)((barray[bx] & 0xf0) >> 4);
                 c[cx++] = _hexValues[b];
                 b = (byte)(barray[bx] & 0x0f);
                 c[cx] = _hexValues[b];

@@ -57,7 +57,7 @@ internal static class PosixSemaphoreNative
             Wait(handle);
             return true;
         }
-        Timespec timeout = (Timespec)System.DateTimeOffset.UtcNow.AddMilliseconds((double)millisecondsTimeout);
+        Timespec timeout = (Timespec)System.DateTimeOffset.UtcNow.AddMilliseconds(millisecondsTimeout);
         return TimedWait(handle, timeout);
     }
     internal static System.IntPtr Open(string name, uint initialCount)

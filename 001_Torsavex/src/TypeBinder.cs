@@ -49,10 +49,9 @@ internal sealed class TypeBinder : Binder
 			throw new ArgumentNullException("match");
 		}
 		state = null;
-		MethodBase[] array = match;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < match.Length; i++)
 		{
-			MethodBase methodBase = array[i];
+			MethodBase methodBase = match[i];
 			if (this._isGeneric && !methodBase.IsGenericMethodDefinition)
 			{
 				continue;

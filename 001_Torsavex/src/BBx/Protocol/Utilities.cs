@@ -20,12 +20,11 @@ namespace BBx.Protocol
                 return null;
             }
             Type type = serializableMessage.GetType();
-            Type realType = type;
-            if (realType.IsPrimitive || realType.IsEnum || type == typeof(string))
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string))
             {
                 return serializableMessage;
             }
-            if (realType.IsArray)
+            if (type.IsArray)
             {
                 Type itemType = type.GetElementType();
                 Array array = serializableMessage as Array;
@@ -36,7 +35,7 @@ namespace BBx.Protocol
                 }
                 return array2;
             }
-            if (realType.IsClass || realType.IsValueType)
+            if (type.IsClass || type.IsValueType)
             {
                 object destination = Activator.CreateInstance(serializableMessage.GetType());
                 FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
