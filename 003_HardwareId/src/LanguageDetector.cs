@@ -66,7 +66,7 @@ internal class LanguageDetector {
         int index = 0;
 
         try {
-            cjfovxko settings = cjfovxkt.Current.GetService<cjfovxko>();
+            Torsavex.Licensing.ISystemInformation settings = Torsavex.Licensing.LicenseServices.Current.GetService<Torsavex.Licensing.ISystemInformation>();
 
             if (settings != null) {
                 index = FindLanguageIndex(settings.SystemManufacturer);

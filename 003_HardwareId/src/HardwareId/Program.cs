@@ -71,9 +71,9 @@ namespace HardwareId
 
       public static void PrintBanner()
       {
-         cjfovxez.Message(string.Format("{0} version {1}", Title, FileVersion));
-         cjfovxez.Message(string.Empty);
-         cjfovxez.Message(Copyright.Replace("©", "(C)"));
+         ConsoleLog.Message(string.Format("{0} version {1}", Title, FileVersion));
+         ConsoleLog.Message(string.Empty);
+         ConsoleLog.Message(Copyright.Replace("©", "(C)"));
       }
    }
 
@@ -189,17 +189,17 @@ namespace HardwareId
          }
 
          var rawValue = this.RawValue;
-         var gen = new cjfovxjn((Torsavex.Licensing.HardwareComponents)radix);
+         var gen = new Torsavex.Licensing.HardwareId((Torsavex.Licensing.HardwareComponents)radix);
          if (rawValue != null)
          {
             gen.Salt = rawValue;
          }
 
-         cjfovxez.Message("{0}", gen.ToMachineKey(this.Length ?? 5));
+         ConsoleLog.Message("{0}", gen.ToMachineKey(this.Length ?? 5));
          if (rawValue != null && rawValue.Length > 0)
          {
-            var enc = new cjfovxjc();
-            cjfovxez.Message("{0}", enc.Encode(rawValue));
+            var enc = new Renci.SshNet.Common.Hex();
+            ConsoleLog.Message("{0}", enc.Encode(rawValue));
          }
       }
 
@@ -232,7 +232,7 @@ namespace HardwareId
 
       private void RegisterTypes(Assembly assembly)
       {
-         Type[] knownTypes = new Type[] { typeof(cjfovxko), typeof(cjfovxjs), typeof(cjfovxkc) };
+         Type[] knownTypes = new Type[] { typeof(Torsavex.Licensing.ISystemInformation), typeof(Torsavex.Licensing.IEnvironmentInformation), typeof(Torsavex.Licensing.INetworkInformation) };
 
          // Locate known- or indirectly related types in the assembly.
          var types = assembly.GetExportedTypes().Where(x => knownTypes.Any(y => y.IsAssignableFrom(x))).ToArray();
@@ -240,7 +240,7 @@ namespace HardwareId
          // Instantiate types, register their output
          if (types.Length > 0)
          {
-            cjfovxkt reg = cjfovxkt.Current;
+            Torsavex.Licensing.LicenseServices reg = Torsavex.Licensing.LicenseServices.Current;
             foreach (Type type in types)
             {
                try
@@ -271,7 +271,7 @@ namespace HardwareId
          try
          {
             IdModule mod = IdModule.Instance;
-            rc = cjfovxfl.Run(args, mod);
+            rc = CommandLineHandler.Run(args, mod);
 
             /* '--help', '--version' or similar 'info' switches may not be caught by the host
              * and return rc=2. Avoid this case when actually calling the module. */
@@ -290,7 +290,7 @@ namespace HardwareId
          catch (Exception ex)
          {
             rc = 1;
-            cjfovxez.Error(ex);
+            ConsoleLog.Error(ex);
             return rc;
          }
          finally
@@ -312,7 +312,7 @@ namespace HardwareId
          {
             // Tell running procedures to stop
             IdModule.Instance.Proceed = false;
-            cjfovxez.Flush();
+            ConsoleLog.Flush();
          }
          finally
          {
