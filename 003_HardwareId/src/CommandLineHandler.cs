@@ -185,12 +185,12 @@ internal sealed class CommandLineHandler
                 {
                     if (!Convert.ToBoolean(obj))
                     {
-                        options.Length = new int?(0);
+                        options.GroupSize = 0;
                     }
                 }
                 else if (obj is int)
                 {
-                    options.Length = new int?((int)obj);
+                    options.GroupSize = (int)obj;
                 }
             }
         }
@@ -210,7 +210,7 @@ internal sealed class CommandLineHandler
         }
         if (num == 0)
         {
-            options.RawValue = RandomBytes.Create(2);
+            options.Key = RandomBytes.Create(2);
             return true;
         }
         int num2;
@@ -234,7 +234,7 @@ internal sealed class CommandLineHandler
         }
         if (num3 == 0)
         {
-            options.RawValue = array;
+            options.Key = array;
             return true;
         }
         int size;
@@ -249,7 +249,7 @@ internal sealed class CommandLineHandler
         }
         if (num4 == 0)
         {
-            options.RawValue = RandomBytes.Create(size);
+            options.Key = RandomBytes.Create(size);
             return true;
         }
         return false;
@@ -268,7 +268,7 @@ internal sealed class CommandLineHandler
         }
         if (num == 0)
         {
-            options.Radix = 127;
+            options.Components = 127;
         }
         else
         {
@@ -283,7 +283,7 @@ internal sealed class CommandLineHandler
             }
             if (num2 == 0)
             {
-                options.Radix |= 32;
+                options.Components |= 32;
             }
             else
             {
@@ -298,7 +298,7 @@ internal sealed class CommandLineHandler
                 }
                 if (num3 == 0)
                 {
-                    options.Radix |= 32;
+                    options.Components |= 32;
                 }
                 else
                 {
@@ -313,7 +313,7 @@ internal sealed class CommandLineHandler
                     }
                     if (num4 == 0)
                     {
-                        options.Radix |= 1;
+                        options.Components |= 1;
                     }
                     else
                     {
@@ -328,7 +328,7 @@ internal sealed class CommandLineHandler
                         }
                         if (num5 == 0)
                         {
-                            options.Radix |= 2;
+                            options.Components |= 2;
                         }
                         else
                         {
@@ -343,7 +343,7 @@ internal sealed class CommandLineHandler
                             }
                             if (num6 == 0)
                             {
-                                options.Radix |= 4;
+                                options.Components |= 4;
                             }
                             else
                             {
@@ -358,7 +358,7 @@ internal sealed class CommandLineHandler
                                 }
                                 if (num7 == 0)
                                 {
-                                    options.Radix |= 8;
+                                    options.Components |= 8;
                                 }
                                 else
                                 {
@@ -373,7 +373,7 @@ internal sealed class CommandLineHandler
                                     }
                                     if (num8 == 0)
                                     {
-                                        options.Radix |= 16;
+                                        options.Components |= 16;
                                     }
                                     else
                                     {

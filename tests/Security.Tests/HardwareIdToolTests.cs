@@ -47,7 +47,7 @@ namespace Security.Tests
             Assert.Equal(expected + Environment.NewLine, output);
 
             var program = typeof(IdModule).Assembly;
-            IdModule.Instance.RawValue = new byte[] { 0x0A, 0xF1 };
+            IdModule.Instance.Key = new byte[] { 0x0A, 0xF1 };
             try
             {
                 var lines = ConsoleCapture.RunMain(program, "").Split(Environment.NewLine);
@@ -56,7 +56,7 @@ namespace Security.Tests
             }
             finally
             {
-                IdModule.Instance.RawValue = null;
+                IdModule.Instance.Key = null;
             }
         }
 
@@ -76,7 +76,7 @@ namespace Security.Tests
         {
             var options = new IdModule();
             Assert.True(CommandLineHandler.ParseComponent(options, name));
-            Assert.Equal(mask, options.Radix);
+            Assert.Equal(mask, options.Components);
             Assert.False(CommandLineHandler.ParseComponent(options, "cpu"));
         }
     }

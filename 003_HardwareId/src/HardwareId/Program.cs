@@ -84,9 +84,9 @@ namespace HardwareId
       private bool showBanner;
       private string commandLine;
       private bool proceed;
-      private int radix;
-      private byte[] rawValue;
-      private int? length;
+      private int components;
+      private byte[] key;
+      private int? groupSize;
 
       public bool ShowBanner
       {
@@ -117,42 +117,42 @@ namespace HardwareId
          }
       }
 
-      public int Radix
+      public int Components
       {
          get
          {
-            return this.radix;
+            return this.components;
          }
 
          set
          {
-            this.radix = value;
+            this.components = value;
          }
       }
 
-      public byte[] RawValue
+      public byte[] Key
       {
          get
          {
-            return this.rawValue;
+            return this.key;
          }
 
          set
          {
-            this.rawValue = value;
+            this.key = value;
          }
       }
 
-      public int? Length
+      public int? GroupSize
       {
          get
          {
-            return this.length;
+            return this.groupSize;
          }
 
          set
          {
-            this.length = value;
+            this.groupSize = value;
          }
       }
 
@@ -182,24 +182,24 @@ namespace HardwareId
          }
 
          this.LoadPlugins();
-         int radix = this.Radix;
-         if (radix == 0)
+         int components = this.Components;
+         if (components == 0)
          {
-            radix = 32;
+            components = 32;
          }
 
-         var rawValue = this.RawValue;
-         var gen = new Torsavex.Licensing.HardwareId((Torsavex.Licensing.HardwareComponents)radix);
-         if (rawValue != null)
+         var key = this.Key;
+         var gen = new Torsavex.Licensing.HardwareId((Torsavex.Licensing.HardwareComponents)components);
+         if (key != null)
          {
-            gen.Salt = rawValue;
+            gen.Salt = key;
          }
 
-         ConsoleLog.Message("{0}", gen.ToMachineKey(this.Length ?? 5));
-         if (rawValue != null && rawValue.Length > 0)
+         ConsoleLog.Message("{0}", gen.ToMachineKey(this.GroupSize ?? 5));
+         if (key != null && key.Length > 0)
          {
             var enc = new Renci.SshNet.Common.Hex();
-            ConsoleLog.Message("{0}", enc.Encode(rawValue));
+            ConsoleLog.Message("{0}", enc.Encode(key));
          }
       }
 
