@@ -1,11 +1,11 @@
 using System;
 
-internal sealed class vnydakum : EventArgs
+internal sealed class LicenseFileFoundEventArgs : EventArgs
 {
   private string filePath;
   private bool cancel;
 
-  public bool uyfymtqy
+  public bool Cancel
   {
     get
     {
@@ -13,7 +13,7 @@ internal sealed class vnydakum : EventArgs
     }
   }
 
-  public vnydakum(string filePath)
+  public LicenseFileFoundEventArgs(string filePath)
   {
     if (filePath == null)
       throw new ArgumentNullException(vnydalay.kaikkoud("\uE401\uE45A\uE45C\uE45C\uE44F", 62206));

@@ -4,17 +4,17 @@ using Org.BouncyCastle.Security;
 
 namespace qqdebwp
 {
-    sealed class qqdebvzq : SecureRandom
+    sealed class FixedSecureRandom : SecureRandom
     {
         private byte[] bytes;
         private int offset;
 
-        private qqdebvzq(byte[] source)
+        private FixedSecureRandom(byte[] source)
         {
             bytes = source;
         }
 
-        public static qqdebvzq fhmogsqe(params byte[][] components)
+        public static FixedSecureRandom From(params byte[][] components)
         {
             int i = 0;
             MemoryStream data = new System.IO.MemoryStream();
@@ -32,7 +32,7 @@ namespace qqdebwp
                 }
             }
 
-            return new qqdebvzq(data.ToArray());
+            return new FixedSecureRandom(data.ToArray());
         }
 
         public override void NextBytes(byte[] buffer)
