@@ -8,16 +8,7 @@ internal sealed class CommandLineHandler
     public static void PrintHelp(qqdebvwg options, string topic)
     {
         CommandLineHandler.ConfigureHelp(options);
-        int num;
         if (string.IsNullOrEmpty(topic))
-        {
-            num = 0;
-        }
-        else
-        {
-            num = 1;
-        }
-        if (num == 0)
         {
             Console.WriteLine(qqdebwev.pgnfnahx("", 60162));
             Console.WriteLine(qqdebwev.pgnfnahx("", 60271) + Environment.NewLine);
@@ -66,16 +57,7 @@ internal sealed class CommandLineHandler
     private static void OnOptionHelp(object sender, qqdebvvz e)
     {
         string @string = Torsavex.Licensing.Properties.Options.mowsmirl.GetString(e.Option.Name);
-        int num;
         if (string.IsNullOrEmpty(@string))
-        {
-            num = 0;
-        }
-        else
-        {
-            num = 1;
-        }
-        if (num == 0)
         {
             return;
         }
@@ -199,55 +181,19 @@ internal sealed class CommandLineHandler
 
     private static bool ParseKey(qqdebvwg options, string value)
     {
-        int num;
         if (string.IsNullOrEmpty(value))
-        {
-            num = 0;
-        }
-        else
-        {
-            num = 1;
-        }
-        if (num == 0)
         {
             options.Key = RandomBytes.Create(2);
             return true;
         }
-        int num2;
-        if (value.StartsWith(qqdebwev.pgnfnahx("", 59382), StringComparison.OrdinalIgnoreCase))
-        {
-            num2 = 0;
-        }
-        else
-        {
-            num2 = 1;
-        }
         byte[] array = null;
-        int num3;
-        if (num2 == 0 && qqdebvzx.TryDecode(value.Substring(2), out array))
-        {
-            num3 = 0;
-        }
-        else
-        {
-            num3 = 1;
-        }
-        if (num3 == 0)
+        if (value.StartsWith(qqdebwev.pgnfnahx("", 59382), StringComparison.OrdinalIgnoreCase) && qqdebvzx.TryDecode(value.Substring(2), out array))
         {
             options.Key = array;
             return true;
         }
         int size;
-        int num4;
         if (int.TryParse(value, out size))
-        {
-            num4 = 0;
-        }
-        else
-        {
-            num4 = 1;
-        }
-        if (num4 == 0)
         {
             options.Key = RandomBytes.Create(size);
             return true;
@@ -257,121 +203,49 @@ internal sealed class CommandLineHandler
 
     internal static bool ParseComponent(qqdebvwg options, string value)
     {
-        int num;
         if (qqdebwev.pgnfnahx("", 61399).Equals(value, StringComparison.OrdinalIgnoreCase))
-        {
-            num = 0;
-        }
-        else
-        {
-            num = 1;
-        }
-        if (num == 0)
         {
             options.Components = 127;
         }
         else
         {
-            int num2;
             if (qqdebwev.pgnfnahx("", 63110).Equals(value, StringComparison.OrdinalIgnoreCase))
-            {
-                num2 = 0;
-            }
-            else
-            {
-                num2 = 1;
-            }
-            if (num2 == 0)
             {
                 options.Components |= 32;
             }
             else
             {
-                int num3;
                 if (qqdebwev.pgnfnahx("", 59279).Equals(value, StringComparison.OrdinalIgnoreCase))
-                {
-                    num3 = 0;
-                }
-                else
-                {
-                    num3 = 1;
-                }
-                if (num3 == 0)
                 {
                     options.Components |= 32;
                 }
                 else
                 {
-                    int num4;
                     if (qqdebwev.pgnfnahx("", 58575).Equals(value, StringComparison.OrdinalIgnoreCase))
-                    {
-                        num4 = 0;
-                    }
-                    else
-                    {
-                        num4 = 1;
-                    }
-                    if (num4 == 0)
                     {
                         options.Components |= 1;
                     }
                     else
                     {
-                        int num5;
                         if (qqdebwev.pgnfnahx("", 61026).Equals(value, StringComparison.OrdinalIgnoreCase))
-                        {
-                            num5 = 0;
-                        }
-                        else
-                        {
-                            num5 = 1;
-                        }
-                        if (num5 == 0)
                         {
                             options.Components |= 2;
                         }
                         else
                         {
-                            int num6;
                             if (qqdebwev.pgnfnahx("", 57406).Equals(value, StringComparison.OrdinalIgnoreCase))
-                            {
-                                num6 = 0;
-                            }
-                            else
-                            {
-                                num6 = 1;
-                            }
-                            if (num6 == 0)
                             {
                                 options.Components |= 4;
                             }
                             else
                             {
-                                int num7;
                                 if (qqdebwev.pgnfnahx("", 57922).Equals(value, StringComparison.OrdinalIgnoreCase))
-                                {
-                                    num7 = 0;
-                                }
-                                else
-                                {
-                                    num7 = 1;
-                                }
-                                if (num7 == 0)
                                 {
                                     options.Components |= 8;
                                 }
                                 else
                                 {
-                                    int num8;
                                     if (qqdebwev.pgnfnahx("", 61937).Equals(value, StringComparison.OrdinalIgnoreCase))
-                                    {
-                                        num8 = 0;
-                                    }
-                                    else
-                                    {
-                                        num8 = 1;
-                                    }
-                                    if (num8 == 0)
                                     {
                                         options.Components |= 16;
                                     }
