@@ -5,7 +5,7 @@ using System.Linq;
 
 internal sealed class CommandLineHandler
 {
-    public static void PrintHelp(qqdebvwg options, string topic)
+    public static void PrintHelp(HardwareId.IdModule options, string topic)
     {
         CommandLineHandler.ConfigureHelp(options);
         if (string.IsNullOrEmpty(topic))
@@ -17,33 +17,33 @@ internal sealed class CommandLineHandler
         }
         else
         {
-            CommandLineHandler.parser.Parameters.HelpRequested += new qqdebvwa(CommandLineHandler.OnOptionHelp);
+            CommandLineHandler.parser.Parameters.HelpRequested += new EventHandler<OptionEventArgs>(CommandLineHandler.OnOptionHelp);
             CommandLineHandler.parser.Parameters.WriteOptionHelp(topic);
         }
     }
 
-    private static void ConfigureHelp(qqdebvwg options)
+    private static void ConfigureHelp(HardwareId.IdModule options)
     {
-        qqdebvwd qqdebvwd = CommandLineHandler.parser.Parameters;
-        qqdebvwd[qqdebwev.pgnfnahx("", 58298)].Description = qqdebwev.pgnfnahx("", 57595);
-        qqdebvwd[qqdebwev.pgnfnahx("", 61337)].Description = qqdebwev.pgnfnahx("", 61694) + ((!options.ShowBanner) ? qqdebwev.pgnfnahx("", 59754) : qqdebwev.pgnfnahx("", 59773)) + qqdebwev.pgnfnahx("", 61520);
-        qqdebvwb qqdebvwb = qqdebvwd[qqdebwev.pgnfnahx("", 62079)];
-        qqdebvwb.Description = qqdebwev.pgnfnahx("", 60756);
-        qqdebvwb.ValueName = qqdebwev.pgnfnahx("", 58791);
-        qqdebvwb qqdebvwb2 = qqdebvwd[qqdebwev.pgnfnahx("", 58427)];
-        qqdebvwb2.Description = qqdebwev.pgnfnahx("", 60006);
-        qqdebvwb2.ValueName = qqdebwev.pgnfnahx("", 58100);
-        qqdebvwb qqdebvwb3 = qqdebvwd[qqdebwev.pgnfnahx("", 57383)];
-        qqdebvwb3.Description = qqdebwev.pgnfnahx("", 62383);
-        qqdebvwb3.ValueName = qqdebwev.pgnfnahx("", 60531);
-        qqdebvwb qqdebvwb4 = qqdebvwd[qqdebwev.pgnfnahx("", 59820)];
-        qqdebvwb4.Description = qqdebwev.pgnfnahx("", 63524);
-        qqdebvwb4.ValueName = qqdebwev.pgnfnahx("", 62405);
-        qqdebvwb qqdebvwb5 = qqdebvwd[qqdebwev.pgnfnahx("", 62384)];
-        qqdebvwb5.Description = qqdebwev.pgnfnahx("", 63008) + qqdebvvw.Verbosity.ToString() + qqdebwev.pgnfnahx("", 61520);
-        qqdebvwb5.ValueName = qqdebwev.pgnfnahx("", 60531);
-        qqdebvwb5.IsSpecified = true;
-        qqdebvwd.AddGroup(string.Empty, qqdebwev.pgnfnahx("", 58298), new string[]
+        OptionCollection parameters = CommandLineHandler.parser.Parameters;
+        parameters[qqdebwev.pgnfnahx("", 58298)].Description = qqdebwev.pgnfnahx("", 57595);
+        parameters[qqdebwev.pgnfnahx("", 61337)].Description = qqdebwev.pgnfnahx("", 61694) + ((!options.ShowBanner) ? qqdebwev.pgnfnahx("", 59754) : qqdebwev.pgnfnahx("", 59773)) + qqdebwev.pgnfnahx("", 61520);
+        OptionDefinition option = parameters[qqdebwev.pgnfnahx("", 62079)];
+        option.Description = qqdebwev.pgnfnahx("", 60756);
+        option.ValueName = qqdebwev.pgnfnahx("", 58791);
+        OptionDefinition option2 = parameters[qqdebwev.pgnfnahx("", 58427)];
+        option2.Description = qqdebwev.pgnfnahx("", 60006);
+        option2.ValueName = qqdebwev.pgnfnahx("", 58100);
+        OptionDefinition option3 = parameters[qqdebwev.pgnfnahx("", 57383)];
+        option3.Description = qqdebwev.pgnfnahx("", 62383);
+        option3.ValueName = qqdebwev.pgnfnahx("", 60531);
+        OptionDefinition option4 = parameters[qqdebwev.pgnfnahx("", 59820)];
+        option4.Description = qqdebwev.pgnfnahx("", 63524);
+        option4.ValueName = qqdebwev.pgnfnahx("", 62405);
+        OptionDefinition option5 = parameters[qqdebwev.pgnfnahx("", 62384)];
+        option5.Description = qqdebwev.pgnfnahx("", 63008) + ConsoleLog.Verbosity.ToString() + qqdebwev.pgnfnahx("", 61520);
+        option5.ValueName = qqdebwev.pgnfnahx("", 60531);
+        option5.IsSpecified = true;
+        parameters.AddGroup(string.Empty, qqdebwev.pgnfnahx("", 58298), new string[]
         {
             qqdebwev.pgnfnahx("", 61337),
             qqdebwev.pgnfnahx("", 62384),
@@ -54,7 +54,7 @@ internal sealed class CommandLineHandler
         });
     }
 
-    private static void OnOptionHelp(object sender, qqdebvvz e)
+    private static void OnOptionHelp(object sender, OptionEventArgs e)
     {
         string @string = Torsavex.Licensing.Properties.Options.mowsmirl.GetString(e.Option.Name);
         if (string.IsNullOrEmpty(@string))
@@ -64,16 +64,16 @@ internal sealed class CommandLineHandler
         e.Option.Group = @string;
     }
 
-    private static void OnParserMessage(object sender, qqdebvvy e)
+    private static void OnParserMessage(object sender, OptionValueEventArgs e)
     {
-        qqdebvvw.Error(e.Value, new object[0]);
+        ConsoleLog.Error(e.Value, new object[0]);
     }
 
-    public static int Run(string[] args, qqdebvwg options)
+    public static int Run(string[] args, HardwareId.IdModule options)
     {
         string text = null;
-        CommandLineHandler.parser = new qqdebvwe(11);
-        qqdebvvx handler = new qqdebvvx(CommandLineHandler.OnParserMessage);
+        CommandLineHandler.parser = new CommandLineParser(11);
+        EventHandler<OptionValueEventArgs> handler = new EventHandler<OptionValueEventArgs>(CommandLineHandler.OnParserMessage);
         CommandLineHandler.parser.Error += handler;
         text = qqdebwev.pgnfnahx("", 59129);
         bool parsed = CommandLineHandler.parser.Parse(args, new string[]
@@ -98,7 +98,7 @@ internal sealed class CommandLineHandler
             string text2 = CommandLineHandler.parser.InvalidParameters[num4];
             if (text2.StartsWith(qqdebwev.pgnfnahx("", 62211)) || text2.StartsWith(qqdebwev.pgnfnahx("", 62243)))
             {
-                qqdebvvw.Error(qqdebwev.pgnfnahx("", 63706), new object[]
+                ConsoleLog.Error(qqdebwev.pgnfnahx("", 63706), new object[]
                 {
                     text2
                 });
@@ -132,7 +132,7 @@ internal sealed class CommandLineHandler
         {
             if (text4 == qqdebwev.pgnfnahx("", 57373))
             {
-                qqdebvvw.Verbosity = (int)CommandLineHandler.parser[qqdebwev.pgnfnahx("", 57373)];
+                ConsoleLog.Verbosity = (int)CommandLineHandler.parser[qqdebwev.pgnfnahx("", 57373)];
             }
             else if (text4 == qqdebwev.pgnfnahx("", 59804))
             {
@@ -179,7 +179,7 @@ internal sealed class CommandLineHandler
         return 0;
     }
 
-    private static bool ParseKey(qqdebvwg options, string value)
+    private static bool ParseKey(HardwareId.IdModule options, string value)
     {
         if (string.IsNullOrEmpty(value))
         {
@@ -187,7 +187,7 @@ internal sealed class CommandLineHandler
             return true;
         }
         byte[] array = null;
-        if (value.StartsWith(qqdebwev.pgnfnahx("", 59382), StringComparison.OrdinalIgnoreCase) && qqdebvzx.TryDecode(value.Substring(2), out array))
+        if (value.StartsWith(qqdebwev.pgnfnahx("", 59382), StringComparison.OrdinalIgnoreCase) && Renci.SshNet.Common.Hex.TryDecode(value.Substring(2), out array))
         {
             options.Key = array;
             return true;
@@ -201,7 +201,7 @@ internal sealed class CommandLineHandler
         return false;
     }
 
-    internal static bool ParseComponent(qqdebvwg options, string value)
+    internal static bool ParseComponent(HardwareId.IdModule options, string value)
     {
         if (qqdebwev.pgnfnahx("", 61399).Equals(value, StringComparison.OrdinalIgnoreCase))
         {
@@ -272,5 +272,5 @@ internal sealed class CommandLineHandler
     {
     }
 
-    private static qqdebvwe parser;
+    private static CommandLineParser parser;
 }

@@ -6,10 +6,10 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 
-internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCollection<string, qqdebvwb>
+internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCollection<string, OptionDefinition>
 {
     private IEqualityComparer<string> comparer;
-    private Dictionary<string, qqdebvwc> groups;
+    private Dictionary<string, ArgumentGroup> groups;
     private int columnWidth;
 
     public OptionCollection()
@@ -22,27 +22,27 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
     {
         this.comparer = columnComparer;
         this.groups =
-            new Dictionary<string, qqdebvwc>();
+            new Dictionary<string, ArgumentGroup>();
         this.columnWidth = 30;
     }
 
     [IndexerName("Item")]
-    public qqdebvwb this[string name]
+    public OptionDefinition this[string name]
     {
         get
         {
-            qqdebvwb option;
+            OptionDefinition option;
             if (base.Dictionary.TryGetValue(name, out option))
             {
                 return option;
             }
 
-            IEnumerator<qqdebvwb> enumerator = this.GetEnumerator();
+            IEnumerator<OptionDefinition> enumerator = this.GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
                 {
-                    qqdebvwb current = enumerator.Current;
+                    OptionDefinition current = enumerator.Current;
                     StringEnumerator enumerator2 = current.Aliases.GetEnumerator();
                     try
                     {
@@ -81,7 +81,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
     }
 
 
-    public event qqdebvwa HelpRequested;
+    public event EventHandler<OptionEventArgs> HelpRequested;
 
     public int ColumnWidth
     {
@@ -138,7 +138,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
         StringComparison comparisonType =
             (partial ? StringComparison.OrdinalIgnoreCase :
             StringComparison.Ordinal);
-        foreach (qqdebvwb column in
+        foreach (OptionDefinition column in
             this)
         {
             if (string.Equals(column.Name, name, comparisonType))
@@ -175,7 +175,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
 
         if (list.Count == 0)
         {
-            foreach (qqdebvwb column in
+            foreach (OptionDefinition column in
                 this)
             {
                 if (column.Name.StartsWith(name,
@@ -208,7 +208,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
         return list;
     }
 
-    public qqdebvwc AddGroup(
+    public ArgumentGroup AddGroup(
         string key,
         string column,
         params string[] aliases)
@@ -248,8 +248,8 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
             }
         }
 
-        qqdebvwc group = new
-            qqdebvwc(key, list);
+        ArgumentGroup group = new
+            ArgumentGroup(key, list);
         this.groups.Add(key,
             group);
         return group;
@@ -265,7 +265,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
             foreach (string name2 in this.GetGroup(
                 name))
             {
-                qqdebvwb option = this[name2];
+                OptionDefinition option = this[name2];
                 if (!option.IsSpecified)
                 {
                     this.WriteOptionLine(option);
@@ -277,7 +277,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
 
     public void WriteOptionHelp(string name)
     {
-        qqdebvwb option = this[name];
+        OptionDefinition option = this[name];
         if (option == null)
         {
             List<string> list = this.FindMatches(name,
@@ -349,7 +349,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
         System.Console.WriteLine("");
         if (string.IsNullOrEmpty(option.Group))
         {
-            this.OnHelpRequested(new qqdebvvz(
+            this.OnHelpRequested(new OptionEventArgs(
                 option));
         }
 
@@ -362,16 +362,16 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
     }
 
     protected void OnHelpRequested(
-        qqdebvvz eventArgs)
+        OptionEventArgs eventArgs)
     {
-        qqdebvwa handler = this.HelpRequested;
+        EventHandler<OptionEventArgs> handler = this.HelpRequested;
         if (handler != null)
         {
             handler(this, eventArgs);
         }
     }
 
-    public void WriteOptionLine(qqdebvwb column)
+    public void WriteOptionLine(OptionDefinition column)
     {
         string str =
             (column.IsSwitch ? SwitchPrefix :
@@ -388,7 +388,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
 
     public IList<string> GetGroup(string name)
     {
-        qqdebvwc group;
+        ArgumentGroup group;
         if (this.groups.TryGetValue(name,
             out group))
         {
@@ -474,7 +474,7 @@ internal sealed class OptionCollection : System.Collections.ObjectModel.KeyedCol
     }
 
     protected override string GetKeyForItem(
-        qqdebvwb column)
+        OptionDefinition column)
     {
         return column.Name;
     }
