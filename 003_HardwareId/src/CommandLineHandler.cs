@@ -56,7 +56,7 @@ internal sealed class CommandLineHandler
 
     private static void OnOptionHelp(object sender, OptionEventArgs e)
     {
-        string @string = Torsavex.Licensing.Properties.Options.mowsmirl.GetString(e.Option.Name);
+        string @string = Torsavex.Licensing.Properties.Options.ResourceManager.GetString(e.Option.Name);
         if (string.IsNullOrEmpty(@string))
         {
             return;

@@ -13,7 +13,7 @@ internal sealed class LicenseFileEventArgs : EventArgs
   }
   public LicenseFileEventArgs(string fileName)
   {
-    if ((fileName == null ? 0 : 1) == 0)
+    if (fileName == null)
       throw new ArgumentNullException(EncryptedStrings.Get("", 59927));
     this.fileName = fileName;
   }

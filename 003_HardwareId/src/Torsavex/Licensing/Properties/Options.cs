@@ -7,7 +7,7 @@ namespace Torsavex.Licensing.Properties {
     internal static class Options {
         private static ResourceManager resourceManager;
 
-        public static ResourceManager mowsmirl {
+        public static ResourceManager ResourceManager {
             get {
                 if (resourceManager == null) {
                     resourceManager = new ResourceManager("Torsavex.Licensing.Properties.Options", typeof(Options).Assembly);
