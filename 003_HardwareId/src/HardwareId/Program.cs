@@ -71,9 +71,9 @@ namespace HardwareId
 
       public static void PrintBanner()
       {
-         cjfovxez.Message(string.Format("{0} version {1}", Title, FileVersion));
-         cjfovxez.Message(string.Empty);
-         cjfovxez.Message(Copyright.Replace("©", "(C)"));
+         ConsoleLog.Message(string.Format("{0} version {1}", Title, FileVersion));
+         ConsoleLog.Message(string.Empty);
+         ConsoleLog.Message(Copyright.Replace("©", "(C)"));
       }
    }
 
@@ -84,9 +84,9 @@ namespace HardwareId
       private bool showBanner;
       private string commandLine;
       private bool proceed;
-      private int radix;
-      private byte[] rawValue;
-      private int? length;
+      private int components;
+      private byte[] key;
+      private int? groupSize;
 
       public bool ShowBanner
       {
@@ -117,42 +117,42 @@ namespace HardwareId
          }
       }
 
-      public int Radix
+      public int Components
       {
          get
          {
-            return this.radix;
+            return this.components;
          }
 
          set
          {
-            this.radix = value;
+            this.components = value;
          }
       }
 
-      public byte[] RawValue
+      public byte[] Key
       {
          get
          {
-            return this.rawValue;
+            return this.key;
          }
 
          set
          {
-            this.rawValue = value;
+            this.key = value;
          }
       }
 
-      public int? Length
+      public int? GroupSize
       {
          get
          {
-            return this.length;
+            return this.groupSize;
          }
 
          set
          {
-            this.length = value;
+            this.groupSize = value;
          }
       }
 
@@ -182,24 +182,24 @@ namespace HardwareId
          }
 
          this.LoadPlugins();
-         int radix = this.Radix;
-         if (radix == 0)
+         int components = this.Components;
+         if (components == 0)
          {
-            radix = 32;
+            components = 32;
          }
 
-         var rawValue = this.RawValue;
-         var gen = new cjfovxjn((Torsavex.Licensing.HardwareComponents)radix);
-         if (rawValue != null)
+         var key = this.Key;
+         var gen = new Torsavex.Licensing.HardwareId((Torsavex.Licensing.HardwareComponents)components);
+         if (key != null)
          {
-            gen.Salt = rawValue;
+            gen.Salt = key;
          }
 
-         cjfovxez.Message("{0}", gen.ToMachineKey(this.Length ?? 5));
-         if (rawValue != null && rawValue.Length > 0)
+         ConsoleLog.Message("{0}", gen.ToMachineKey(this.GroupSize ?? 5));
+         if (key != null && key.Length > 0)
          {
-            var enc = new cjfovxjc();
-            cjfovxez.Message("{0}", enc.Encode(rawValue));
+            var enc = new Renci.SshNet.Common.Hex();
+            ConsoleLog.Message("{0}", enc.Encode(key));
          }
       }
 
@@ -232,7 +232,7 @@ namespace HardwareId
 
       private void RegisterTypes(Assembly assembly)
       {
-         Type[] knownTypes = new Type[] { typeof(cjfovxko), typeof(cjfovxjs), typeof(cjfovxkc) };
+         Type[] knownTypes = new Type[] { typeof(Torsavex.Licensing.ISystemInformation), typeof(Torsavex.Licensing.IEnvironmentInformation), typeof(Torsavex.Licensing.INetworkInformation) };
 
          // Locate known- or indirectly related types in the assembly.
          var types = assembly.GetExportedTypes().Where(x => knownTypes.Any(y => y.IsAssignableFrom(x))).ToArray();
@@ -240,7 +240,7 @@ namespace HardwareId
          // Instantiate types, register their output
          if (types.Length > 0)
          {
-            cjfovxkt reg = cjfovxkt.Current;
+            Torsavex.Licensing.LicenseServices reg = Torsavex.Licensing.LicenseServices.Current;
             foreach (Type type in types)
             {
                try
@@ -271,7 +271,7 @@ namespace HardwareId
          try
          {
             IdModule mod = IdModule.Instance;
-            rc = cjfovxfl.Run(args, mod);
+            rc = CommandLineHandler.Run(args, mod);
 
             /* '--help', '--version' or similar 'info' switches may not be caught by the host
              * and return rc=2. Avoid this case when actually calling the module. */
@@ -290,7 +290,7 @@ namespace HardwareId
          catch (Exception ex)
          {
             rc = 1;
-            cjfovxez.Error(ex);
+            ConsoleLog.Error(ex);
             return rc;
          }
          finally
@@ -312,7 +312,7 @@ namespace HardwareId
          {
             // Tell running procedures to stop
             IdModule.Instance.Proceed = false;
-            cjfovxez.Flush();
+            ConsoleLog.Flush();
          }
          finally
          {
