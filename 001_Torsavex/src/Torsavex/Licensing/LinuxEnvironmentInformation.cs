@@ -42,7 +42,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsez;
+        return ApplicationInfo.Name;
       }
     }
 
@@ -50,7 +50,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsez;
+        return ApplicationInfo.Name;
       }
     }
 
@@ -58,7 +58,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsfb;
+        return ApplicationInfo.InstanceCount;
       }
     }
 
@@ -66,7 +66,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsfa;
+        return ApplicationInfo.Version;
       }
     }
 

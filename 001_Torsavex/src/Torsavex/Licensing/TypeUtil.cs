@@ -1,23 +1,23 @@
 namespace Torsavex.Licensing
 {
     /// <summary>
-    /// The running application, as <see cref="cwycbaoh"/> reads it.
+    /// The running application, as <see cref="ApplicationInfo"/> reads it.
     /// </summary>
     internal static class TypeUtil
     {
         public static string ApplicationName
         {
-            get { return cwycbaoh.uldatsez; }
+            get { return ApplicationInfo.Name; }
         }
 
         public static int InstanceCount
         {
-            get { return cwycbaoh.uldatsfb; }
+            get { return ApplicationInfo.InstanceCount; }
         }
 
         public static string ApplicationVersion
         {
-            get { return cwycbaoh.uldatsfa; }
+            get { return ApplicationInfo.Version; }
         }
     }
 }

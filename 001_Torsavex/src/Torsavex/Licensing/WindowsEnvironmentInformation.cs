@@ -45,7 +45,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsez;
+        return ApplicationInfo.Name;
       }
     }
 
@@ -53,7 +53,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsez;
+        return ApplicationInfo.Name;
       }
     }
 
@@ -61,7 +61,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsfb;
+        return ApplicationInfo.InstanceCount;
       }
     }
 
@@ -69,7 +69,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsfa;
+        return ApplicationInfo.Version;
       }
     }
 

@@ -8,9 +8,9 @@ namespace Torsavex.Licensing
   /// <summary>
   /// The running application: its image name, version and the number of its instances.
   /// </summary>
-  internal static class cwycbaoh
+  internal static class ApplicationInfo
   {
-    public static string uldatsez
+    public static string Name
     {
       get
       {
@@ -18,7 +18,7 @@ namespace Torsavex.Licensing
       }
     }
 
-    public static string uldatsfa
+    public static string Version
     {
       get
       {
@@ -27,11 +27,11 @@ namespace Torsavex.Licensing
       }
     }
 
-    public static int uldatsfb
+    public static int InstanceCount
     {
       get
       {
-        return Process.GetProcessesByName(uldatsez).Length;
+        return Process.GetProcessesByName(Name).Length;
       }
     }
   }
