@@ -1,6 +1,6 @@
 namespace Torsavex.Licensing
 {
-  internal sealed partial class DefaultEnvironmentCheck : cwycbaop
+  internal sealed partial class DefaultEnvironmentCheck : ApplicationData
   {
   }
 }

@@ -4,7 +4,7 @@ namespace Torsavex.Licensing
 {
   internal sealed partial class WindowsEnvironmentInformation : IEnvironmentInformation
   {
-    private cwycbaop environmentCheck;
+    private ApplicationData environmentCheck;
 
     public bool IsVirtualEnvironment
     {
@@ -30,7 +30,7 @@ namespace Torsavex.Licensing
       }
     }
 
-    private cwycbaop EnvironmentCheck
+    private ApplicationData EnvironmentCheck
     {
       get
       {

@@ -7,7 +7,7 @@ namespace Torsavex.Licensing
   /// <summary>
   /// Checks the environment the application runs in: a hypervisor and the system clock.
   /// </summary>
-  internal abstract class cwycbaop
+  internal abstract class ApplicationData
   {
     public bool IsVirtualEnvironment
     {
