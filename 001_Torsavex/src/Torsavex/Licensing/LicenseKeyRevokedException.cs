@@ -1,9 +1,9 @@
 namespace Torsavex.Licensing
 {
-	sealed class efcrdmdr : efcrdmdo
+	sealed class LicenseKeyRevokedException : LicenseKeyException
 	{
 		// Constructors
-		public efcrdmdr()
+		public LicenseKeyRevokedException()
 			:base(
 				"This license key has been revoked.")
 		{

@@ -1,9 +1,9 @@
 namespace Torsavex.Licensing
 {
-	sealed class efcrdmds : efcrdmdo
+	sealed class LicenseKeyActivationLimitException : LicenseKeyException
 	{
 		// Constructors
-		public efcrdmds()
+		public LicenseKeyActivationLimitException()
 			:base(
 				"This license key has exceeded activation limits.")
 		{

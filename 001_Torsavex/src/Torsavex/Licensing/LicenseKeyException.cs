@@ -2,10 +2,10 @@ using System;
 
 namespace Torsavex.Licensing
 {
-	class efcrdmdo : Exception
+	class LicenseKeyException : Exception
 	{
 		// Constructors
-		public efcrdmdo(string message)
+		public LicenseKeyException(string message)
 			:base(message)
 		{
 		}

@@ -1,9 +1,9 @@
 namespace Torsavex.Licensing
 {
-	sealed class efcrdmdp : efcrdmdo
+	sealed class LicenseExpiredException : LicenseKeyException
 	{
 		// Constructors
-		public efcrdmdp()
+		public LicenseExpiredException()
 			:base(
 				"This license has expired.")
 		{

@@ -1,9 +1,9 @@
 namespace Torsavex.Licensing
 {
-	sealed class efcrdmdq : efcrdmdo
+	sealed class LicenseKeyUsedException : LicenseKeyException
 	{
 		// Constructors
-		public efcrdmdq()
+		public LicenseKeyUsedException()
 			:base(
 				"This license key has already been used.")
 		{
