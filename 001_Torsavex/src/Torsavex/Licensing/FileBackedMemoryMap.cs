@@ -4,7 +4,7 @@ using System.IO.MemoryMappedFiles;
 
 namespace Torsavex.Licensing
 {
-	internal sealed class FileBackedMemoryMap : lmsfghde, IDisposable
+	internal sealed class FileBackedMemoryMap : ISharedMemoryMapping, IDisposable
 	{
 		private readonly string path;
 		private readonly MemoryMappedFile mappedFile;
@@ -12,7 +12,7 @@ namespace Torsavex.Licensing
 		internal FileBackedMemoryMap(SharedMemoryOptions options)
 		{
 			this.path = Path.Combine(options.Directory, lmsfghmz.obehuwys(4151));
-			lmsfghbn.pgfvqgkk(this.path);
+			DirectoryHelper.EnsureExists(this.path);
 			this.path = Path.Combine(this.path, options.Name + lmsfghmz.obehuwys(8048));
 			bool flag = FileExists(this.path);
 			FileStream fileStream;
@@ -46,7 +46,7 @@ namespace Torsavex.Licensing
 			this.Dispose(false);
 		}
 
-		public MemoryMappedFile wfhpwdni
+		public MemoryMappedFile MappedFile
 		{
 			get { return mappedFile; }
 		}

@@ -4,7 +4,7 @@ using System.IO.MemoryMappedFiles;
 
 namespace Torsavex.Licensing
 {
-	internal sealed class NamedMemoryMap : lmsfghde, IDisposable
+	internal sealed class NamedMemoryMap : ISharedMemoryMapping, IDisposable
 	{
 		private readonly MemoryMappedFile mappedFile;
 
@@ -13,11 +13,11 @@ namespace Torsavex.Licensing
 			mappedFile = MemoryMappedFile.CreateOrOpen(lmsfghmz.obehuwys(5638) + options.Name, options.Capacity, MemoryMappedFileAccess.ReadWrite, MemoryMappedFileOptions.None, HandleInheritability.None);
 		}
 
-		public MemoryMappedFile wfhpwdni
+		public MemoryMappedFile MappedFile
 		{
 			get { return mappedFile; }
 		}
 
-		public void Dispose() => wfhpwdni.Dispose();
+		public void Dispose() => MappedFile.Dispose();
 	}
 }

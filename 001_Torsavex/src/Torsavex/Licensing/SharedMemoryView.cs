@@ -6,7 +6,7 @@ namespace Torsavex.Licensing
 {
 	internal sealed class SharedMemoryView : IDisposable
 	{
-		private readonly lmsfghde map;
+		private readonly ISharedMemoryMapping map;
 
 		private readonly MemoryMappedViewAccessor accessor;
 
@@ -14,7 +14,7 @@ namespace Torsavex.Licensing
 
 		internal SharedMemoryView(SharedMemoryOptions options)
 		{
-			lmsfghde mapObj;
+			ISharedMemoryMapping mapObj;
 			if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
 			{
 				var obj = new FileBackedMemoryMap(options);
@@ -28,7 +28,7 @@ namespace Torsavex.Licensing
 			map = mapObj;
 			try
 			{
-				accessor = map.wfhpwdni.CreateViewAccessor(0L, 0L, MemoryMappedFileAccess.ReadWrite);
+				accessor = map.MappedFile.CreateViewAccessor(0L, 0L, MemoryMappedFileAccess.ReadWrite);
 				try
 				{
 					pointer = AcquirePointer();

@@ -2,9 +2,9 @@ using System.IO;
 
 namespace Torsavex.Licensing
 {
-	internal static class lmsfghbn
+	internal static class DirectoryHelper
 	{
-		public static void pgfvqgkk(string path)
+		public static void EnsureExists(string path)
 		{
 			Directory.CreateDirectory(path);
 		}
