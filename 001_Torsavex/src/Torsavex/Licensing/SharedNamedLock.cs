@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace Torsavex.Licensing;
 
-internal sealed class SharedNamedLock : kqvrbswi, IDisposable
+internal sealed class SharedNamedLock : ILock, IDisposable
 {
     private class UsageEntry
     {

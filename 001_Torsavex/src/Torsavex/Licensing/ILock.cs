@@ -1,6 +1,6 @@
 namespace Torsavex.Licensing;
 
-internal interface kqvrbswi
+internal interface ILock
 {
     void Release();
 
