@@ -5,41 +5,41 @@ namespace Torsavex
 {
     namespace Licensing
     {
-        sealed class wohvulro
+        sealed class UsageRecord
         {
             DateTime firstUsed;
             DateTime? lastUsed;
             string name, value;
             int count;
 
-            public string mqwalydl
+            public string Name
             {
                 set { name = value; }
             }
 
-            public string mqwalydm
+            public string Value
             {
                 get { return this.value; }
                 set { this.value = value; }
             }
 
-            public int mqwalydn
+            public int Count
             {
                 get { return count; }
                 set { count = value; }
             }
 
-            public DateTime mqwalydo
+            public DateTime FirstUsed
             {
                 get { return firstUsed; }
             }
 
-            public DateTime? mqwalydp
+            public DateTime? LastUsed
             {
                 get { return lastUsed; }
             }
 
-            public TimeSpan? mqwalydq
+            public TimeSpan? Duration
             {
                 get
                 {
@@ -52,7 +52,7 @@ namespace Torsavex
                 }
             }
 
-            public wohvulro(string name, string value)
+            public UsageRecord(string name, string value)
             {
                 if (name == null)
                 {
@@ -64,13 +64,13 @@ namespace Torsavex
                     throw new ArgumentNullException(wohvumdg.wwilrnpc("", 61457));
                 }
 
-                mqwalydl = name;
-                mqwalydm = value;
+                Name = name;
+                Value = value;
             }
 
-            public void rqdabnyk()
+            public void RecordUse()
             {
-                if (mqwalydn == 0)
+                if (Count == 0)
                 {
                     firstUsed = DateTime.UtcNow;
                 }
@@ -79,7 +79,7 @@ namespace Torsavex
                     lastUsed = DateTime.UtcNow;
                 }
 
-                mqwalydn++;
+                Count++;
             }
         }
     }
