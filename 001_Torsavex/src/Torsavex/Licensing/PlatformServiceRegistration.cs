@@ -8,8 +8,8 @@ namespace Torsavex.Licensing
 		{
 			var services = Torsavex.Licensing.LicenseServices.Current;
 
-			services.AddService(typeof(ILicenseBuilderProvider<StringLicense>), new wohvulrx());
-			services.AddService(typeof(ILicenseBuilderProvider<XmlLicense>), new wohvulsx());
+			services.AddService(typeof(ILicenseBuilderProvider<StringLicense>), new StringLicenseBuilderProvider());
+			services.AddService(typeof(ILicenseBuilderProvider<XmlLicense>), new XmlLicenseBuilderProvider());
 
 			ISystemInformation info = null;
 			IEnvironmentInformation environment = null;
@@ -17,21 +17,21 @@ namespace Torsavex.Licensing
 
 			if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
 			{
-				info = new wohvultl();
-				environment = new wohvulti();
-				network = new wohvultj();
+				info = new SystemInformation();
+				environment = new WindowsEnvironmentInformation();
+				network = new DefaultNetworkInformation();
 			}
 			else if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
 			{
-				info = new wohvultx();
-				environment = new wohvultu();
-				network = new wohvultv();
+				info = new SystemInformation_MacOs();
+				environment = new MacEnvironmentInformation();
+				network = new DefaultNetworkInformation();
 			}
 			else if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
 			{
-				info = new wohvuluc();
-				environment = new wohvultz();
-				network = new wohvulua();
+				info = new LinuxSystemInformation();
+				environment = new LinuxEnvironmentInformation();
+				network = new LinuxNetworkInformation();
 			}
 
 			if (info != null)
