@@ -10,13 +10,13 @@ namespace Torsavex.Licensing
 
         #region Constants
 
-        public static readonly gfbiduyx StatusNode = new(gfbidvbk.oqvulxug("", 62802));
+        public static readonly ElementPath StatusNode = new(gfbidvbk.oqvulxug("", 62802));
 
-        public static readonly gfbiduyx StatusNode2 = new(gfbidvbk.oqvulxug("", 61669));
+        public static readonly ElementPath StatusNode2 = new(gfbidvbk.oqvulxug("", 61669));
 
-        public static readonly gfbiduyx StatusNode3 = new(gfbidvbk.oqvulxug("", 59333));
+        public static readonly ElementPath StatusNode3 = new(gfbidvbk.oqvulxug("", 59333));
 
-        public static readonly gfbiduyx DataNode = new(gfbidvbk.oqvulxug("", 63476));
+        public static readonly ElementPath DataNode = new(gfbidvbk.oqvulxug("", 63476));
 
         #endregion Constants
     }
