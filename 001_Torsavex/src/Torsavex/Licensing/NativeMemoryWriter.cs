@@ -24,9 +24,7 @@ namespace Torsavex.Licensing
         /// </summary>
         internal void WriteStructure<T>(T structureValue, long offset) where T : struct
         {
-            var typeSize = 0;
-
-            typeSize = Marshal.SizeOf(typeof(T));
+            var typeSize = Marshal.SizeOf(typeof(T));
 
             var ptrStruct = Marshal.AllocHGlobal(typeSize);
             var outputStruct = new byte[typeSize];
@@ -34,7 +32,7 @@ namespace Torsavex.Licensing
             {
                 Marshal.StructureToPtr(structureValue, ptrStruct, false);
                 Marshal.Copy(ptrStruct, outputStruct, 0, typeSize);
-                guwetnvb(outputStruct, offset);
+                WriteBytes(outputStruct, offset);
             }
             finally
             {
@@ -63,7 +61,7 @@ namespace Torsavex.Licensing
             Buffer.MemoryCopy(pSource + writeSize, _ptr, remainingSize, remainingSize);
         }
 
-        private unsafe void guwetnvb(byte[] source, long offset)
+        private unsafe void WriteBytes(byte[] source, long offset)
         {
             fixed (byte* pSource = source)
             {
