@@ -14,9 +14,8 @@ namespace Torsavex.Licensing
 			this.path = Path.Combine(options.Directory, lmsfghmz.obehuwys(4151));
 			DirectoryHelper.EnsureExists(this.path);
 			this.path = Path.Combine(this.path, options.Name + lmsfghmz.obehuwys(8048));
-			bool flag = FileExists(this.path);
 			FileStream fileStream;
-			if (!flag)
+			if (!FileExists(this.path))
 			{
 				fileStream = new FileStream(this.path, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
 			}
