@@ -4,7 +4,7 @@ namespace Torsavex.Licensing
 {
   internal sealed partial class LinuxEnvironmentInformation : IEnvironmentInformation
   {
-    private cwycbaop environmentCheck;
+    private ApplicationData environmentCheck;
 
     public bool IsVirtualEnvironment
     {
@@ -30,7 +30,7 @@ namespace Torsavex.Licensing
       }
     }
 
-    private cwycbaop EnvironmentCheck
+    private ApplicationData EnvironmentCheck
     {
       get
       {
@@ -42,7 +42,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsez;
+        return ApplicationInfo.Name;
       }
     }
 
@@ -50,7 +50,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsez;
+        return ApplicationInfo.Name;
       }
     }
 
@@ -58,7 +58,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsfb;
+        return ApplicationInfo.InstanceCount;
       }
     }
 
@@ -66,7 +66,7 @@ namespace Torsavex.Licensing
     {
       get
       {
-        return cwycbaoh.uldatsfa;
+        return ApplicationInfo.Version;
       }
     }
 
