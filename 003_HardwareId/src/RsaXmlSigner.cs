@@ -10,6 +10,7 @@ internal sealed class RsaXmlSigner : ISignatureProvider, IPemExportable, IRsaKey
 {
     public static readonly string AlgorithmId = Strings.Decode("", 60084);
     private RSA rsa;
+    private bool keyFromDocument;
     private XmlDocument document;
     private XmlElement signatureElement;
     private byte[] signatureValue;
@@ -24,6 +25,7 @@ internal sealed class RsaXmlSigner : ISignatureProvider, IPemExportable, IRsaKey
         set
         {
             this.rsa = value;
+            this.keyFromDocument = false;
         }
     }
 
@@ -154,6 +156,7 @@ internal sealed class RsaXmlSigner : ISignatureProvider, IPemExportable, IRsaKey
             RsaKeyEncoder keyEncoder = new RsaKeyEncoder();
             keyEncoder.KeyBytes = value;
             this.rsa = keyEncoder.CreateRsa();
+            this.keyFromDocument = false;
         }
     }
 
@@ -190,7 +193,9 @@ internal sealed class RsaXmlSigner : ISignatureProvider, IPemExportable, IRsaKey
         XmlSignature xmlSignature = new XmlSignature();
         xmlSignature.LoadXml(xmlElement);
         RSA rSA = RsaXmlSigner.ExtractKey(xmlSignature);
-        return new RsaXmlSigner(xmlDocument, xmlElement, rSA, xmlSignature.SignatureValue);
+        RsaXmlSigner signer = new RsaXmlSigner(xmlDocument, xmlElement, rSA, xmlSignature.SignatureValue);
+        signer.keyFromDocument = true;
+        return signer;
     }
 
     public void LoadXml(string xml)
@@ -204,11 +209,12 @@ internal sealed class RsaXmlSigner : ISignatureProvider, IPemExportable, IRsaKey
         xmlDocument.LoadXml(xml);
         this.document = xmlDocument;
         XmlElement xmlElement = RsaXmlSigner.FindSignature(xmlDocument.DocumentElement);
-        if (xmlElement != null)
+        if (xmlElement != null && (this.rsa == null || this.keyFromDocument))
         {
             XmlSignature xmlSignature = new XmlSignature();
             xmlSignature.LoadXml(xmlElement);
             this.rsa = RsaXmlSigner.ExtractKey(xmlSignature);
+            this.keyFromDocument = true;
         }
     }
 

@@ -14,6 +14,7 @@ namespace HardwareIdCertificates {
     internal sealed class SignedXmlDocument : ISigner, ISignedDocument, IKeyContainer, IPemKeyWriter
     {
         private RSA key;
+        private bool keyFromDocument;
         private XmlDocument document;
         private XmlElement signatureElement;
         private byte[] signatureValue;
@@ -24,7 +25,7 @@ namespace HardwareIdCertificates {
         /// </summary>
         public RSA Key {
             get { return this.key; }
-            set { this.key = value; }
+            set { this.key = value; this.keyFromDocument = false; }
         }
 
         /// <summary>
@@ -140,6 +141,7 @@ namespace HardwareIdCertificates {
                 RsaKeyBlob _ToXML = new RsaKeyBlob();
                 _ToXML.KeyBlob = value;
                 this.key = _ToXML.ToRsa();
+                this.keyFromDocument = false;
             }
         }
 
@@ -182,10 +184,12 @@ namespace HardwareIdCertificates {
 
             SignedXmlData XmlMethodFramework = new SignedXmlData(); XmlMethodFramework.LoadXml(_XmlMainKeyValue); 
             RSA _RsaInstance = ExtractKey(XmlMethodFramework);
-            return new SignedXmlDocument(_Doc, _XmlMainKeyValue, _RsaInstance, XmlMethodFramework.SignatureValue);
+            SignedXmlDocument _Parsed = new SignedXmlDocument(_Doc, _XmlMainKeyValue, _RsaInstance, XmlMethodFramework.SignatureValue);
+            _Parsed.keyFromDocument = true;
+            return _Parsed;
         }
         /// <summary>
-        /// Loads An XML Document And, If It Is Signed, The Key From Its Signature.
+        /// Loads An XML Document And, If It Is Signed And No Key Was Set, The Key From Its Signature.
         /// </summary>
         /// <param name="xml">The XML Document</param>
         /// <exception cref="ArgumentNullException"></exception>
@@ -198,10 +202,11 @@ namespace HardwareIdCertificates {
             this.document = Doc;
             XmlElement RSAMainKV = FindSignature(Doc.DocumentElement);
 
-            if (RSAMainKV != null)
+            if (RSAMainKV != null && (this.key == null || this.keyFromDocument))
             {
                 SignedXmlData XmlMethodFramework = new SignedXmlData(); XmlMethodFramework.LoadXml(RSAMainKV);
                 this.key = ExtractKey(XmlMethodFramework);
+                this.keyFromDocument = true;
             }
         }
         /// <summary>
