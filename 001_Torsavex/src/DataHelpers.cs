@@ -22,14 +22,13 @@ internal static class DataHelpers
 
         var ch = new char[( buf.Length * 2 )];
 
-        // Each byte is written low nibble first, so 0xAB becomes "ba" rather than "ab". Any reader
-        // of this text must use the same order.
+        // Each byte is written high nibble first, so 0xAB becomes "ab".
         for( int index = 0, strChIdx = 0; index < buf.Length; index++ )
         {
             byte thisByte = buf[index];
 
-            ch[strChIdx++] = ToHexChr( thisByte & 15, uppercase );
             ch[strChIdx++] = ToHexChr( thisByte >> 4, uppercase );
+            ch[strChIdx++] = ToHexChr( thisByte & 15, uppercase );
         }
 
         return new string( ch );

@@ -40,11 +40,11 @@ static class Utilities
 
         for ( int bx = 0, cx = 0 ; bx < bytes.Length ; ++bx, ++cx )
         {
-            byte b = (byte)(bytes[bx] & 0x0F);
+            byte b = (byte)((bytes[bx] >> 4) & 0x0F);
 
             c[cx] = GetHexValue ( b, useUpperCase );
 
-            b = (byte)((bytes[bx] >> 4) & 0x0F);
+            b = (byte)(bytes[bx] & 0x0F);
 
             c[++cx] = GetHexValue ( b, useUpperCase );
         }
