@@ -279,6 +279,7 @@ namespace Google.Protobuf
       }
 
       stream.Write(m_buffer, 0, i);
+      m_buffer[0] = 0;
       bitCount = bitsRemaining % 8;
 
       if (bitCount > 0)
