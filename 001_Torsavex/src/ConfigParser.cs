@@ -276,6 +276,8 @@ follow a comma.", i);
                                 System.Globalization.NumberStyles.AllowHexSpecifier));
                             break;
 
+                        case '"':
+                        case '/':
                         case '\\':
                             buffer.Append(text[i]);
                             break;

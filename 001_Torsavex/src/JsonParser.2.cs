@@ -234,6 +234,10 @@ internal sealed class JsonParser {
                         buffer.Append('/');
                         break;
 
+                    case '"':
+                        buffer.Append('"');
+                        break;
+
                     case 'b':
                         buffer.Append('\b');
                         break;

@@ -246,6 +246,7 @@ internal sealed class JsonParser
                 token = input[++pos];
                 switch (token)
                 {
+                    case '"':
                     case '/':
                     case '\\':
                         buffer.Append(token);

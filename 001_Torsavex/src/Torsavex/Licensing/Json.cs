@@ -484,6 +484,7 @@ namespace Torsavex.Licensing
 						case 'b':
 							builder.Append('\b');
 							break;
+						case '"':
 						case '/':
 						case '\\':
 							builder.Append(next);

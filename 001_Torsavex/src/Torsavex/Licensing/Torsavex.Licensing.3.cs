@@ -442,6 +442,7 @@ namespace Torsavex.Licensing
           char c = json[++index];
           switch (c)
           {
+            case '"':
             case '/':
             case '\\':
               builder.Append(c);

@@ -321,6 +321,7 @@ namespace Newtonsoft.Json.Linq
 					ch = json[++zz];
 					switch (ch)
 					{
+						case '"':
 						case '/':
 						case '\\':
 							buffer.Append(ch);
