@@ -33,7 +33,9 @@ return copy;
 if (type.IsClass || type.IsValueType)
 {
 object clone = Activator.CreateInstance((source.GetType()));
-FieldInfo[] fields = type.GetFields((BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic));
+List<FieldInfo> fieldList = new List<FieldInfo>();
+for (Type t = type; t != null; t = t.BaseType) fieldList.AddRange(t.GetFields((BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)));
+FieldInfo[] fields = fieldList.ToArray();
 for (int index = 0; index < fields.Length; index++)
 {
 FieldInfo field = fields[index];

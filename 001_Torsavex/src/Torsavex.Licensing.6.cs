@@ -149,7 +149,12 @@ internal static class ObjectCloner
 			return original;
 		}
 		object result = Activator.CreateInstance(original.GetType());
-		FieldInfo[] fields = type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+		System.Collections.Generic.List<FieldInfo> fieldList = new System.Collections.Generic.List<FieldInfo>();
+		for (Type t = type; t != null; t = t.BaseType)
+		{
+			fieldList.AddRange(t.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly));
+		}
+		FieldInfo[] fields = fieldList.ToArray();
 		for (int index = 0; index < fields.Length; index++)
 		{
 			FieldInfo field = fields[index];

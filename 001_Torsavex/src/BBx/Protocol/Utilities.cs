@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 
 namespace BBx.Protocol
@@ -38,7 +39,12 @@ namespace BBx.Protocol
             if (type.IsClass || type.IsValueType)
             {
                 object destination = Activator.CreateInstance(serializableMessage.GetType());
-                FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                List<FieldInfo> fieldList = new List<FieldInfo>();
+                for (Type t = type; t != null; t = t.BaseType)
+                {
+                    fieldList.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly));
+                }
+                FieldInfo[] fields = fieldList.ToArray();
                 for (int i = 0; i < fields.Length; i++)
                 {
                     FieldInfo fieldInfo = fields[i];

@@ -53,9 +53,14 @@ namespace Torsavex.Licensing
 
             object target = Activator.CreateInstance(source.GetType());
 
-            FieldInfo[] fields = type.GetFields(
-                BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance
-            );
+            System.Collections.Generic.List<FieldInfo> fieldList = new System.Collections.Generic.List<FieldInfo>();
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                fieldList.AddRange(t.GetFields(
+                    BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly
+                ));
+            }
+            FieldInfo[] fields = fieldList.ToArray();
             for (int i = 0; i < fields.Length; i++)
             {
                 FieldInfo info = fields[i];
