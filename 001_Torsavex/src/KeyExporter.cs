@@ -32,6 +32,6 @@ internal sealed class KeyExporter : KeyExporterBase
             throw new ArgumentException(string.Concat(StringDecoder.Get("", 61446), key.GetType().FullName));
         }
 
-        return info.AlgorithmIdentifier.GetEncoded();
+        return info.PrivateKey.GetEncoded();
     }
 }
