@@ -130,6 +130,7 @@ internal static class PosixSemaphoreNative
 
         private static void WaitInfinite(IntPtr handle)
         {
+            retry:
             if (SemWait(handle) == 0)
             {
                 return;
@@ -143,8 +144,7 @@ internal static class PosixSemaphoreNative
                     exception = new efcrdmdp();
                     break;
                 case 4:
-                    exception = new System.OperationCanceledException();
-                    break;
+                    goto retry;
                 default:
                     exception = new efcrdmdo(LastError);
                     break;

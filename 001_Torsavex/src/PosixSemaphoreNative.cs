@@ -120,12 +120,13 @@ internal static class PosixSemaphoreNative
     private static void Wait(System.IntPtr handle)
     {
         System.Exception exception;
+        retry:
         if (SemWait(handle) == 0) {
             return;
         }
         int error = LastError;
         if (error == EINTR) {
-            exception = new System.OperationCanceledException();
+            goto retry;
         } else if (error == EINVAL) {
             exception = new InvalidSemaphoreHandleException();
         } else {

@@ -122,6 +122,7 @@ internal static class PosixSemaphore
 
     private static void WaitIndefinitely(IntPtr handle)
     {
+        retry:
         if (PosixSemaphore.sem_wait(handle) == 0)
         {
             return;
@@ -131,8 +132,7 @@ internal static class PosixSemaphore
         switch (error)
         {
             case 4:
-                exception = new OperationCanceledException();
-                break;
+                goto retry;
             case 11:
                 exception = new qqdebwdv(qqdebwev.pgnfnahx("", 58770));
                 break;

@@ -156,6 +156,7 @@ internal static class PosixSemaphore
 
     private static void WaitInfinite(nint handle)
     {
+        retry:
         if (SemWait(handle) == 0)
         {
             return;
@@ -165,7 +166,7 @@ internal static class PosixSemaphore
         int error = LastError;
         if (error == EINTR)
         {
-            exception = new OperationCanceledException();
+            goto retry;
         }
         else if (error != EINVAL)
         {

@@ -73,7 +73,8 @@ internal static class Semaphores
 
     private static void Enter(IntPtr sem)
     {
-        int rc = sem_wait(sem);
+        int rc;
+        while ((rc = sem_wait(sem)) != 0 && Marshal.GetLastWin32Error() == 4) { }   //'EINTR'
         if (rc == 0)
         {
             return;

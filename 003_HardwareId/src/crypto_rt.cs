@@ -133,6 +133,7 @@ internal static class vnydalah
     
     private static void Wait(IntPtr sem)
     {
+        retry:
         if (sem_wait(sem) == 0)
         {
             return;
@@ -141,7 +142,7 @@ internal static class vnydalah
         switch (lastError)
         {
             case EINTR:
-                throw new OperationCanceledException();
+                goto retry;
             case EINVAL:
                 throw new vnydakzy();
             default:

@@ -157,6 +157,7 @@ namespace Torsavex.Extensions
 
         private static void WaitInfinite(IntPtr handle)
         {
+            retry:
             if (SemWait(handle) == 0)
             {
                 return;
@@ -171,7 +172,7 @@ namespace Torsavex.Extensions
             }
             else if (error == 4)
             {
-                exception = new OperationCanceledException();
+                goto retry;
             }
             else
             {
