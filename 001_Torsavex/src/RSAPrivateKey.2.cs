@@ -97,7 +97,8 @@ sealed class RSAPrivateKey {
       if (pvkReader.ReadByte() != 2)
         throw new InvalidOperationException("Version not Supported");
       pvkReader.ReadUInt16();
-      if (pvkReader.ReadUInt32() != 9216U)
+      uint keyAlg = pvkReader.ReadUInt32();
+      if (keyAlg != 9216U && keyAlg != 41984U)
         throw new InvalidOperationException("Wrong Magic value");
       if (pvkReader.ReadUInt32() != 843141970U)
         throw new InvalidOperationException("Not an RSA private key");

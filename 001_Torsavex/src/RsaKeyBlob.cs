@@ -219,9 +219,10 @@ internal sealed class RsaKeyBlob
             // Reserved field, skipped so the following reads stay aligned.
             s.ReadUInt16();
 
-            // 0x2400 is CALG_RSA_SIGN, so only signature keys are accepted and exchange keys are
-            // rejected.
-            if (s.ReadUInt32() != 0x2400) throw new InvalidOperationException(StringTable3.GetString(2591));
+            // 0x2400 is CALG_RSA_SIGN and 0xA400 is CALG_RSA_KEYX, so signature and exchange keys
+            // are both accepted.
+            uint keyAlg = s.ReadUInt32();
+            if (keyAlg != 0x2400 && keyAlg != 0xA400) throw new InvalidOperationException(StringTable3.GetString(2591));
 
             // 0x32415352 is "RSA2" read little-endian, the marker of a private (not public-only)
             // RSA blob.
