@@ -68,7 +68,7 @@ sealed class RSAPrivateKey {
   }
 
   private static RSACryptoServiceProvider New_RSA_CryptoService_Provider(string keyStoreName) {
-    return new RSACryptoServiceProvider(new CspParameters(1) { Flags = CspProviderFlags.UseMachineKeyStore, KeyContainerName = keyStoreName, KeyNumber = 2 });
+    return new RSACryptoServiceProvider(new CspParameters(1) { Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore, KeyContainerName = keyStoreName, KeyNumber = 2 });
   }
 
   public RSAPrivateKey() {

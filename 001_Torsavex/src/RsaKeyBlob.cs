@@ -160,7 +160,7 @@ internal sealed class RsaKeyBlob
 
         {
 
-            Flags = CspProviderFlags.UseMachineKeyStore,
+            Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore,
 
             KeyContainerName = containerName,
 

@@ -67,7 +67,7 @@ internal sealed class RsaPrivateKey
 	{
 		return new RSACryptoServiceProvider(new CspParameters(1)
 		{
-			Flags = CspProviderFlags.UseMachineKeyStore,
+			Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore,
 			KeyContainerName = containerName,
 			KeyNumber = 2
 		});

@@ -74,7 +74,7 @@ internal sealed class RsaPrivateKeyBlob
 	{
 		return new RSACryptoServiceProvider(new CspParameters(1)
 		{
-			Flags = CspProviderFlags.UseMachineKeyStore,
+			Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore,
 			KeyContainerName = containerName,
 			KeyNumber = 2
 		});

@@ -78,7 +78,7 @@ internal sealed class StrongNameKeyPair
     private static RSACryptoServiceProvider OpenKeyContainer(string containerName)
     {
         var parameters = new CspParameters(1);
-        parameters.Flags = CspProviderFlags.UseMachineKeyStore;
+        parameters.Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore;
         parameters.KeyContainerName = containerName;
         parameters.KeyNumber = 2;
 

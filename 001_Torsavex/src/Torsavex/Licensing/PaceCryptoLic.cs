@@ -66,7 +66,7 @@ namespace Torsavex.Licensing
         private static RSACryptoServiceProvider OpenKeyContainer(string keyContainerName)
         {
             var cspParams = new CspParameters(1);
-            cspParams.Flags = CspProviderFlags.UseMachineKeyStore;
+            cspParams.Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore;
             cspParams.KeyContainerName = keyContainerName;
             cspParams.KeyNumber = (int)KeyNumber.Signature;
             return new RSACryptoServiceProvider(cspParams);

@@ -111,7 +111,7 @@ namespace Torsavex.Licensing
             return new RsaKeyStructure(OpenKeyContainer(rsaKeyContainerName).ExportCspBlob(true));
         }
 
-        private static RSACryptoServiceProvider OpenKeyContainer(string rsaKeyContainerName) => new RSACryptoServiceProvider(new CspParameters(1) { Flags = CspProviderFlags.UseMachineKeyStore, KeyContainerName = rsaKeyContainerName, KeyNumber = 2 });
+        private static RSACryptoServiceProvider OpenKeyContainer(string rsaKeyContainerName) => new RSACryptoServiceProvider(new CspParameters(1) { Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore, KeyContainerName = rsaKeyContainerName, KeyNumber = 2 });
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RsaKeyStructure"/> class.

@@ -75,7 +75,7 @@ namespace Torsavex.Licensing
         {
             return new RSACryptoServiceProvider(new CspParameters(1)
             {
-                Flags = CspProviderFlags.UseMachineKeyStore,
+                Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore,
                 KeyContainerName = ydwtrlgf,
                 KeyNumber = 2
             });
