@@ -132,7 +132,8 @@ internal sealed class RsaPrivateKey
 				throw new InvalidOperationException(wohvumdg.wwilrnpc("", 61438));
 			}
 			reader.ReadUInt16();
-			if (reader.ReadUInt32() != 9216)
+			uint keyAlg = reader.ReadUInt32();
+			if (keyAlg != 9216 && keyAlg != 41984)
 			{
 				throw new InvalidOperationException(wohvumdg.wwilrnpc("", 61888));
 			}

@@ -147,7 +147,8 @@ internal sealed class RsaPrivateKeyBlob
 				throw new InvalidOperationException(yujlvgfv.wlwbpyjg("Unknown implementation", 59150));
 			}
 			reader.ReadUInt16();
-			if (reader.ReadUInt32() != 9216u)
+			uint keyAlg = reader.ReadUInt32();
+			if (keyAlg != 9216u && keyAlg != 41984u)
 			{
 				throw new InvalidOperationException(yujlvgfv.wlwbpyjg("Header validation failed", 60319));
 			}

@@ -155,7 +155,8 @@ internal sealed class StrongNameKeyPair
             }
 
             reader.ReadUInt16();
-            if (reader.ReadUInt32() != 9216u)
+            uint keyAlg = reader.ReadUInt32();
+            if (keyAlg != 9216u && keyAlg != 41984u)
             {
                 throw new InvalidOperationException(kqvrbtji.mlcgwrkg("\0\0\0\0\0", 57813));
             }

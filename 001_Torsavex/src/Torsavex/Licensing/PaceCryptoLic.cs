@@ -134,7 +134,8 @@ namespace Torsavex.Licensing
 
                 rsaKey.ReadUInt16();
 
-                if (rsaKey.ReadUInt32() != 0x00002400U)
+                uint keyAlg = rsaKey.ReadUInt32();
+                if (keyAlg != 0x00002400U && keyAlg != 0x0000A400U)
                 {
                     throw new InvalidOperationException(HistoricalPsvUID.GetNonEmpty("", 58361));
                 }

@@ -185,7 +185,8 @@ namespace Torsavex.Licensing
                     throw new InvalidOperationException("Invalid signature data.");
                 }
                 stream.ReadUInt16();
-                if (stream.ReadUInt32() != 9216)
+                uint keyAlg = stream.ReadUInt32();
+                if (keyAlg != 9216 && keyAlg != 41984)
                 {
                     throw new InvalidOperationException("Invalid signature data.");
                 }

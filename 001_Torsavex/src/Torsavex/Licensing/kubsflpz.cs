@@ -130,7 +130,8 @@ namespace Torsavex.Licensing
                     throw new InvalidOperationException(kubsflzz.faodgjsb("Invalid encryption header!", 60980));
                 }
                 ydwtrlgf.ReadUInt16();
-                if (ydwtrlgf.ReadUInt32() != 9216)
+                uint keyAlg = ydwtrlgf.ReadUInt32();
+                if (keyAlg != 9216 && keyAlg != 41984)
                 {
                     throw new InvalidOperationException(kubsflzz.faodgjsb("Invalid key metadata!", 60361));
                 }
