@@ -43,7 +43,7 @@ namespace Torsavex.Licensing
             {
                 X509Certificate2 x509Certificate = new X509Certificate2(File.ReadAllBytes(ydwtrlgf), ydwtrlgg, X509KeyStorageFlags.Exportable);
                 dynamic arg = x509Certificate.PrivateKey;
-                return new kubsflpz((RSAParameters)arg.ToXmlString(true));
+                return new kubsflpz((RSAParameters)arg.ExportParameters(true));
             }
             return new kubsflpz(ydwtrlgf);
         }
@@ -57,7 +57,7 @@ namespace Torsavex.Licensing
             if (ydwtrlgg != null)
             {
                 dynamic arg = new X509Certificate2(ydwtrlgf, ydwtrlgg, X509KeyStorageFlags.Exportable).PrivateKey;
-                return new kubsflpz((RSAParameters)arg.ToXmlString(true));
+                return new kubsflpz((RSAParameters)arg.ExportParameters(true));
             }
             return new kubsflpz(ydwtrlgf);
         }
