@@ -37,8 +37,7 @@ sealed class RSAPrivateKey {
       return (RSAPrivateKey) null;
     if (pfxFilePassword == null)
       return new RSAPrivateKey(bytes);
-    X509Certificate2 x509Certificate2 = new X509Certificate2();
-    x509Certificate2.Import(bytes, pfxFilePassword, X509KeyStorageFlags.Exportable);
+    X509Certificate2 x509Certificate2 = new X509Certificate2(bytes, pfxFilePassword, X509KeyStorageFlags.Exportable);
     RSACryptoServiceProvider rsaCryptoServiceProvider = x509Certificate2.PrivateKey as RSACryptoServiceProvider;
     if (rsaCryptoServiceProvider == null) {
       throw new ArgumentException("The certificate is not RSA", "rsaCertificate");
@@ -50,8 +49,7 @@ sealed class RSAPrivateKey {
     if (string.IsNullOrEmpty(path))
       return (RSAPrivateKey) null;
     if (pfxFilePassword != null) {
-      X509Certificate2 x509Certificate2 = new X509Certificate2();
-      x509Certificate2.Import(path, pfxFilePassword, X509KeyStorageFlags.Exportable);
+      X509Certificate2 x509Certificate2 = new X509Certificate2(path, pfxFilePassword, X509KeyStorageFlags.Exportable);
       RSACryptoServiceProvider rsaCryptoServiceProvider = x509Certificate2.PrivateKey as RSACryptoServiceProvider;
       if (rsaCryptoServiceProvider == null) {
         throw new ArgumentException("The certificate is not RSA", "rsaCertificate");

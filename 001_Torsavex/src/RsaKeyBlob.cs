@@ -58,11 +58,9 @@ internal sealed class RsaKeyBlob
 
         if (password != null)
         {
-            X509Certificate2 cert = new X509Certificate2();
-
             // Exportable is required, or ExportCspBlob(true) below cannot read out the private
             // key.
-            cert.Import(fileName, password, X509KeyStorageFlags.Exportable);
+            X509Certificate2 cert = new X509Certificate2(fileName, password, X509KeyStorageFlags.Exportable);
 
             RSACryptoServiceProvider rsa = cert.PrivateKey as RSACryptoServiceProvider;
 
@@ -105,9 +103,7 @@ internal sealed class RsaKeyBlob
 
         {
 
-            X509Certificate2 cert = new X509Certificate2();
-
-            cert.Import(key, password, X509KeyStorageFlags.Exportable);
+            X509Certificate2 cert = new X509Certificate2(key, password, X509KeyStorageFlags.Exportable);
 
             RSACryptoServiceProvider rsa = cert.PrivateKey as RSACryptoServiceProvider;
 
