@@ -150,7 +150,7 @@ internal sealed class SystemInformation : ISystemInformation
                 if (long.TryParse(availableValue, out size))
                 {
                     // value is in kB so multiply by 1024
-                    return size * 1024;
+                    return TotalPhysicalMemory - size * 1024;
                 }
             }
 

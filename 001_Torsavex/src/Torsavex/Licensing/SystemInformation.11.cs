@@ -99,7 +99,7 @@ namespace Torsavex.Licensing
                 long currentMemoryUsage;
                 string osUtilization;
                 if (_systemInformation.TryGetValue("freeVirtualMemory", out osUtilization) && long.TryParse(osUtilization, out currentMemoryUsage))
-                    return currentMemoryUsage * 1024L;
+                    return TotalPhysicalMemory - currentMemoryUsage * 1024L;
 
                 return 0L;
             }
