@@ -126,10 +126,10 @@ namespace Torsavex.Licensing
                 long kilobytes;
                 string kiloBytesString;
                 return CpuHardwareInfo.TryGetValue(
-                        LinuxConstants.CpuHardwareFields.AnonHugePages,
+                        "MemAvailable",
                         out kiloBytesString)
                     && long.TryParse(kiloBytesString, out kilobytes) ?
-                    kilobytes * 1024L :
+                    TotalPhysicalMemory - kilobytes * 1024L :
                     0L;
             }
         }
