@@ -66,10 +66,10 @@ internal static class VersionParser
     /// </summary>
     /// <param name="value">String representation of value.</param>
     /// <param name="result">int value converted from string value.</param>
-    /// <returns>true if input string may be converted, false otherwise.</returns>
+    /// <returns>true if input string may be converted to a non-negative int, false otherwise.</returns>
     private static bool TryParseInt32(string value, out int result)
     {
-        return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result);
+        return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result) && result >= 0;
     }
 
     #endregion
