@@ -126,10 +126,10 @@ namespace Torsavex.Licensing
                 long kilobytes;
                 string kiloBytesString;
                 return CpuHardwareInfo.TryGetValue(
-                        "MemAvailable",
+                        LinuxConstants.CpuHardwareFields.AnonHugePages,
                         out kiloBytesString)
                     && long.TryParse(kiloBytesString, out kilobytes) ?
-                    TotalPhysicalMemory - kilobytes * 1024L :
+                    kilobytes * 1024L :
                     0L;
             }
         }
