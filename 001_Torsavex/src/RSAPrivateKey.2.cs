@@ -37,8 +37,7 @@ sealed class RSAPrivateKey {
       return (RSAPrivateKey) null;
     if (pfxFilePassword == null)
       return new RSAPrivateKey(bytes);
-    X509Certificate2 x509Certificate2 = new X509Certificate2();
-    x509Certificate2.Import(bytes, pfxFilePassword, X509KeyStorageFlags.Exportable);
+    X509Certificate2 x509Certificate2 = new X509Certificate2(bytes, pfxFilePassword, X509KeyStorageFlags.Exportable);
     RSACryptoServiceProvider rsaCryptoServiceProvider = x509Certificate2.PrivateKey as RSACryptoServiceProvider;
     if (rsaCryptoServiceProvider == null) {
       throw new ArgumentException("The certificate is not RSA", "rsaCertificate");
@@ -50,8 +49,7 @@ sealed class RSAPrivateKey {
     if (string.IsNullOrEmpty(path))
       return (RSAPrivateKey) null;
     if (pfxFilePassword != null) {
-      X509Certificate2 x509Certificate2 = new X509Certificate2();
-      x509Certificate2.Import(path, pfxFilePassword, X509KeyStorageFlags.Exportable);
+      X509Certificate2 x509Certificate2 = new X509Certificate2(path, pfxFilePassword, X509KeyStorageFlags.Exportable);
       RSACryptoServiceProvider rsaCryptoServiceProvider = x509Certificate2.PrivateKey as RSACryptoServiceProvider;
       if (rsaCryptoServiceProvider == null) {
         throw new ArgumentException("The certificate is not RSA", "rsaCertificate");
@@ -68,7 +66,7 @@ sealed class RSAPrivateKey {
   }
 
   private static RSACryptoServiceProvider New_RSA_CryptoService_Provider(string keyStoreName) {
-    return new RSACryptoServiceProvider(new CspParameters(1) { Flags = CspProviderFlags.UseMachineKeyStore, KeyContainerName = keyStoreName, KeyNumber = 2 });
+    return new RSACryptoServiceProvider(new CspParameters(1) { Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore, KeyContainerName = keyStoreName, KeyNumber = 2 });
   }
 
   public RSAPrivateKey() {
@@ -97,7 +95,8 @@ sealed class RSAPrivateKey {
       if (pvkReader.ReadByte() != 2)
         throw new InvalidOperationException("Version not Supported");
       pvkReader.ReadUInt16();
-      if (pvkReader.ReadUInt32() != 9216U)
+      uint keyAlg = pvkReader.ReadUInt32();
+      if (keyAlg != 9216U && keyAlg != 41984U)
         throw new InvalidOperationException("Wrong Magic value");
       if (pvkReader.ReadUInt32() != 843141970U)
         throw new InvalidOperationException("Not an RSA private key");

@@ -67,7 +67,7 @@ internal sealed class RsaPrivateKey
 	{
 		return new RSACryptoServiceProvider(new CspParameters(1)
 		{
-			Flags = CspProviderFlags.UseMachineKeyStore,
+			Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore,
 			KeyContainerName = containerName,
 			KeyNumber = 2
 		});
@@ -132,7 +132,8 @@ internal sealed class RsaPrivateKey
 				throw new InvalidOperationException(wohvumdg.wwilrnpc("", 61438));
 			}
 			reader.ReadUInt16();
-			if (reader.ReadUInt32() != 9216)
+			uint keyAlg = reader.ReadUInt32();
+			if (keyAlg != 9216 && keyAlg != 41984)
 			{
 				throw new InvalidOperationException(wohvumdg.wwilrnpc("", 61888));
 			}

@@ -78,7 +78,7 @@ internal sealed class StrongNameKeyPair
     private static RSACryptoServiceProvider OpenKeyContainer(string containerName)
     {
         var parameters = new CspParameters(1);
-        parameters.Flags = CspProviderFlags.UseMachineKeyStore;
+        parameters.Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore;
         parameters.KeyContainerName = containerName;
         parameters.KeyNumber = 2;
 
@@ -155,7 +155,8 @@ internal sealed class StrongNameKeyPair
             }
 
             reader.ReadUInt16();
-            if (reader.ReadUInt32() != 9216u)
+            uint keyAlg = reader.ReadUInt32();
+            if (keyAlg != 9216u && keyAlg != 41984u)
             {
                 throw new InvalidOperationException(kqvrbtji.mlcgwrkg("\0\0\0\0\0", 57813));
             }

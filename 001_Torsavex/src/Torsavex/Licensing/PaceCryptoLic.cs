@@ -66,7 +66,7 @@ namespace Torsavex.Licensing
         private static RSACryptoServiceProvider OpenKeyContainer(string keyContainerName)
         {
             var cspParams = new CspParameters(1);
-            cspParams.Flags = CspProviderFlags.UseMachineKeyStore;
+            cspParams.Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore;
             cspParams.KeyContainerName = keyContainerName;
             cspParams.KeyNumber = (int)KeyNumber.Signature;
             return new RSACryptoServiceProvider(cspParams);
@@ -134,7 +134,8 @@ namespace Torsavex.Licensing
 
                 rsaKey.ReadUInt16();
 
-                if (rsaKey.ReadUInt32() != 0x00002400U)
+                uint keyAlg = rsaKey.ReadUInt32();
+                if (keyAlg != 0x00002400U && keyAlg != 0x0000A400U)
                 {
                     throw new InvalidOperationException(HistoricalPsvUID.GetNonEmpty("", 58361));
                 }

@@ -111,7 +111,7 @@ namespace Torsavex.Licensing
             return new RsaKeyStructure(OpenKeyContainer(rsaKeyContainerName).ExportCspBlob(true));
         }
 
-        private static RSACryptoServiceProvider OpenKeyContainer(string rsaKeyContainerName) => new RSACryptoServiceProvider(new CspParameters(1) { Flags = CspProviderFlags.UseMachineKeyStore, KeyContainerName = rsaKeyContainerName, KeyNumber = 2 });
+        private static RSACryptoServiceProvider OpenKeyContainer(string rsaKeyContainerName) => new RSACryptoServiceProvider(new CspParameters(1) { Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore, KeyContainerName = rsaKeyContainerName, KeyNumber = 2 });
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RsaKeyStructure"/> class.
@@ -185,7 +185,8 @@ namespace Torsavex.Licensing
                     throw new InvalidOperationException("Invalid signature data.");
                 }
                 stream.ReadUInt16();
-                if (stream.ReadUInt32() != 9216)
+                uint keyAlg = stream.ReadUInt32();
+                if (keyAlg != 9216 && keyAlg != 41984)
                 {
                     throw new InvalidOperationException("Invalid signature data.");
                 }

@@ -43,7 +43,7 @@ namespace Torsavex.Licensing
             {
                 X509Certificate2 x509Certificate = new X509Certificate2(File.ReadAllBytes(ydwtrlgf), ydwtrlgg, X509KeyStorageFlags.Exportable);
                 dynamic arg = x509Certificate.PrivateKey;
-                return new kubsflpz((RSAParameters)arg.ToXmlString(true));
+                return new kubsflpz((RSAParameters)arg.ExportParameters(true));
             }
             return new kubsflpz(ydwtrlgf);
         }
@@ -57,7 +57,7 @@ namespace Torsavex.Licensing
             if (ydwtrlgg != null)
             {
                 dynamic arg = new X509Certificate2(ydwtrlgf, ydwtrlgg, X509KeyStorageFlags.Exportable).PrivateKey;
-                return new kubsflpz((RSAParameters)arg.ToXmlString(true));
+                return new kubsflpz((RSAParameters)arg.ExportParameters(true));
             }
             return new kubsflpz(ydwtrlgf);
         }
@@ -75,7 +75,7 @@ namespace Torsavex.Licensing
         {
             return new RSACryptoServiceProvider(new CspParameters(1)
             {
-                Flags = CspProviderFlags.UseMachineKeyStore,
+                Flags = CspProviderFlags.UseExistingKey | CspProviderFlags.UseMachineKeyStore,
                 KeyContainerName = ydwtrlgf,
                 KeyNumber = 2
             });
@@ -130,7 +130,8 @@ namespace Torsavex.Licensing
                     throw new InvalidOperationException(kubsflzz.faodgjsb("Invalid encryption header!", 60980));
                 }
                 ydwtrlgf.ReadUInt16();
-                if (ydwtrlgf.ReadUInt32() != 9216)
+                uint keyAlg = ydwtrlgf.ReadUInt32();
+                if (keyAlg != 9216 && keyAlg != 41984)
                 {
                     throw new InvalidOperationException(kubsflzz.faodgjsb("Invalid key metadata!", 60361));
                 }
