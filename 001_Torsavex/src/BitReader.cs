@@ -108,7 +108,17 @@ internal sealed class BitReader : IDisposable
         var array = new byte[count];
         if (bitOffset == 0)
         {
-            stream.Read(array, 0, count);
+            var read = 0;
+            while (read < count)
+            {
+                var n = stream.Read(array, read, count - read);
+                if (n <= 0)
+                {
+                    ThrowEndOfStream();
+                }
+
+                read += n;
+            }
         }
         else
         {

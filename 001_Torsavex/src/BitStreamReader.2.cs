@@ -108,7 +108,16 @@ internal sealed class BitStreamReader : IDisposable
 		byte[] array = new byte[count];
 		if (this.bitOffset == 0)
 		{
-			this.stream.Read(array, 0, count);
+			int read = 0;
+			while (read < count)
+			{
+				int n = this.stream.Read(array, read, count - read);
+				if (n <= 0)
+				{
+					ThrowEndOfStream();
+				}
+				read += n;
+			}
 			return array;
 		}
 		for (int i = 0; i < count; i++)

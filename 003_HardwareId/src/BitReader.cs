@@ -104,7 +104,16 @@ internal sealed class BitReader : IDisposable
 		byte[] array = new byte[count];
 		if (_bitOffset == 0)
 		{
-			_stream.Read(array, 0, count);
+			int read = 0;
+			while (read < count)
+			{
+				int n = _stream.Read(array, read, count - read);
+				if (n <= 0)
+				{
+					ThrowEndOfStream();
+				}
+				read += n;
+			}
 		}
 		else
 		{

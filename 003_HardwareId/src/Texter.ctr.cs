@@ -120,7 +120,16 @@ internal sealed class BitStreamReader : IDisposable
         byte[] result = new byte[count];
         if ((bitOffset == 0 ? 0 : 1) == 0)
         {
-            stream.Read(result, 0, count);
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(result, read, count - read);
+                if (n <= 0)
+                {
+                    ThrowEndOfStream();
+                }
+                read += n;
+            }
         }
         else
         {

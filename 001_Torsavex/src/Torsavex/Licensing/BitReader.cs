@@ -134,7 +134,16 @@ namespace Torsavex.Licensing
 			byte[] array = new byte[count];
 			if (bitPosition == 0)
 			{
-				stream.Read(array, 0, count);
+				int read = 0;
+				while (read < count)
+				{
+					int n = stream.Read(array, read, count - read);
+					if (n <= 0)
+					{
+						ThrowEndOfStream();
+					}
+					read += n;
+				}
 			}
 			else
 			{
