@@ -59,7 +59,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
             if (value.Length == 0) throw new ArgumentException("Name pattern cannot be an empty string.");
             if (_namePattern != value) {
                 _namePattern = value;
-                _paramPatternRegex = new Regex(string.Format(CultureInfo.InvariantCulture, @"^{0}$", _namePattern), RegexOptions.Compiled);
+                _namePatternRegex = new Regex(string.Format(CultureInfo.InvariantCulture, @"^{0}$", _namePattern), RegexOptions.Compiled);
             }
         }
     }
@@ -87,6 +87,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
     private static int _defaultMode = 1;
 
     private string _namePattern;
+    private Regex _namePatternRegex;
     private XmlConfigParameterMaster _rootedParameters;
     private int _fileMode;
     private List<string> _invalidParameterList;
@@ -129,7 +130,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
 
         foreach (var parameterName in parameterNames)
         {
-            var match = _paramPatternRegex.Match(parameterName);
+            var match = _namePatternRegex.Match(parameterName);
             var pattern = ParameterPattern.ByName(match.Success ? match.Groups["name"].Value : parameterName);
 
             // Attempt to find our parameter, if not then add it.
@@ -229,7 +230,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
 
         foreach (var namePattern in namePatterns)
         {
-            var match = _paramPatternRegex.Match(namePattern);
+            var match = _namePatternRegex.Match(namePattern);
             var pattern = ParameterPattern.ByName(match.Success ? match.Groups["name"].Value : namePattern);
 
             // Attempt to find our parameter, if not then add it.
@@ -369,7 +370,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
 
             if (argumentString.Length == 0 && parameters.Count > 0) {
                 var nextParameter = parameters[0];
-                Match nextParameterMatch = _paramPatternRegex.Match(nextParameter);
+                Match nextParameterMatch = _namePatternRegex.Match(nextParameter);
 
                 if (!nextParameterMatch.Success) {
                     preference = string.Empty;

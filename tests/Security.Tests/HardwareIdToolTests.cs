@@ -8,6 +8,7 @@ using Torsavex.Licensing;
 using Xunit;
 using IdModule = HardwareIdTool::HardwareId.IdModule;
 using CommandLineHandler = HardwareIdTool::CommandLineHandler;
+using CommandLineParser = HardwareIdTool::CommandLineParser;
 
 namespace Security.Tests
 {
@@ -66,6 +67,16 @@ namespace Security.Tests
             var (exitCode, output) = RunTool("/s60877:0x01");
             Assert.Equal(1, exitCode);
             Assert.StartsWith("Error: ", output);
+        }
+
+        [Fact]
+        public void CombinedSwitchesSetEachOption()
+        {
+            var parser = new CommandLineParser(11);
+            Assert.True(parser.Parse(new[] { "--ab" }, "a", "b"));
+            Assert.Equal(1, parser["a"]);
+            Assert.Equal(1, parser["b"]);
+            Assert.Empty(parser.InvalidParameters);
         }
 
         [Theory]
