@@ -219,7 +219,7 @@ internal sealed class BitReader : IDisposable
             return (((uint)b & 0xFFFFFF7F) << 8) | ReadByte();
         }
 
-        return ((uint)b & 0xFFFFFFBF) << 24 | ((uint)ReadByte() << 16) | ((uint)ReadByte() << 8) | ReadByte();
+        return ((uint)b & 0xFFFFFF3F) << 24 | ((uint)ReadByte() << 16) | ((uint)ReadByte() << 8) | ReadByte();
     }
 
     public byte[] ReadByteArray()
