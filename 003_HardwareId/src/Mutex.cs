@@ -17,8 +17,8 @@ internal sealed class Mutex : IMutex, IDisposable
     /// <param name="name">the Application Identifier</param>
     internal Mutex(string name)
     {
-        mySemaphore = new System.Threading.Semaphore(initialCount: 0,
-                                                     maximumCount: int.MaxValue,
+        mySemaphore = new System.Threading.Semaphore(initialCount: 1,
+                                                     maximumCount: 1,
                                                      name: "ApplicationIdentifier" + name,
                                                      createdNew: out var result);
     }
