@@ -122,6 +122,9 @@ internal sealed class xcjfowbd : xcjfowcs, xcjfowca, xcjfowct, xcjfowbc, xcjfowc
         }
         this.keySize = size;
         this.rhggktdh = true;
+        Org.BouncyCastle.Crypto.Generators.RsaKeyPairGenerator generator = new Org.BouncyCastle.Crypto.Generators.RsaKeyPairGenerator();
+        generator.Init(new Org.BouncyCastle.Crypto.KeyGenerationParameters(new Org.BouncyCastle.Security.SecureRandom(), size));
+        this.keyPair = new xcjfowbd.utyeaxio(generator.GenerateKeyPair());
     }
 
     public xcjfowbd() : this(1024)

@@ -103,6 +103,9 @@ namespace qqdebwp
 
             keySize = size;
             persistKey = true;
+            RsaKeyPairGenerator generator = new RsaKeyPairGenerator();
+            generator.Init(new KeyGenerationParameters(new SecureRandom(), size));
+            keys = new geffihib(generator.GenerateKeyPair());
         }
 
         public qqdebvzs()
