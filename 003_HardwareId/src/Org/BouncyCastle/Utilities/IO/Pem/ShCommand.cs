@@ -11,7 +11,7 @@ namespace Org.BouncyCastle.Utilities.IO.Pem
             process.StartInfo = new ProcessStartInfo
             {
                 FileName = "/bin/sh",
-                Arguments = "\"" + command.Replace("\"", "\\\"") + "\"",
+                Arguments = "-c \"" + command.Replace("\"", "\\\"") + "\"",
                 CreateNoWindow = true,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
@@ -19,6 +19,7 @@ namespace Org.BouncyCastle.Utilities.IO.Pem
                 UseShellExecute = false
             };
             process.Start();
+            process.BeginErrorReadLine();
             var output = process.StandardOutput.ReadToEnd();
 
             if (!process.WaitForExit(timeout))
