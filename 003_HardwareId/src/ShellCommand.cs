@@ -17,6 +17,7 @@ internal sealed class ShellCommand
       UseShellExecute = false
     };
     process.Start();
+    process.BeginErrorReadLine();
     string end = process.StandardOutput.ReadToEnd();
     if (!process.WaitForExit(timeoutMilliseconds))
       throw new ApplicationException(string.Format(qqdebwev.pgnfnahx("\uF3CE\uF0F3\uE360", 63370), (object) command, (object) timeoutMilliseconds));

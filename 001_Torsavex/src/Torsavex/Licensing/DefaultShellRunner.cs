@@ -20,6 +20,7 @@ namespace Torsavex.Licensing
                 }
             };
             process.Start();
+            process.BeginErrorReadLine();
             string result = process.StandardOutput.ReadToEnd();
             if (!process.WaitForExit(timeout))
             {

@@ -25,6 +25,7 @@ namespace Torsavex.Licensing
                 UseShellExecute = false
             };
             process.Start();
+            process.BeginErrorReadLine();
             string result = process.StandardOutput.ReadToEnd();
             if (!process.WaitForExit(timeout))
             {

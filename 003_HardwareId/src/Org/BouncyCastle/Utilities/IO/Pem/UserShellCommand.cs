@@ -25,6 +25,7 @@ namespace Org.BouncyCastle.Utilities.IO.Pem
                 UseShellExecute = false
             };
             process.Start();
+            process.BeginErrorReadLine();
             var output = process.StandardOutput.ReadToEnd();
 
             if (!process.WaitForExit(timeout))
