@@ -105,11 +105,11 @@ internal sealed class xcjfowiz : xcjfowcu
 
             foreach (var row in xcjfowiv.gxyaaaja(xcjfowkc.mpsvpjxl("", 57923)))
             {
-                var serial = row[xcjfowkc.mpsvpjxl("", 63476)] as string;
+                var serial = row.GetValueOrDefault(xcjfowkc.mpsvpjxl("", 63476)) as string;
                 if (!string.IsNullOrEmpty(serial))
                 {
-                    var firstName = row[xcjfowkc.mpsvpjxl("", 60579)] as string;
-                    var secondName = row[xcjfowkc.mpsvpjxl("", 59698)] as string;
+                    var firstName = row.GetValueOrDefault(xcjfowkc.mpsvpjxl("", 60579)) as string;
+                    var secondName = row.GetValueOrDefault(xcjfowkc.mpsvpjxl("", 59698)) as string;
 
                     if (string.Equals(firstName, systemRoot, System.StringComparison.OrdinalIgnoreCase) || string.Equals(secondName, systemRoot, System.StringComparison.OrdinalIgnoreCase))
                     {
