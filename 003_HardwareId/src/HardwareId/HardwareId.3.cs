@@ -62,9 +62,10 @@ namespace HardwareID
                     }
 
                     using (StringWriter sw = new StringWriter(builder))
-                    using (XmlWriter writer = XmlWriter.Create(sw))
+                    using (XmlWriter writer = XmlWriter.Create(sw, new XmlWriterSettings { OmitXmlDeclaration = true }))
+                    using (XmlReader subtree = reader.ReadSubtree())
                     {
-                        writer.WriteNode(reader, true);
+                        writer.WriteNode(subtree, true);
                     }
 
                     continue;
