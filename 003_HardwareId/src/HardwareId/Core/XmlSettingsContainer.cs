@@ -156,7 +156,7 @@ namespace HardwareId.Core
 
         public string SaveToMemory(bool bIndent = true)
         {
-            _xdSettings = this.GetXmlDocument(true);
+            XDocument xd = this.GetXmlDocument(true);
 
             XmlWriterSettings xws = new XmlWriterSettings();
 
@@ -167,7 +167,7 @@ namespace HardwareId.Core
             StringBuilder sb = new StringBuilder();
             using (XmlWriter w = XmlWriter.Create(new UnicodeStringWriter(sb, m_encoding), xws))
             {
-                _xdSettings.Save(w);
+                xd.Save(w);
             }
 
             return sb.ToString();
@@ -193,7 +193,7 @@ namespace HardwareId.Core
         {
             if (sOut == null) { throw new ArgumentNullException(nameof(sOut)); }
 
-            _xdSettings = this.GetXmlDocument(true);
+            XDocument xd = this.GetXmlDocument(true);
 
             XmlWriterSettings xws = new XmlWriterSettings();
             xws.CloseOutput = false;
@@ -202,7 +202,7 @@ namespace HardwareId.Core
             xws.Encoding = m_encoding;
 
             XmlWriter w = XmlWriter.Create(sOut, xws);
-            try { _xdSettings.WriteTo(w); }
+            try { xd.WriteTo(w); }
             finally { w.Close(); }
         }
 
