@@ -22,7 +22,7 @@ namespace HardwareId.wugndgxg
         {
             ThrowIfDisposed();
             var options = this.icdyntyp.adywevyk;
-            return this.tokenClients.GetOrAdd(options.tbphqukc, key =>
+            return this.tokenClients.GetOrAdd(name, key =>
             {
                 var httpClient = CreateHttpClient();
                 var tokenUri = kbyzlemg.ntchtxzc(options.tbphqukc, $"{name}.{nameof(vnydakpn.iel)}");
