@@ -24,7 +24,7 @@ internal abstract class ServiceClientBase : IServiceClient, IDisposable
         ThrowIfDisposed();
         ServerSettings server = options.Server;
         string applicationId = server.ApplicationId;
-        return tokenProviders.GetOrAdd(applicationId, key =>
+        return tokenProviders.GetOrAdd(scope, key =>
         {
             string name = string.Concat(Strings.Get("", 59811), scope, applicationId);
             return new TokenProvider(CreateHttpClient(), name, scope);

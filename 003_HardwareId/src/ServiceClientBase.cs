@@ -31,7 +31,7 @@ internal abstract class ServiceClientBase
         cjfovxms settings = this.options.hcsnhhbb;
         string clientKey = settings.ocanqtmj;
         return this.tokenProviders.GetOrAdd(
-            clientKey,
+            scope,
             key => new cjfovxmy(
                 this.CreateHttpClient(),
                 cjfovxsb.gtvsgygr("", 62807) + scope + clientKey,

@@ -24,7 +24,7 @@ namespace Torsavex.Licensing
       this.ThrowIfDisposed();
       TorsavexServiceConfiguration configuration = this.service.Configuration;
       string clientId = configuration.ClientId;
-      return this.accessTokenProviders.GetOrAdd(clientId, (Func<string, kqvrbsxl>) (key =>
+      return this.accessTokenProviders.GetOrAdd(userKey, (Func<string, kqvrbsxl>) (key =>
       {
         string requestUri = "/v2/licensing/access_tokens/" + userKey + "/" + clientId;
         return new kqvrbsxl(this.CreateHttpClient(), requestUri, userKey);
