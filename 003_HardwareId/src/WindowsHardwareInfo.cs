@@ -15,16 +15,16 @@ internal sealed class WindowsHardwareInfo : cjfovxko {
     public string SystemModel {
         get {
             string Model;
-            if (                 RegistryValues.TryGetValue("HKLM\\HARDWARE\\BIOS\\SystemFamily", out Model)) {
+            if (                 RegistryValues.TryGetValue("SystemFamily", out Model)) {
                 return Model;
             }
             string ModelVersion;
-            if (                 RegistryValues.TryGetValue("HKLM\\SYSTEM\\HardwareConfig\\Current\\SystemFamily", out Model)) {
+            if (                 RegistryValues.TryGetValue("SystemFamily", out Model)) {
                 return Model;
             }
             string Manufacturer;
-            if (                 RegistryValues.TryGetValue("HKLM\\HARDWARE\\BIOS\\SystemManufacturer", out Manufacturer)) {
-                if (                 RegistryValues.TryGetValue("HKLM\\HARDWARE\\BIOS\\SystemVersion", out ModelVersion)) {
+            if (                 RegistryValues.TryGetValue("SystemManufacturer", out Manufacturer)) {
+                if (                 RegistryValues.TryGetValue("SystemVersion", out ModelVersion)) {
                     return Manufacturer + " " + ModelVersion;
                 }
             }
@@ -47,7 +47,7 @@ internal sealed class WindowsHardwareInfo : cjfovxko {
     public string ProcessorName {
         get {
             object Name;
-            if (                 ProcessorRegistryValues.TryGetValue("HKLM\\HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0\\ProcessorNameString", out Name)) {
+            if (                 ProcessorRegistryValues.TryGetValue("ProcessorNameString", out Name)) {
                 return Convert.ToString(Name);
             }
             return string.Empty;
@@ -56,7 +56,7 @@ internal sealed class WindowsHardwareInfo : cjfovxko {
     public string ProcessorManufacturer {
         get {
             object Manufacturer;
-            if (                 ProcessorRegistryValues.TryGetValue("HKLM\\HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0\\VendorIdentifier", out Manufacturer)) {
+            if (                 ProcessorRegistryValues.TryGetValue("VendorIdentifier", out Manufacturer)) {
                 return Convert.ToString(Manufacturer);
             }
             return string.Empty;
@@ -65,7 +65,7 @@ internal sealed class WindowsHardwareInfo : cjfovxko {
     public string ProcessorIdentifier {
         get {
             object Identifier;
-            if (                 ProcessorRegistryValues.TryGetValue("HKLM\\HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0\\Identifier", out Identifier)) {
+            if (                 ProcessorRegistryValues.TryGetValue("Identifier", out Identifier)) {
                 return Convert.ToString(Identifier);
             }
             return string.Empty;
@@ -132,7 +132,7 @@ internal sealed class WindowsHardwareInfo : cjfovxko {
     public string BaseBoardModel {
         get {
             string Model;
-            if (                 RegistryValues.TryGetValue("HKLM\\HARDWARE\\DESCRIPTION\\System\\BIOS\\BaseBoardProduct", out Model)) {
+            if (                 RegistryValues.TryGetValue("BaseBoardProduct", out Model)) {
                 return Model;
             }
             return string.Empty;
@@ -141,7 +141,7 @@ internal sealed class WindowsHardwareInfo : cjfovxko {
     public string BaseBoardManufacturer {
         get {
             string Manufacturer;
-            if (                 RegistryValues.TryGetValue("HKLM\\HARDWARE\\DESCRIPTION\\System\\BIOS\\BaseBoardManufacturer", out Manufacturer)) {
+            if (                 RegistryValues.TryGetValue("BaseBoardManufacturer", out Manufacturer)) {
                 return Manufacturer;
             }
             return string.Empty;
