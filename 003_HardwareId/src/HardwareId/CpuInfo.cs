@@ -157,7 +157,7 @@ namespace HardwareId
         {
             get
             {
-                var ps = Wmi.QueryValues(@"SELECT * FROM Win32_Process", new[] { "ExecutablePath" });
+                var ps = Wmi.QueryValues(@"SELECT * FROM Win32_Process WHERE ProcessId = " + Environment.ProcessId, new[] { "ExecutablePath" });
                 if (ps.Length == 0)
                     return string.Empty;
                 return ps[0];
