@@ -134,7 +134,7 @@ internal sealed class LinuxHardwareInfo : IHardwareInfo
         {
             object value;
 
-            return (!CpuInfoData.TryGetValue("modelName", out value))
+            return (!CpuInfoData.TryGetValue("model name", out value))
                 ? string.Empty
                 : (string)value;
         }
@@ -158,7 +158,7 @@ internal sealed class LinuxHardwareInfo : IHardwareInfo
         {
             object value;
 
-            return (!CpuInfoData.TryGetValue("cpuFamily", out value))
+            return (!CpuInfoData.TryGetValue("cpu family", out value))
                 ? string.Empty
                 : (string)value;
         }
@@ -170,7 +170,7 @@ internal sealed class LinuxHardwareInfo : IHardwareInfo
         {
             object value;
 
-            return (!CpuInfoData.TryGetValue("cpuModel", out value))
+            return (!CpuInfoData.TryGetValue("model", out value))
                 ? string.Empty
                 : (string)value;
         }
@@ -182,7 +182,7 @@ internal sealed class LinuxHardwareInfo : IHardwareInfo
         {
             object value;
 
-            return (!CpuInfoData.TryGetValue("coreIds", out value))
+            return (!CpuInfoData.TryGetValue("core id", out value))
                 ? new string[0]
                 : new string[] { (string)value };
         }
