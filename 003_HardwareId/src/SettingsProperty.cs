@@ -184,7 +184,7 @@ internal sealed class SettingsProperty
                 isBoolean = true;
                 cantSetValue = true;
             }
-            else
+            else if (btype.Length > 0)
             {
                 throw new ArgumentException(String.Format("Unknown Property kind in: {0} (for {1})", s, btype), "s");
             }
@@ -194,14 +194,14 @@ internal sealed class SettingsProperty
             {
                 this.nettype = 1;
                 string defaultValue = matchName.Groups["Default"].Value;
-                value = (defaultValue == "?") ? 1 : Int32.Parse(defaultValue);
+                value = (defaultValue.Length == 0 || defaultValue == "?") ? 1 : Int32.Parse(defaultValue);
             }
             else
             {
                 if (nettype == "i" || nettype == "integer")
                     nettype = "int";
 
-                this.nettype = (nettype == "double") ? 2 : (nettype == "str") ? 0 : 1;
+                this.nettype = (nettype == "d" || nettype == "double") ? 2 : (nettype == "s" || nettype == "str") ? 0 : 1;
                 if (this.nettype == 2)
                     value = 1d;
                 else if (this.nettype == 1)
