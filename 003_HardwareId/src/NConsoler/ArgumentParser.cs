@@ -362,6 +362,7 @@ namespace NConsoler
 
             string prefix = regexMatch.Groups[1].Value;
             identity = regexMatch.Groups["Name"].Value;
+            value = regexMatch.Groups["Value"].Value;
             Match extendedMatch = KeyValueExpression.Match(identity);
 
             if (prefix == "--" && extendedMatch.Success == true)
