@@ -79,7 +79,7 @@ namespace BBx.Protocol
                 if (!string.IsNullOrEmpty(implementation))
                 {
                     sb.Append(";");
-                    sb.Append(";");
+                    sb.Append("impl=");
                     sb.Append(implementation);
                 }
                 if (configuration != null)
