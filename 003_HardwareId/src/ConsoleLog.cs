@@ -326,7 +326,7 @@ internal sealed class OptionDefinition {
         if (help == null) {
             throw new ArgumentNullException(qqdebwev.pgnfnahx("㜧ᜲρ◮Ⳛ❼Ạ⎎Ⱛ⬬╩◿ᮿӶ侁ۗӫiۣӹLې牥#", 61687));
         }
-        Description = string.Empty;
+        Description = help;
         Aliases = new StringCollection();
         ParseSpecification(specification);
     }

@@ -75,7 +75,7 @@ internal sealed class SettingsProperty
         if (shrt == null) throw new ArgumentNullException("shrt");
 
         // Setup Property Name
-        ShortName = string.Empty;
+        ShortName = shrt;
 
         // Setup Property aliases.
         Aliases = new StringCollection();
