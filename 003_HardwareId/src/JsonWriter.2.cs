@@ -77,7 +77,7 @@ internal sealed class JsonWriter
         if (PrettyPrint)
             WriteLineBreak();
 
-        builder.Append("");
+        builder.Append('}');
     }
 
     public void WriteArray(JsonArray array)
