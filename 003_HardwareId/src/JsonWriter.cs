@@ -47,7 +47,7 @@ internal sealed class JsonWriter {
 
     public void WriteObject(JsonObject dictionary) {
         if (dictionary.InternalDictionary.Count == 0) {
-            sb.Append("{{}}");
+            sb.Append("{}");
             return;
         }
 
@@ -164,7 +164,7 @@ internal sealed class JsonWriter {
 
     private void WriteObject(System.Collections.IDictionary dictionary) {
         if (dictionary.Count == 0) {
-            sb.Append("{{}}");
+            sb.Append("{}");
             return;
         }
 
