@@ -230,7 +230,7 @@ internal sealed class vnydakye : vnydaktb, vnydaksu, vnydaksv, vnydaktl
 
     private XDocument BuildDocument(bool includeCrypto)
     {
-        XNamespace xNamespace = XNamespace.Get("http://www.w3.org/2000/xmlns/");
+        XNamespace xNamespace = XNamespace.Get("http://www.w3.org/2001/XMLSchema-instance");
         XDocument xDocument = new XDocument(new XElement("iPushClientInfo", new XAttribute(XNamespace.Xmlns + "xsi", xNamespace)));
         if (lwbwoknr)
         {
