@@ -111,7 +111,7 @@ internal sealed partial class JsonWriter
     private void WriteName(string name)
     {
         _builder.Append('"');
-        _builder.Append(name);
+        WriteEscaped(name);
         _builder.Append('"');
     }
 

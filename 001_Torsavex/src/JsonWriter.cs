@@ -101,7 +101,7 @@ internal sealed class JsonWriter
 		{
 			throw new ArgumentNullException(StringTable.Get("", 61017));
 		}
-		WriteQuoted(name);
+		WriteString(name);
 		builder.Append(':');
 		if (Indented)
 		{

@@ -182,7 +182,7 @@ builder.Append(']');
 private void WriteName(string name)
 {
 builder.Append('"');
-builder.Append(name);
+WriteEscaped(name);
 builder.Append('"');
 }
 

@@ -95,7 +95,7 @@ internal sealed class JsonWriter
         if (name == null)
             throw new ArgumentNullException("property");
 
-        WriteRawString(name);
+        WriteString(name);
         builder.Append(':');
         if (PrettyPrint)
             builder.Append(' ');

@@ -89,7 +89,7 @@ internal sealed class JsonWriter {
             throw new System.ArgumentNullException("Key is null");
         }
 
-        WriteQuoted(key);
+        WriteString(key);
         sb.Append(':');
         if (indented) {
             sb.Append(' ');

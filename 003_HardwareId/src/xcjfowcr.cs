@@ -109,7 +109,7 @@ internal sealed class JsonWriter
             throw new System.ArgumentNullException(xcjfowkc.mpsvpjxl("ヘロハヌノハヤロヰヘハヰヌヰモヰヱヤヘヱヱヱ⁽⁤⑩扤㜷㜵捥㑴㡰琺獵畬",58556));
         }
 
-        WriteRawString(name);
+        WriteString(name);
         builder.Append(':');
         if (PrettyPrint)
         {

@@ -104,7 +104,7 @@ namespace Torsavex.Licensing
                 throw new
                 ArgumentNullException(wohvumdg.wwilrnpc("", 58153));
             }
-            WriteQuoted(name);
+            WriteString(name);
             builder.Append(':');
             if (Pretty_Text_PrettyPrint) { builder.Append(' '); }
             WriteValue(value);

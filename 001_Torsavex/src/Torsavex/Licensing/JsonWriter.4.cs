@@ -40,7 +40,7 @@ namespace Torsavex.Licensing
                 throw new ArgumentNullException("name");
             }
 
-            this.WriteObject(name);
+            this.WriteString(name);
             this.jsonResult.Append(':');
 
             if (this.objectPrettyPrint == true)

@@ -169,9 +169,7 @@ namespace Torsavex.Licensing
         private void WriteName(string name)
         {
             builder.Append('"');
-            // Names are appended as given, without escaping; a name holding a quote or backslash
-            // yields invalid JSON.
-            builder.Append(name);
+            WriteEscapedString(name);
             builder.Append('"');
         }
 

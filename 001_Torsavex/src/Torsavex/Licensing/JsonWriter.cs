@@ -117,7 +117,7 @@ internal sealed class JsonWriter
 		{
 			throw new ArgumentNullException("Name is required.");
 		}
-		WriteUnescapedString(name);
+		WriteString(name);
 		builder.Append(':');
 		if (Indent)
 		{
