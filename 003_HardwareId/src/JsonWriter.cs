@@ -47,7 +47,7 @@ internal sealed class JsonWriter {
 
     public void WriteObject(JsonObject dictionary) {
         if (dictionary.InternalDictionary.Count == 0) {
-            sb.Append("{{}}");
+            sb.Append("{}");
             return;
         }
 
@@ -89,7 +89,7 @@ internal sealed class JsonWriter {
             throw new System.ArgumentNullException("Key is null");
         }
 
-        WriteQuoted(key);
+        WriteString(key);
         sb.Append(':');
         if (indented) {
             sb.Append(' ');
@@ -164,7 +164,7 @@ internal sealed class JsonWriter {
 
     private void WriteObject(System.Collections.IDictionary dictionary) {
         if (dictionary.Count == 0) {
-            sb.Append("{{}}");
+            sb.Append("{}");
             return;
         }
 
