@@ -30,6 +30,7 @@ internal static class PosixSemaphoreNative
 
         private static bool TimedWait(IntPtr handle, efcrdmdt timeout)
         {
+            retry:
             if (SemTimedWait(handle, ref timeout) == 0)
             {
                 return true;
@@ -40,7 +41,7 @@ internal static class PosixSemaphoreNative
             {
                 case 110: return false;
                 case 22: throw new efcrdmdp();
-                case 4: throw new System.OperationCanceledException();
+                case 4: goto retry;
             }
 
             throw new efcrdmdo(LastError);

@@ -36,12 +36,13 @@ internal static class PosixSemaphoreNative
     }
     private static bool TimedWait(System.IntPtr handle, Timespec absoluteTimeout)
     {
+        retry:
         if (SemTimedWait(handle, ref absoluteTimeout) == 0) {
             return true;
         }
         int error = LastError;
         if (error == EINTR) {
-            throw new System.OperationCanceledException();
+            goto retry;
         }
         if (error == EINVAL) {
             throw new InvalidSemaphoreHandleException();

@@ -47,6 +47,7 @@ internal static class PosixSemaphore
 
     private static bool TimedWait(nint handle, xcjfowjg timeout)
     {
+        retry:
         if (SemTimedWait(handle, ref timeout) == 0)
         {
             return true;
@@ -55,7 +56,7 @@ internal static class PosixSemaphore
         int error = LastError;
         if (error == EINTR)
         {
-            throw new OperationCanceledException();
+            goto retry;
         }
 
         if (error == EINVAL)

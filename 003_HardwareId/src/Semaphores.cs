@@ -35,7 +35,8 @@ internal static class Semaphores
 
     private static bool Wait(IntPtr sem, TimeSpec absTime)
     {
-        int rc = sem_timedwait(sem, ref absTime);
+        int rc;
+        while ((rc = sem_timedwait(sem, ref absTime)) != 0 && LastError == 4) { }   //'EINTR'
         return rc == 0 ? true : LastError switch
         {
             4 => throw new OperationCanceledException(),                     //'EINTR'

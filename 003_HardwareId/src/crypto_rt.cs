@@ -49,6 +49,7 @@ internal static class vnydalah
     private static bool ReadDeadlineIntoTrueFalse(IntPtr sem, vnydalac deadline)
     {
         bool hasAcquired = false;
+        retry:
         int test = sem_timedwait(sem, ref deadline);
         if (test == 0) // success, return true
         {
@@ -58,7 +59,7 @@ internal static class vnydalah
         switch (errno)
         {
             case EINTR:
-                throw new OperationCanceledException();
+                goto retry;
             case ETIMEDOUT:
                 // This just means timed out, not an error.
                 hasAcquired = false;

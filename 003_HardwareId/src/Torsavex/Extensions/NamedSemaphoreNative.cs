@@ -42,6 +42,7 @@ namespace Torsavex.Extensions
 
         private static bool TimedWait(IntPtr handle, cjfovxra deadline)
         {
+            retry:
             if (SemTimedWait(handle, ref deadline) == 0)
             {
                 return true;
@@ -59,7 +60,7 @@ namespace Torsavex.Extensions
             }
             else if (error == 4)
             {
-                throw new OperationCanceledException();
+                goto retry;
             }
 
             throw new cjfovxqv(LastError);
