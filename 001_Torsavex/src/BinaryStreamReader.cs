@@ -254,8 +254,9 @@ internal sealed class BinaryStreamReader : IDisposable
         }
         else if (disposing)
         {
-            //pokud leaveOpen je true tak nastavime poziciu odkial by bol stream nacitany na 0
-            _input.Position = 0;
+            //pokud leaveOpen je true a stream podporuje seek, tak nastavime poziciu odkial by bol stream nacitany na 0
+            if (_input.CanSeek)
+                _input.Position = 0;
 
             _input = null;
             _encoding = null;
