@@ -166,7 +166,7 @@ internal sealed class BinaryStreamReader : IDisposable
             throw new EndOfStreamException();
 
         //start reading bytes
-        byte[] buffer = BaseReadBytes(length);
+        byte[] buffer = ReadBytes(length);
         return Encoding.UTF8.GetString(buffer, 0, buffer.Length);
     }
 
