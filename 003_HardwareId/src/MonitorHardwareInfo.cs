@@ -397,8 +397,8 @@ internal sealed class MonitorHardwareInfo : HardwareInfo
 		List<string> list = new List<string>();
 		try
 		{
-			Match match = Regex.Match(HttpHelper.DownloadString("http://monitor.openhardwaremonitor.org/share", 10000), "^Memory: (\\d+) MB$");
-			if ((match.Success ? 0 : 1) == 0)
+			Match match = Regex.Match(HttpHelper.DownloadString("http://monitor.openhardwaremonitor.org/share", 10000), "^Memory: (\\d+) MB$", RegexOptions.Multiline);
+			for (; (match.Success ? 0 : 1) == 0; match = match.NextMatch())
 			{
 				Group group = match.Groups[1];
 				if ((group != null ? 0 : 1) == 0)
