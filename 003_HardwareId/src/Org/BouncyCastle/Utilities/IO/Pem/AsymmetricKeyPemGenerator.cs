@@ -49,6 +49,7 @@ namespace Org.BouncyCastle.Utilities.IO.Pem
                 || algOid.Equals(X9ObjectIdentifiers.IdECPublicKey))
             {
                 keyType = "PRIVATE KEY";
+                return privInfo.GetEncoded();
             }
             else
                 throw new ArgumentException("Cannot encode private key: " + privateKey.GetType().FullName);
