@@ -58,14 +58,15 @@ namespace Shashlik.Utils
             }
             else if (oid.Equals(CryptoProObjectIdentifiers.GostR3410x2001) || oid.Equals(X9ObjectIdentifiers.IdECPublicKey))
             {
-                type = "DSA PRIVATE KEY";
+                type = "PRIVATE KEY";
+                return priKey.GetEncoded();
             }
             else
             {
                 throw new ArgumentException(key.GetType().FullName);
             }
 
-            return priKey.PrivateKey.GetEncoded();
+            return priKey.ParsePrivateKey().GetEncoded();
         }
     }
 }
