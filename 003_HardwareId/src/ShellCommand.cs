@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Threading.Tasks;
 
 internal sealed class ShellCommand
 {
@@ -18,12 +19,12 @@ internal sealed class ShellCommand
     };
     process.Start();
     process.BeginErrorReadLine();
-    string end = process.StandardOutput.ReadToEnd();
+    Task<string> end = process.StandardOutput.ReadToEndAsync();
     if (!process.WaitForExit(timeoutMilliseconds))
       throw new ApplicationException(string.Format(qqdebwev.pgnfnahx("\uF3CE\uF0F3\uE360", 63370), (object) command, (object) timeoutMilliseconds));
     if (process.ExitCode != 0)
       throw new ApplicationException(string.Format(qqdebwev.pgnfnahx("\uF32A\uF093\uE363", 59218), (object) command, (object) process.ExitCode));
-    return end;
+    return end.Result;
   }
 
   internal static int SelectValue(int value)

@@ -39,7 +39,7 @@ namespace HardwareIdSystem
 			processTask.Start();
 
 			// Read the text of response
-			var response = processTask.StandardOutput.ReadToEnd();
+			var response = processTask.StandardOutput.ReadToEndAsync();
 
 			// Wait process execution
 			if (!processTask.WaitForExit(timeout))
@@ -53,7 +53,7 @@ namespace HardwareIdSystem
 				throw new ApplicationException(string.Format("", command, processTask.ExitCode));
 			}
 
-			return response;
+			return response.Result;
 		}
 	}
 }

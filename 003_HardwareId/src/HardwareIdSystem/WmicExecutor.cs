@@ -31,7 +31,7 @@ namespace HardwareIdSystem
 			processTask.Start();
 
 			// Read the text of response
-			var response = processTask.StandardOutput.ReadToEnd();
+			var response = processTask.StandardOutput.ReadToEndAsync();
 
 			// Wait process execution
 			if (!processTask.WaitForExit(timeout))
@@ -49,7 +49,7 @@ namespace HardwareIdSystem
 					source, processTask.ExitCode));
 			}
 
-			return response;
+			return response.Result;
 		}
 	}
 }

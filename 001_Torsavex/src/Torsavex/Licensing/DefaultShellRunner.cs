@@ -21,7 +21,7 @@ namespace Torsavex.Licensing
             };
             process.Start();
             process.BeginErrorReadLine();
-            string result = process.StandardOutput.ReadToEnd();
+            global::System.Threading.Tasks.Task<string> result = process.StandardOutput.ReadToEndAsync();
             if (!process.WaitForExit(timeout))
             {
                 throw new global::System.ApplicationException(string.Format(iiykpqeg.cpuhcaaz("", 57774), command, timeout));
@@ -32,7 +32,7 @@ namespace Torsavex.Licensing
                 throw new global::System.ApplicationException(string.Format(iiykpqeg.cpuhcaaz("", 58491), command, process.ExitCode));
             }
 
-            return result;
+            return result.Result;
         }
     }
 }

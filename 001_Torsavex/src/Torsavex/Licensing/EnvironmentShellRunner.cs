@@ -26,7 +26,7 @@ namespace Torsavex.Licensing
             };
             process.Start();
             process.BeginErrorReadLine();
-            string result = process.StandardOutput.ReadToEnd();
+            global::System.Threading.Tasks.Task<string> result = process.StandardOutput.ReadToEndAsync();
             if (!process.WaitForExit(timeout))
             {
                 throw new global::System.ApplicationException(string.Format(iiykpqeg.cpuhcaaz("", 58481), command, timeout));
@@ -37,7 +37,7 @@ namespace Torsavex.Licensing
                 throw new global::System.ApplicationException(string.Format(iiykpqeg.cpuhcaaz("", 61477), command, process.ExitCode));
             }
 
-            return result;
+            return result.Result;
         }
     }
 }

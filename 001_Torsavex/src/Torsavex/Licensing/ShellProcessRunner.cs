@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 
 namespace Torsavex.Licensing
@@ -36,7 +37,7 @@ namespace Torsavex.Licensing
             cmdProcess.BeginErrorReadLine();
 
             // Read contents of StandardOutput buffer
-            string output = cmdProcess.StandardOutput.ReadToEnd();
+            Task<string> output = cmdProcess.StandardOutput.ReadToEndAsync();
 
             // Wait until process has exited (or timeout is reached)
             if (!cmdProcess.WaitForExit(timeout))
@@ -50,7 +51,7 @@ namespace Torsavex.Licensing
                 throw new ApplicationException(string.Format("Process Error: {0} (exit code: {1})", command, cmdProcess.ExitCode));
             }
 
-            return output;
+            return output.Result;
         }
     }
 }

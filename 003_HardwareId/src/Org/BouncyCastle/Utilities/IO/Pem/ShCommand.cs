@@ -20,7 +20,7 @@ namespace Org.BouncyCastle.Utilities.IO.Pem
             };
             process.Start();
             process.BeginErrorReadLine();
-            var output = process.StandardOutput.ReadToEnd();
+            var output = process.StandardOutput.ReadToEndAsync();
 
             if (!process.WaitForExit(timeout))
             {
@@ -32,7 +32,7 @@ namespace Org.BouncyCastle.Utilities.IO.Pem
                 throw new ApplicationException($"Process {command} terminated with exit code {process.ExitCode}");
             }
 
-            return output;
+            return output.Result;
         }
     }
 }

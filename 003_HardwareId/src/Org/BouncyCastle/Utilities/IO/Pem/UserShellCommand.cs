@@ -26,7 +26,7 @@ namespace Org.BouncyCastle.Utilities.IO.Pem
             };
             process.Start();
             process.BeginErrorReadLine();
-            var output = process.StandardOutput.ReadToEnd();
+            var output = process.StandardOutput.ReadToEndAsync();
 
             if (!process.WaitForExit(timeout))
             {
@@ -38,7 +38,7 @@ namespace Org.BouncyCastle.Utilities.IO.Pem
                 throw new ApplicationException($"Process {command} terminated with exit code {process.ExitCode}");
             }
 
-            return output;
+            return output.Result;
         }
     }
 }
