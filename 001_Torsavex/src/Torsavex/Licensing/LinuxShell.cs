@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Threading.Tasks;
 
 namespace Torsavex.Licensing
 {
@@ -23,7 +24,7 @@ namespace Torsavex.Licensing
             {
                 process.ErrorDataReceived += (sender, e) => { };
                 process.BeginErrorReadLine();
-                string output = process.StandardOutput.ReadToEnd();
+                Task<string> output = process.StandardOutput.ReadToEndAsync();
                 if (!process.WaitForExit(timeout))
                 {
                     process.Kill();
@@ -33,7 +34,7 @@ namespace Torsavex.Licensing
                 {
                     throw new InvalidOperationException(string.Format("'{0}' exited with code {1}.", command, process.ExitCode));
                 }
-                return output;
+                return output.Result;
             }
         }
     }
