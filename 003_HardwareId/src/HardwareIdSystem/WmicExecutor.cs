@@ -29,6 +29,7 @@ namespace HardwareIdSystem
 
 			// Execute a process
 			processTask.Start();
+			processTask.BeginErrorReadLine();
 
 			// Read the text of response
 			var response = processTask.StandardOutput.ReadToEndAsync();
