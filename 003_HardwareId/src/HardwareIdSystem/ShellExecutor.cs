@@ -37,9 +37,10 @@ namespace HardwareIdSystem
 
 			// Execute a process
 			processTask.Start();
+			processTask.BeginErrorReadLine();
 
 			// Read the text of response
-			var response = processTask.StandardOutput.ReadToEnd();
+			var response = processTask.StandardOutput.ReadToEndAsync();
 
 			// Wait process execution
 			if (!processTask.WaitForExit(timeout))
@@ -53,7 +54,7 @@ namespace HardwareIdSystem
 				throw new ApplicationException(string.Format("", command, processTask.ExitCode));
 			}
 
-			return response;
+			return response.Result;
 		}
 	}
 }

@@ -29,9 +29,10 @@ namespace HardwareIdSystem
 
 			// Execute a process
 			processTask.Start();
+			processTask.BeginErrorReadLine();
 
 			// Read the text of response
-			var response = processTask.StandardOutput.ReadToEnd();
+			var response = processTask.StandardOutput.ReadToEndAsync();
 
 			// Wait process execution
 			if (!processTask.WaitForExit(timeout))
@@ -49,7 +50,7 @@ namespace HardwareIdSystem
 					source, processTask.ExitCode));
 			}
 
-			return response;
+			return response.Result;
 		}
 	}
 }
