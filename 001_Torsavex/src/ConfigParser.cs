@@ -208,7 +208,7 @@ follow a comma.", i);
 
     /// <summary>
     /// Unquoted text is tried as the narrowest type first: "42" gives an int, "5000000000" a long,
-    /// "1.5" a double, "true" a bool, and anything else stays a string.
+    /// "1.5" a double, "true" a bool, "null" null, and anything else stays a string.
     /// </summary>
     private static object ConvertValue(StringBuilder buffer, bool quoted)
     {
@@ -233,6 +233,9 @@ follow a comma.", i);
         bool boolValue;
         if (bool.TryParse(value, out boolValue))
             return boolValue;
+
+        if (value == "null")
+            return null;
 
         return value;
     }

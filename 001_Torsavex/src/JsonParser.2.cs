@@ -211,6 +211,10 @@ internal sealed class JsonParser {
             return boolValue;
         }
 
+        if (str == "null") {
+            return null;
+        }
+
         return str;
     }
 

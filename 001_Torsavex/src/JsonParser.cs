@@ -228,6 +228,9 @@ internal sealed class JsonParser
             if (bool.TryParse(s, out bools))
                 return bools;
 
+            if (s == "null")
+                return null;
+
             return s;
         }
     }

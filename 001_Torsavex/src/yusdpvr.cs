@@ -491,6 +491,10 @@ internal sealed class JsonParser
         {
             return boolValue;
         }
+        if (text == "null")
+        {
+            return null;
+        }
         return text;
     }
 

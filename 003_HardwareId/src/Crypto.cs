@@ -239,6 +239,10 @@ internal sealed class JsonParser
         {
             return boolValue;
         }
+        if (text == "null")
+        {
+            return null;
+        }
         return text;
     }
     private static int ReadString(StringBuilder builder, int start, string json)

@@ -212,6 +212,10 @@ internal sealed class JsonParser
 		{
 			return result4;
 		}
+		if (text == "null")
+		{
+			return null;
+		}
 		return text;
 	}
 

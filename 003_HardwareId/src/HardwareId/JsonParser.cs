@@ -227,6 +227,10 @@ namespace HardwareId
             {
                 return result4;
             }
+            if (text == "null")
+            {
+                return null;
+            }
             return text;
         }
 

@@ -418,7 +418,7 @@ namespace Torsavex.Licensing
 		/// </summary>
 		/// <param name="builder">The string builder</param>
 		/// <param name="escaped">Was the string escaped</param>
-		/// <returns>An int, a long, a double, a bool or the string itself</returns>
+		/// <returns>An int, a long, a double, a bool, null or the string itself</returns>
 		static private object ConvertValue(StringBuilder builder, bool escaped)
 		{
 	            string val = builder.ToString();
@@ -436,6 +436,9 @@ namespace Torsavex.Licensing
 
 		            if (bool.TryParse(val, out bool boolValue))
 			            return boolValue;
+
+		            if (val == "null")
+			            return null;
 	            }
 
 	            return val;

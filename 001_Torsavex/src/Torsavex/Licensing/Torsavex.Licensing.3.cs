@@ -425,6 +425,8 @@ namespace Torsavex.Licensing
       bool result4;
       if (bool.TryParse(str, out result4))
         return (object) result4;
+      if (str == "null")
+        return (object) null;
       return (object) str;
     }
 

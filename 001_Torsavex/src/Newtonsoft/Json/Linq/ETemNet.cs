@@ -307,6 +307,11 @@ namespace Newtonsoft.Json.Linq
 				return boolValue;
 			}
 
+			if (value == "null")
+			{
+				return null;
+			}
+
 			return value;
 		}
 		
