@@ -63,9 +63,9 @@ specified, property name cannot be specified on restriction.", i);
                     if (current != null)
                     {
                         current.Add(array);
-                        // Unlike '{', the new array is not pushed; its parent is, so the matching
-                        // ']' pops straight back to the enclosing container.
-                        stack.Push(current);
+                        // As with '{', the new array is pushed, so a ',' after a member object
+                        // returns to the array; the matching ']' leaves the enclosing container current.
+                        stack.Push(array);
                     }
                     else
                     {
@@ -120,6 +120,8 @@ expression.", i);
                         current.Add(ConvertValue(buffer, quoted));
 
                     current = stack.Pop();
+                    if (stack.Count != 0)
+                        current = stack.Peek();
                     buffer.Length = 0;
                     break;
                 case ':':

@@ -50,7 +50,7 @@ internal sealed class JsonParser {
                     ktxxmqtx array = new ktxxmqtx();
                     if (current != null) {
                         current.Add(array);
-                        stack.Push(current);
+                        stack.Push(array);
                     } else if (stack.Count == 0) {
                         stack.Push(array);
                     } else {
@@ -105,6 +105,9 @@ internal sealed class JsonParser {
                     }
 
                     current = stack.Pop();
+                    if (stack.Count != 0) {
+                        current = stack.Peek();
+                    }
                     buffer.Length = 0;
                     break;
                 case ':':

@@ -101,7 +101,7 @@ internal sealed class JsonParser
                     if (value != null)
                     {
                         value.Add(objArr);
-                        objStack.Push(value);
+                        objStack.Push(objArr);
                     }
                     else if (objStack.Count == 0)
                     {
@@ -129,6 +129,8 @@ internal sealed class JsonParser
                     }
 
                     value = objStack.Pop();
+                    if (objStack.Count != 0)
+                        value = objStack.Peek();
 
                     buffer.Length = 0;
                     break;

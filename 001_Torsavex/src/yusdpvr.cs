@@ -317,7 +317,7 @@ internal sealed class JsonParser
                     if (node != null)
                     {
                         node.Add(array);
-                        stack.Push(node);
+                        stack.Push(array);
                     }
                     else
                     {
@@ -384,6 +384,10 @@ internal sealed class JsonParser
                         }
                     }
                     node = stack.Pop();
+                    if (stack.Count != 0)
+                    {
+                        node = stack.Peek();
+                    }
                     stringBuilder.Length = 0;
                     break;
                 case ':':

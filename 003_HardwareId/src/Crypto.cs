@@ -112,7 +112,7 @@ internal sealed class JsonParser
                         if (current != null)
                         {
                             current.Add(array);
-                            stack.Push(current);
+                            stack.Push(array);
                         }
                         else if (stack.Count != 0)
                         {
@@ -144,6 +144,10 @@ internal sealed class JsonParser
                             }
                         }
                         current = stack.Pop();
+                        if (stack.Count != 0)
+                        {
+                            current = stack.Peek();
+                        }
                         builder.Length = 0;
                         continue;
                     }

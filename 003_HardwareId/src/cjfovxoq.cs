@@ -61,7 +61,7 @@ internal sealed class JsonParser
 					if (current != null)
 					{
 						current.Add(array);
-						stack.Push(current);
+						stack.Push(array);
 					}
 					else if (stack.Count == 0)
 					{
@@ -115,6 +115,10 @@ internal sealed class JsonParser
 						current.Add(ConvertValue(stringBuilder, isString));
 					}
 					current = stack.Pop();
+					if (stack.Count != 0)
+					{
+						current = stack.Peek();
+					}
 					stringBuilder.Length = 0;
 					break;
 				case ':':

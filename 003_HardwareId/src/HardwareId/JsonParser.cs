@@ -65,7 +65,7 @@ namespace HardwareId
                             if (current != null)
                             {
                                 current.Add(jsonArray);
-                                stack.Push(current);
+                                stack.Push(jsonArray);
                             }
                             else if (stack.Count == 0)
                             {
@@ -126,6 +126,10 @@ namespace HardwareId
                             }
                         }
                         current = stack.Pop();
+                        if (stack.Count != 0)
+                        {
+                            current = stack.Peek();
+                        }
                         buffer.Length = 0;
                         break;
                     case ':':

@@ -298,7 +298,7 @@ namespace Torsavex.Licensing
 						if (current != null)
 						{
 							current.Add(jsonArray);
-							stack.Push(current);
+							stack.Push(jsonArray);
 						}
 						else if (stack.Count == 0)
 						{
@@ -336,7 +336,7 @@ namespace Torsavex.Licensing
 							buffer.Length = 0;
 							break;
 						}
-					case ']':// ends a JSON [] and pops its parent from the stack
+					case ']':// ends a JSON [] and pops it from the stack
 						{
 							if (stack.Count == 0)
 								throw new JsonParseException("Invalid JSON string");
@@ -346,6 +346,8 @@ namespace Torsavex.Licensing
 									current.Add(ConvertValue(buffer, escaped));
 							}
 							current = stack.Pop();
+							if (stack.Count != 0)
+								current = stack.Peek();
 							buffer.Length = 0;
 							break;
 						}

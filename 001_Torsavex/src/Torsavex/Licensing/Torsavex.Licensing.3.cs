@@ -309,7 +309,7 @@ namespace Torsavex.Licensing
               if (current != null)
               {
                 current.Add((JsonNode) newArray);
-                stack.Push(current);
+                stack.Push((JsonNode) newArray);
               }
               else if (stack.Count != 0)
                 throw new JsonParseException("Can't create an array here", position);
@@ -326,6 +326,8 @@ namespace Torsavex.Licensing
               if (current is JsonArray && token.Length > 0)
                 current.Add(JsonParser.ParseValue(token, quoted));
               current = stack.Pop();
+              if (stack.Count != 0)
+                current = stack.Peek();
               token.Length = 0;
               break;
             case ',':

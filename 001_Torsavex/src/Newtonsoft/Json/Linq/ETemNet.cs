@@ -134,7 +134,7 @@ namespace Newtonsoft.Json.Linq
 						if (fragment != null)
 						{
 							fragment.Add(array);
-							stuff.Push(fragment);
+							stuff.Push(array);
 						}
 						else if (stuff.Count == 0)
 						{
@@ -173,6 +173,10 @@ namespace Newtonsoft.Json.Linq
 							}
 
 							fragment = stuff.Pop();
+							if (stuff.Count != 0)
+							{
+								fragment = stuff.Peek();
+							}
 							buffer.Length = 0;
 							break;
 						}
