@@ -128,9 +128,8 @@ expression.", i);
                     if (buffer.Length == 0)
                         throw new ErrorCodeException(@"No property name was specified.", i);
 
-                    // A property name must be bare text; a quoted name ahead of a colon is
-                    // rejected.
-                    if (quoted)
+                    // A property name must be quoted; bare text ahead of a colon is rejected.
+                    if (!quoted)
                         throw new ErrorCodeException(string.Format(
 @"'{0}' cannot precede colon in strict mode", buffer), i);
 
