@@ -63,9 +63,9 @@ specified, property name cannot be specified on restriction.", i);
                     if (current != null)
                     {
                         current.Add(array);
-                        // Unlike '{', the new array is not pushed; its parent is, so the matching
-                        // ']' pops straight back to the enclosing container.
-                        stack.Push(current);
+                        // As with '{', the new array is pushed, so a ',' after a member object
+                        // returns to the array; the matching ']' leaves the enclosing container current.
+                        stack.Push(array);
                     }
                     else
                     {
@@ -120,15 +120,16 @@ expression.", i);
                         current.Add(ConvertValue(buffer, quoted));
 
                     current = stack.Pop();
+                    if (stack.Count != 0)
+                        current = stack.Peek();
                     buffer.Length = 0;
                     break;
                 case ':':
                     if (buffer.Length == 0)
                         throw new ErrorCodeException(@"No property name was specified.", i);
 
-                    // A property name must be bare text; a quoted name ahead of a colon is
-                    // rejected.
-                    if (quoted)
+                    // A property name must be quoted; bare text ahead of a colon is rejected.
+                    if (!quoted)
                         throw new ErrorCodeException(string.Format(
 @"'{0}' cannot precede colon in strict mode", buffer), i);
 
@@ -208,7 +209,7 @@ follow a comma.", i);
 
     /// <summary>
     /// Unquoted text is tried as the narrowest type first: "42" gives an int, "5000000000" a long,
-    /// "1.5" a double, "true" a bool, and anything else stays a string.
+    /// "1.5" a double, "true" a bool, "null" null, and anything else stays a string.
     /// </summary>
     private static object ConvertValue(StringBuilder buffer, bool quoted)
     {
@@ -233,6 +234,9 @@ follow a comma.", i);
         bool boolValue;
         if (bool.TryParse(value, out boolValue))
             return boolValue;
+
+        if (value == "null")
+            return null;
 
         return value;
     }

@@ -298,7 +298,7 @@ namespace Torsavex.Licensing
 						if (current != null)
 						{
 							current.Add(jsonArray);
-							stack.Push(current);
+							stack.Push(jsonArray);
 						}
 						else if (stack.Count == 0)
 						{
@@ -336,7 +336,7 @@ namespace Torsavex.Licensing
 							buffer.Length = 0;
 							break;
 						}
-					case ']':// ends a JSON [] and pops its parent from the stack
+					case ']':// ends a JSON [] and pops it from the stack
 						{
 							if (stack.Count == 0)
 								throw new JsonParseException("Invalid JSON string");
@@ -346,6 +346,8 @@ namespace Torsavex.Licensing
 									current.Add(ConvertValue(buffer, escaped));
 							}
 							current = stack.Pop();
+							if (stack.Count != 0)
+								current = stack.Peek();
 							buffer.Length = 0;
 							break;
 						}
@@ -418,7 +420,7 @@ namespace Torsavex.Licensing
 		/// </summary>
 		/// <param name="builder">The string builder</param>
 		/// <param name="escaped">Was the string escaped</param>
-		/// <returns>An int, a long, a double, a bool or the string itself</returns>
+		/// <returns>An int, a long, a double, a bool, null or the string itself</returns>
 		static private object ConvertValue(StringBuilder builder, bool escaped)
 		{
 	            string val = builder.ToString();
@@ -436,6 +438,9 @@ namespace Torsavex.Licensing
 
 		            if (bool.TryParse(val, out bool boolValue))
 			            return boolValue;
+
+		            if (val == "null")
+			            return null;
 	            }
 
 	            return val;
