@@ -274,6 +274,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
 
         string preference = paramNameMatch.Groups["prefix"].Value;
         parameterName = paramNameMatch.Groups["name"].Value;
+        paramValueString = paramNameMatch.Groups["value"].Value;
         var parameterNameMatch = _optionPatternRegex.Match(parameterName);
 
         if (preference == "?") {

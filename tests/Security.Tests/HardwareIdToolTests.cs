@@ -61,10 +61,12 @@ namespace Security.Tests
             }
         }
 
-        [Fact]
-        public void AnOptionNoDefinitionCarriesEndsInAnErrorAndExitCodeOne()
+        [Theory]
+        [InlineData("/s60877:0x01")]
+        [InlineData("/s59129s62659:value")]
+        public void AnOptionOrValueNoDefinitionCarriesEndsInAnErrorAndExitCodeOne(string arg)
         {
-            var (exitCode, output) = RunTool("/s60877:0x01");
+            var (exitCode, output) = RunTool(arg);
             Assert.Equal(1, exitCode);
             Assert.StartsWith("Error: ", output);
         }
