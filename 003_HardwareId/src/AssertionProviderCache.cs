@@ -61,14 +61,14 @@ internal sealed class AssertionProviderCache
 			vnydaktv attribute = (vnydaktv)vnydakxx.odpbrhsx(type, typeof(vnydaktv), false);
 			if (attribute != null)
 			{
+				Type providerType = attribute.opfcohxy;
 				if (provider == null)
 				{
-					_ = attribute.opfcohxy;
-					provider = GetProviderInstance(type);
+					provider = GetProviderInstance(providerType);
 				}
 				if (provider == null)
 				{
-					provider = (vnydaktu)vnydakxx.odpbrhsv(type);
+					provider = (vnydaktu)vnydakxx.odpbrhsv(providerType);
 				}
 			}
 			CacheProvider(type, provider);
