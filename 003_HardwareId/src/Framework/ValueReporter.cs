@@ -156,7 +156,7 @@ namespace Framework
             else if (Regex.IsMatch(val, @"0t[01234567]"))
             {
                 // It's an octal value
-                value = Convert.ToInt32(val, 8);
+                value = Convert.ToInt32(val.Remove(0, val.LastIndexOf('t') + 1), 8);
             }
             else
             {
