@@ -253,11 +253,11 @@ namespace HardwareId
         {
             try
             {
-                foreach (var map in Wmi.Query(@"SELECT PercentProcessorPerformance FROM Win32_PerfFormattedData_Counters_ProcessorInformation"))
+                foreach (var map in Wmi.Query(@"SELECT PercentProcessorPerformance, ProcessorFrequency FROM Win32_PerfFormattedData_Counters_ProcessorInformation"))
                 {
-                    if (map.TryGetValue("PercentProcessorPerformance", out var vr))
+                    if (map.TryGetValue("PercentProcessorPerformance", out var vr) && map.TryGetValue("ProcessorFrequency", out var fr))
                     {
-                        int l1 = ParseClockSpeed(Convert.ToString(vr));
+                        int l1 = (int)(ParseClockSpeed(Convert.ToString(fr)) * Convert.ToInt64(vr) / 100);
                         if (l1 > 0)
                         {
                             return l1;
