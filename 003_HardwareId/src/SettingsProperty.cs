@@ -129,7 +129,7 @@ internal sealed class SettingsProperty
         }
         else if (Regex.IsMatch(s, @"^([01]{4})+[bB]?$"))
         {
-            result = Convert.ToInt32(s.Remove(0, s.LastIndexOf('b') + 1), 2);
+            result = Convert.ToInt32(s.TrimEnd('b', 'B'), 2);
         }
         else if (Regex.IsMatch(s, @"0[0-7]+$"))
         {
