@@ -163,14 +163,14 @@ internal sealed class SettingsProperty
 
         string type = matchName.Groups["id"].Value;
 
-        if (type.Length > 0)
+        if (type == "?" || type == "&")
         {
             isOptional = (type == "?");
             isBoolean = (type == "&");
         }
         else
         {
-            string btype = matchName.Groups["b"].Value;
+            string btype = type;
             if (btype == ">")
             {
                 isSwitch = true;
