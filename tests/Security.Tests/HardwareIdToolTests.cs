@@ -72,6 +72,13 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void AShellCommandThatOutlivesItsTimeoutFails()
+        {
+            // The tool reads this machine's facts through LinuxShell.
+            Assert.Throws<TimeoutException>(() => LinuxShell.RunCommand("sleep 5", 1000));
+        }
+
+        [Fact]
         public void CombinedSwitchesSetEachOption()
         {
             var parser = new CommandLineParser(11);
