@@ -400,7 +400,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
                 return 0;
             }
 
-            var valuePattern = string.Concat(pattern.IsNestedParameter ? @"(?<value>[-+]?\d+)" : @"(?<value>.{1,})", !pattern.RequiresValue ? @"(?:[:=].+)?$" : string.Empty);
+            var valuePattern = string.Concat(pattern.IsNestedParameter ? @"(?<nested>[^:=]+)[:=](?<value>[-+]?\d+)" : @"(?<value>.{1,})", !pattern.RequiresValue ? @"(?:[:=].+)?$" : string.Empty);
 
             if (pattern.ValueType == 0) {
                 var stringMatch = new Regex(string.Concat(@"^\s*", valuePattern.Replace(@"(?<value>.{1,})", @"(?<value>.+)"), @"$")).Match(argumentString);
@@ -420,7 +420,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
                     return 1;
                 }
             } else if (pattern.ValueType == 1) {
-                var integerMatch = new Regex(string.Concat(@"^\s*", valuePattern.Replace(@"(?<value>.{1,})", @"(?:(?<value>[-+]?\d+)|(?<zero>[-+]?))"), @"(?<leftover>.*)$")).Match(argumentString);
+                var integerMatch = new Regex(string.Concat(@"^\s*", valuePattern.Replace(@"(?<value>.{1,})", @"(?:(?<value>[-+]?\d+)|(?<zero>[-+]))"), @"(?<leftover>.*)$")).Match(argumentString);
 
                 if (integerMatch.Success) {
                     parameterProperties.NestedName = integerMatch.Groups["nested"].Value;
@@ -445,7 +445,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
                     return 1;
                 }
             } else if (pattern.ValueType == 2) {
-                var numberMatch = new Regex(string.Concat(@"^\s*", valuePattern.Replace(@"(?<value>.{1,})", @"(?:(?<value>[-+]?\d+(?:\.\d+)?)|(?<zero>[-+]?))"), @"(?<leftover>.*)$")).Match(argumentString);
+                var numberMatch = new Regex(string.Concat(@"^\s*", valuePattern.Replace(@"(?<value>.{1,})", @"(?:(?<value>[-+]?\d+(?:\.\d+)?)|(?<zero>[-+]))"), @"(?<leftover>.*)$")).Match(argumentString);
 
                 if (numberMatch.Success) {
                     parameterProperties.NestedName = numberMatch.Groups["nested"].Value;

@@ -88,7 +88,7 @@ namespace NConsoler
             : this(initializingMask, new string[0])
         {
             this.keySets = initializingMask;
-            this.KeyPattern = @"[-a-z0-9_]+";
+            this.KeyPattern = @"[-a-zA-Z0-9_]+";
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace NConsoler
         public ArgumentParser(int initializingMask, params string[] args)
         {
             this.keySets = initializingMask;
-            this.KeyPattern = @"[-a-z0-9_]+";
+            this.KeyPattern = @"[-a-zA-Z0-9_]+";
 
             IEqualityComparer<string> comparer = this.IgnoreCase == false ? EqualityComparer<string>.Default : new IgnoreCaseComparer();
             this.indexedArguments = new List<string>();
@@ -375,7 +375,7 @@ namespace NConsoler
             if (prefix == "-" && this.EnforceSingleCharacterMatching == true)
             {
                 Match compoundMatch = identityRegex.Match(identity);
-                if (compoundMatch.Success == true)
+                if (compoundMatch.Groups["Name"].Success == true)
                 {
                     string lead = compoundMatch.Groups["Identity"].Value;
                     string letters = compoundMatch.Groups["Name"].Value;
@@ -454,7 +454,7 @@ namespace NConsoler
                     return 1;
                 }
 
-                definition.Value = (definition.Key.IsNumeric == false && identityRegex.IsMatch(identity)) ? 0 : 1;
+                definition.Value = (definition.Key.IsNumeric == false && this.keys[identity] == null) ? 0 : 1;
 
                 if (this.EnforceSingleCharacterMatching == true && remainder.Length > 0)
                 {
@@ -482,7 +482,7 @@ namespace NConsoler
                     {
                         if (definition.Key.IsBinary == true)
                         {
-                            definition.Value = !identityMatch.Success;
+                            definition.Value = this.keys[identity] != null;
                         }
                         else
                         {
@@ -496,7 +496,7 @@ namespace NConsoler
                     return 1;
                 }
 
-                if (definition.Key.IsBinary == true && identityMatch.Success == true)
+                if (definition.Key.IsBinary == true && this.keys[identity] == null)
                 {
                     definition.Value = false;
                     return 0;
