@@ -400,7 +400,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
                 return 0;
             }
 
-            var valuePattern = string.Concat(pattern.IsNestedParameter ? @"(?<nested>[^:=]+)[:=](?<value>[-+]?\d+)" : @"(?<value>.{1,})", !pattern.RequiresValue ? @"(?:[:=].+)?$" : string.Empty);
+            var valuePattern = string.Concat(pattern.IsNestedParameter ? @"(?:(?<nested>[^:=]+)[:=])?(?<value>[-+]?\d+)" : @"(?<value>.{1,})", !pattern.RequiresValue ? @"(?:[:=].+)?$" : string.Empty);
 
             if (pattern.ValueType == 0) {
                 var stringMatch = new Regex(string.Concat(@"^\s*", valuePattern.Replace(@"(?<value>.{1,})", @"(?<value>.+)"), @"$")).Match(argumentString);
@@ -473,7 +473,7 @@ internal sealed class CommandLineParser : NameObjectCollectionBase {
 
             // Nested parameters need a key
             if (pattern.IsNestedParameter) {
-                if (parameterProperties.NestedName == null) {
+                if (string.IsNullOrEmpty(parameterProperties.NestedName)) {
                     if (IgnoreInvalid) {
                         _invalidParameterList.Add(currentParameter);
                         _invalidParameterList.Add(argumentString);
