@@ -122,7 +122,7 @@ internal sealed partial class HardwareIdAccessor : IHardwareIdAccessor
     {
       get
       {
-        return this.CpuClock;
+        return Environment.ProcessorCount;
       }
     }
 
@@ -386,8 +386,8 @@ internal sealed partial class HardwareIdAccessor : IHardwareIdAccessor
               foreach (XElement xelement in element.Elements())
               {
                 string localName = xelement.Name.LocalName;
-                if (localName == "VALUE")
-                  dictionary1[localName] = (object) xelement.Value;
+                if (localName == "PROPERTY")
+                  dictionary1[(string) xelement.Attribute((XName) "NAME")] = (object) xelement.Value;
               }
               object obj1;
               if (info.TryGetValue(str2, out obj1))

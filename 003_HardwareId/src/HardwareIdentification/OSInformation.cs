@@ -30,7 +30,7 @@ internal sealed class OSInformation : IOSInformation
 
     public string OSVersion
     {
-        get => OSHelper.PlatformName;
+        get => Environment.OSVersion.Version.ToString();
     }
 
     public int OSBits
