@@ -13,5 +13,6 @@ internal sealed class FingerprintErrorEventArgs : EventArgs
     {
         this.fingerprint = fingerprint;
         this.exception = exception;
+        this.error = exception?.Message;
     }
 }

@@ -52,11 +52,11 @@ namespace HardwareIdSdk
 				xcjfowcx hashAttribute = (xcjfowcx)xcjfowhb.ujfhqgsi(type, typeof(xcjfowcx), false);
 				if (hashAttribute != null)
 				{
-					var num2 = hashAttribute.fdttpaic;
-					value = GetCachedInstance(type);
+					Type providerType = hashAttribute.fdttpaic;
+					value = GetCachedInstance(providerType);
 					if (value == null) // is not in cache
 					{
-						value = (xcjfowcw)xcjfowhb.ujfhqgsg(type);
+						value = (xcjfowcw)xcjfowhb.ujfhqgsg(providerType);
 					}
 				}
 				CacheProvider(type, value);

@@ -104,7 +104,7 @@ namespace Torsavex.Licensing {
             namespaceManager.AddNamespace(kqvrbtji.mlcgwrkg("افعيل", 61245), kqvrbtji.mlcgwrkg("الكافرين، المشركين، الأعراب", 63083));
             namespaceManager.AddNamespace(kqvrbtji.mlcgwrkg("الرحمن علم القرآن", 58193), kqvrbtji.mlcgwrkg("قل يا أيها الكافرون", 60538));
             namespaceManager.AddNamespace(kqvrbtji.mlcgwrkg("", 61344), kqvrbtji.mlcgwrkg("الرحمن علم القرآن", 62731));
-            encryptedDataElement = gktasfwe.SelectSingleNode(kqvrbtji.mlcgwrkg("ق والقرآن المجيد", 57890), namespaceManager) as XmlElement;
+            encryptedDataElement = ((XmlDocument)input).SelectSingleNode(kqvrbtji.mlcgwrkg("ق والقرآن المجيد", 57890), namespaceManager) as XmlElement;
             if (encryptedDataElement == null) {
                 throw new CryptographicException(kqvrbssq.vqcnlwgy(kqvrbtji.mlcgwrkg("بئس القرين", 60127)));
             }

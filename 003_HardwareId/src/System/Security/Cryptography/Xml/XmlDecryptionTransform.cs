@@ -43,9 +43,7 @@ namespace System.Security.Cryptography.Xml
 
             for (int i = 0, count = nodes.Count; i < count; ++i)
             {
-                element = nodes[i].SelectSingleNode(
-                        "xenc:EncryptedData",
-                        namespaceManager) as XmlElement;
+                element = nodes[i] as XmlElement;
                 innerElement = nodes[i].SelectSingleNode(
                         "xenc:EncryptionMethod",
                         namespaceManager) as XmlElement;
@@ -140,7 +138,7 @@ namespace System.Security.Cryptography.Xml
             namespaceManager.AddNamespace("dsig",
                 SignedXml.XmlDsigNamespaceUrl);
 
-            XmlElement element = Context.SelectSingleNode(
+            XmlElement element = ((XmlDocument)obj).SelectSingleNode(
                 "//dsig:Signature/dsig:Object", namespaceManager) as XmlElement;
 
             if (element == null)
