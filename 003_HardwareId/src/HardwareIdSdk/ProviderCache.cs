@@ -52,11 +52,11 @@ namespace HardwareIdSdk
 				xcjfowcx hashAttribute = (xcjfowcx)xcjfowhb.ujfhqgsi(type, typeof(xcjfowcx), false);
 				if (hashAttribute != null)
 				{
-					Type providerType = hashAttribute.fdttpaic;
-					value = GetCachedInstance(providerType);
+					var num2 = hashAttribute.fdttpaic;
+					value = GetCachedInstance(type);
 					if (value == null) // is not in cache
 					{
-						value = (xcjfowcw)xcjfowhb.ujfhqgsg(providerType);
+						value = (xcjfowcw)xcjfowhb.ujfhqgsg(type);
 					}
 				}
 				CacheProvider(type, value);
