@@ -159,7 +159,7 @@ namespace CSCore.Licensing
 
             this.document.PreserveWhitespace = true;
 
-            var license = ((XmlDocument)input).SelectSingleNode(yujlvgfv.wlwbpyjg("", 60115), this.namespaceManager) as XmlElement;
+            var license = this.gjqkcvpm.SelectSingleNode(yujlvgfv.wlwbpyjg("", 60115), this.namespaceManager) as XmlElement;
 
             if (license == null)
             {
