@@ -240,9 +240,16 @@ internal sealed class BitReader : IDisposable
 		{
 			int num2 = count - num;
 			int num3 = num2 / 8 + (num2 % 8 != 0 ? 1 : 0);
-			if (_stream.Read(_buffer, flag ? 1 : 0, num3) != num3)
+			int offset = flag ? 1 : 0;
+			while (num3 > 0)
 			{
-				ThrowEndOfStream();
+				int read = _stream.Read(_buffer, offset, num3);
+				if (read <= 0)
+				{
+					ThrowEndOfStream();
+				}
+				offset += read;
+				num3 -= read;
 			}
 		}
 	}

@@ -266,8 +266,14 @@ internal sealed class BitStreamReader : IDisposable {
 		if (bits > available) {
 			int missing = bits - available;
 			byteCount = missing / 8 + ((missing % 8) == 0 ? 0 : 1);
-			if (stream.Read(buffer, (hasPartial) ? 1 : 0, byteCount) != byteCount) {
-				ThrowEndOfStream();
+			int offset = (hasPartial) ? 1 : 0;
+			while (byteCount > 0) {
+				int read = stream.Read(buffer, offset, byteCount);
+				if (read <= 0) {
+					ThrowEndOfStream();
+				}
+				offset += read;
+				byteCount -= read;
 			}
 		}
 	}

@@ -58,6 +58,7 @@ internal sealed class SharedMemory<T> : IDisposable where T : struct
 		if (this.view != null)
 		{
 			this.view.Dispose();
+			this.view = null;
 		}
 		if (this.lockHandle != null)
 		{

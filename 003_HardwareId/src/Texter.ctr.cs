@@ -267,9 +267,16 @@ internal sealed class BitStreamReader : IDisposable
         {
             int missing = count - available;
             int byteCount = missing / 8 + (missing % 8 != 0 ? 1 : 0);
-            if (stream.Read(buffer, partial ? 1 : 0, byteCount) != byteCount)
+            int offset = partial ? 1 : 0;
+            while (byteCount > 0)
             {
-                ThrowEndOfStream();
+                int read = stream.Read(buffer, offset, byteCount);
+                if (read <= 0)
+                {
+                    ThrowEndOfStream();
+                }
+                offset += read;
+                byteCount -= read;
             }
         }
     }

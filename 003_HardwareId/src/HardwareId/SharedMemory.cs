@@ -70,6 +70,7 @@ namespace HardwareId
             if (view != null)
             {
                 view.Dispose();
+                view = null;
             }
 
             if (mutex != null)

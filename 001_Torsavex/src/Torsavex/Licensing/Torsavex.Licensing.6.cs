@@ -107,7 +107,7 @@ namespace Torsavex.Licensing
 			IntPtr buffer = Marshal.AllocHGlobal(size);
 			try
 			{
-				_file.ReadHandle(_position, buffer, size);
+				_file.ReadHandle(offset, buffer, size);
 				value = (T)Marshal.PtrToStructure(buffer, typeof(T));
 			}
 			finally
@@ -137,7 +137,7 @@ namespace Torsavex.Licensing
 			try
 			{
 				Marshal.StructureToPtr((object)value, buffer, ResourceLookup3.GetInt(1) != 0);
-				_file.SeekWrite(_position, buffer, size);
+				_file.SeekWrite(offset, buffer, size);
 			}
 			finally
 			{
