@@ -285,16 +285,9 @@ internal sealed class BitReader : IDisposable
 
         int missing = bitCount - available;
         int byteCount = missing / 8 + (missing % 8 != 0 ? 1 : 0);
-        int offset = hasPartialByte ? 1 : 0;
-        while (byteCount > 0)
+        if (stream.Read(buffer, hasPartialByte ? 1 : 0, byteCount) != byteCount)
         {
-            int read = stream.Read(buffer, offset, byteCount);
-            if (read <= 0)
-            {
-                ThrowEndOfStream();
-            }
-            offset += read;
-            byteCount -= read;
+            ThrowEndOfStream();
         }
     }
 

@@ -246,16 +246,9 @@ internal sealed class BitReader : IDisposable
         {
             var num3 = bitCount - num2;
             var num4 = num3 / 8 + ((num3 % 8 == 0) ? 0 : 1);
-            var offset = num ? 1 : 0;
-            while (num4 > 0)
+            if (stream.Read(buffer, num ? 1 : 0, num4) != num4)
             {
-                var read = stream.Read(buffer, offset, num4);
-                if (read <= 0)
-                {
-                    ThrowEndOfStream();
-                }
-                offset += read;
-                num4 -= read;
+                ThrowEndOfStream();
             }
         }
     }

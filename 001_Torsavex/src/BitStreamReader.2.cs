@@ -222,16 +222,9 @@ internal sealed class BitStreamReader : IDisposable
 		{
 			int num2 = count - num;
 			int num3 = num2 / 8 + ((num2 % 8 == 0) ? 0 : 1);
-			int offset = (this.bitOffset != 0) ? 1 : 0;
-			while (num3 > 0)
+			if (this.stream.Read(this.buffer, (this.bitOffset != 0) ? 1 : 0, num3) != num3)
 			{
-				int read = this.stream.Read(this.buffer, offset, num3);
-				if (read <= 0)
-				{
-					ThrowEndOfStream();
-				}
-				offset += read;
-				num3 -= read;
+				ThrowEndOfStream();
 			}
 		}
 	}

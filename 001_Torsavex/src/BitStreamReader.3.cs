@@ -232,16 +232,9 @@ internal sealed class BitStreamReader : IDisposable
 			int num2 = num / 8 + ((num % 8 != 0) ? 1 : 0);
 			// Fresh bytes go after the pending partial byte at index 0; when aligned they start at
 			// index 0.
-			int offset = (bitOffset != 0) ? 1 : 0;
-			while (num2 > 0)
+			if (stream.Read(buffer, (bitOffset != 0) ? 1 : 0, num2) != num2)
 			{
-				int read = stream.Read(buffer, offset, num2);
-				if (read <= 0)
-				{
-					ThrowEndOfStream();
-				}
-				offset += read;
-				num2 -= read;
+				ThrowEndOfStream();
 			}
 		}
 	}

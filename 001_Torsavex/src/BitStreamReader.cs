@@ -166,14 +166,8 @@ internal sealed class BitStreamReader : System.IDisposable {
         if (numBits > num) {
             int num2 = numBits - num;
             int num3 = num2 / 8 + ((num2 % 8 == 0) ? 0 : 1);
-            int offset = (_bitPosition != 0) ? 1 : 0;
-            while (num3 > 0) {
-                int read = _input.Read(_buffer, offset, num3);
-                if (read <= 0) {
-                    ThrowEndOfStream();
-                }
-                offset += read;
-                num3 -= read;
+            if (_input.Read(_buffer, (_bitPosition != 0) ? 1 : 0, num3) != num3) {
+                ThrowEndOfStream();
             }
         }
     }

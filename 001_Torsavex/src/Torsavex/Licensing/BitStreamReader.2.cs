@@ -283,16 +283,9 @@ namespace Torsavex.Licensing
 
                 int bytesToRead = numOfBitsToRead / 8 + ((numOfBitsToRead % 8) != 0 ? 1 : 0);
 
-                int offset = aligned ? 1 : 0;
-                while (bytesToRead > 0)
+                if (m_stream.Read(m_buffer, aligned ? 1 : 0, bytesToRead) != bytesToRead)
                 {
-                    int read = m_stream.Read(m_buffer, offset, bytesToRead);
-                    if (read <= 0)
-                    {
-                        ThrowEndOfStream();
-                    }
-                    offset += read;
-                    bytesToRead -= read;
+                    ThrowEndOfStream();
                 }
             }
         }

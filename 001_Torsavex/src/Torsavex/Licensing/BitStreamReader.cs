@@ -454,16 +454,9 @@ internal sealed class BitStreamReader : IDisposable
             int missingBits = count - availableBits;
             byteCount = (missingBits / 8) + (((missingBits % 8) != 0) ? 1 : 0);
 
-            int offset = hasBits ? 1 : 0;
-            while (byteCount > 0)
+            if (_input.Read(_buffer, hasBits ? 1 : 0, byteCount) != byteCount)
             {
-                int read = _input.Read(_buffer, offset, byteCount);
-                if (read <= 0)
-                {
-                    ThrowEndOfStream();
-                }
-                offset += read;
-                byteCount -= read;
+                ThrowEndOfStream();
             }
         }
     }
