@@ -365,7 +365,7 @@ internal sealed class OptionDefinition {
     }
 
     public static double ParseDouble(string text) {
-        return double.Parse(text);
+        return double.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     private void ParseSpecification(string specification) {

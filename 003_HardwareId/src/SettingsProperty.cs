@@ -149,7 +149,7 @@ internal sealed class SettingsProperty
     /// <returns>The double the string represents</returns>
     public static double IsDouble(string s)
     {
-        return Double.Parse(s);
+        return Double.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>
